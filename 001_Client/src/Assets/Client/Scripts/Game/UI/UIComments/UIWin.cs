@@ -1,0 +1,20 @@
+using UnityEngine;
+using Cool.Share;
+using Cool.Share.Protocol;
+using Cool.Client;
+using Cool;
+
+namespace Cool
+{
+    public class UIWin : UIFightResult
+    {
+        public UIWin()
+        {
+        }
+
+        public override void OnInit()
+        {
+            base.OnInit();
+        }
+    }
+}

@@ -1,0 +1,293 @@
+using System.Collections.Generic;
+using config;
+using UnityEngine;
+using Cool;
+using Cool.CoolMath;
+using Cool.Share.Define;
+using UnityEngine.SceneManagement;
+using Cool.PlayerProtocolHandlers;
+
+/// <summary>
+/// 战斗场景
+/// </summary>
+namespace Cool
+{
+    public class FightScene : CSceneBase
+    {
+        public ItemContianerMgr ItemContianerMgr { get; private set; }
+        public CMapDataComp MapDataComp { get; private set; }
+        public GridMgr GridMgr { get; private set; }
+
+        ClientWorld m_ClientWorld;
+
+        public FightScene()
+        {
+            ItemContianerMgr = AddComp(new ItemContianerMgr(), true);
+            MapDataComp = AddComp(new CMapDataComp());
+
+            GridMgr = new GridMgr();
+        }
+
+        #region 附加方法
+
+        public Fighter GetFighter(uint uObjID)
+        {
+            return LogicGameObjMgr.GetLogicGameObj<Fighter>(uObjID, OBJ_TYPE.FIGHTER);
+        }
+
+        #endregion
+
+        #region 基础方法
+
+        public override void Init()
+        {
+            base.Init();
+
+            m_ClientWorld = GetWorld<ClientWorld>();
+        }
+
+        public override void AfterInit()
+        {
+            base.AfterInit();
+            World.GetComp<BlackFog>().Init(MapDataComp.Size.x, MapDataComp.Size.y, MapDataComp.Height);
+            GridMgr.Init((int)(MapDataComp.Size.x * 100), (int)(MapDataComp.Size.y * 100), 1500);
+        }
+
+        public override void StartLoad()
+        {
+            base.StartLoad();
+
+            Main.Inst.ResLoadOpMgr.LoadLevelAsync(SceneTblData.map.res, true);
+        }
+
+        public override void OnActive()
+        {
+            base.OnActive();
+
+            //暂时-不然死亡鲁棒不渲染了
+            SceneManager.SetActiveScene(SceneManager.GetSceneByName(m_SceneTblData.map.res.name));
+
+            //加载所有UI-进入战斗场景加载所有UI-战场气氛
+            Main.Inst.BattleUI.LoadAllUI();
+
+            //load
+            World.GetComp<ClientSafeArea>().Load();
+            World.GetComp<SmokeScreenEffect>().Load();
+
+            ItemContianerMgr.OnSceneActive();
+
+            //有些组件不能在Init中处理。必须在这里管理
+            m_ClientWorld.BlackFog.OnSceneActive();
+            m_ClientWorld.EffectComp.OnSceneActive();
+
+            Main.Inst.Player.SendFighterLogin();
+        }
+
+        /**
+         * 自己的角色对象是否已经加载完成
+         */
+        public override bool IsActiveFinished
+        {
+            get { return base.IsActiveFinished && Helper.LocalFighter != null; }
+        }
+
+        public override void OnSelfFighterEnterScene()
+        {
+            base.OnSelfFighterEnterScene();
+
+            //小地图设置资源
+            bl_MiniMap mimiMap = bl_MiniMapUtils.GetMiniMap();
+            mimiMap.SetWorldInfo(MapDataComp.Center.ToUVector3(), MapDataComp.Size.ToUVector2());
+            mimiMap.SetTarget(Helper.LocalFighter.ViewComp.gameObject);
+            mimiMap.ConfigureWorlTarget();
+            Main.Inst.BattleUI.GetUI<UIFightSceneMain>().Show();
+        }
+
+        public override void OnReadyRun()
+        {
+            base.OnReadyRun();
+
+            GameState_Fight state = Main.Inst.ClientWorld.GameProcedure.gameFSM.CurrState as GameState_Fight;
+            Global.Log.Assert(state != null);
+            state.OnMsg_LoadedFinished();
+        }
+
+        public override void Shutdown()
+        {
+            base.Shutdown();
+
+            SceneManager.UnloadSceneAsync(SceneTblData.map.res.name);
+        }
+
+        #endregion
+
+        #region 模型搜索
+        public delegate bool FilterDelegate(Fighter entity);
+        public void GetCollectBySphere(Vector2 pos, float fRadius, List<Fighter> result, FilterDelegate filter = null)
+        {
+            if (result == null) return;
+
+            float radiusSqure = fRadius * fRadius;
+            Dictionary<uint, LogicGameObj> aObjs = LogicGameObjMgr.GetObjs(OBJ_TYPE.FIGHTER);
+            foreach (KeyValuePair<uint, LogicGameObj> kv in aObjs)
+            {
+                Fighter fighter = (Fighter)kv.Value;
+                if (fighter == null || fighter.dead)
+                    continue;
+                float distSqure = GameUtil.DistanceSqure(pos, fighter.WalkComp.Position.xz());
+                if (distSqure > radiusSqure) continue;
+                if (filter != null && !filter(fighter)) continue;
+                result.Add(fighter);
+            }
+        }
+
+        public void GetCollectByRect(Vector2 pos, float width, float height, List<Fighter> result, FilterDelegate filter = null)
+        {
+            if (result == null) return;
+
+            float halfWidth = width / 2;
+            float halfHeight = height / 2;
+
+            float dtMinX = pos.x - halfWidth;
+            float dtMinY = pos.y - halfHeight;
+            float dtMaxX = pos.x + halfWidth;
+            float dtMaxY = pos.y + halfHeight;
+
+            Dictionary<uint, LogicGameObj> aObjs = LogicGameObjMgr.GetObjs(OBJ_TYPE.FIGHTER);
+            foreach (KeyValuePair<uint, LogicGameObj> kv in aObjs)
+            {
+                Fighter fighter = (Fighter)kv.Value;
+                if (fighter == null || fighter.dead)
+                    continue;
+
+                Vector2 fighterXZVec = fighter.WalkComp.Position.xz();
+                if (fighterXZVec.x < dtMinX) continue;
+                if (fighterXZVec.x > dtMaxX) continue;
+                if (fighterXZVec.y < dtMinY) continue;
+                if (fighterXZVec.y > dtMaxY) continue;
+
+                if (filter != null && !filter(fighter)) continue;
+                result.Add(fighter);
+            }
+        }
+
+        public void GetCollectBySector(Vector2 pos, Vector2 dir, float radius, float fAngle, List<Fighter> result, FilterDelegate filter = null)
+        {
+            if (result == null) return;
+            
+            float radiusSqure = radius * radius;
+            Vector2 fighterXZVec = new Vector2();
+            Vector2 dirNormalize = new Vector2();
+            Dictionary<uint, LogicGameObj> aObjs = LogicGameObjMgr.GetObjs(OBJ_TYPE.FIGHTER);
+            foreach (KeyValuePair<uint, LogicGameObj> kv in aObjs)
+            {
+                Fighter fighter = (Fighter)kv.Value;
+                if (fighter == null || fighter.dead)
+                    continue;
+
+                fighterXZVec = fighter.WalkComp.Position.xz();
+
+                //分段判断
+                float distSqureCenterCheckObj = GameUtil.DistanceSqure(pos, fighterXZVec);
+                if (distSqureCenterCheckObj < 0 || distSqureCenterCheckObj > radiusSqure) continue;
+
+                //判定简化二维计算
+                dirNormalize = fighterXZVec - pos;
+                dirNormalize.Normalize();
+                float fAngleSelfMeAndAttackDir = Vector2.Angle(dirNormalize, dir);
+                if (fAngleSelfMeAndAttackDir > 180) fAngleSelfMeAndAttackDir -= 360f;
+
+                float halfAngle = fAngle / 2;
+                if (fAngleSelfMeAndAttackDir < -halfAngle || fAngleSelfMeAndAttackDir > halfAngle) continue;
+
+                if (filter != null && !filter(fighter)) continue;
+
+                result.Add(fighter);
+            }
+        }
+
+
+        public List<Fighter> Search(Fighter srcObject, config.search.SearchConfig searchConfig, FilterDelegate filter = null)
+        {
+            List<Fighter> aResult = new List<Fighter>();
+            FightScene scene = srcObject.Scene as FightScene;
+            Fighter targetObj = scene.GetGameObj<Fighter>(srcObject.TargetObjID);
+            if (searchConfig == null || searchConfig.regionInfo == null)
+            {
+                if (targetObj != null)
+                {
+                    aResult.Add(targetObj);
+                }
+                return aResult;
+            }
+
+            CoolMath.Vector3 srcObjPos = srcObject.WalkComp.Position.ToCoolMathVector3();
+            CoolMath.Vector3 srcObjForward = srcObject.WalkComp.Forward.ToCoolMathVector3();
+            CoolMath.Vector3 targetObjPos = targetObj != null ? targetObj.WalkComp.Position.ToCoolMathVector3() : CoolMath.Vector3.zero;
+            LocationTrans transInfo = LocationTrans.GetLocationInfo(searchConfig.confirmPosDir, srcObjPos, srcObjForward, targetObjPos);
+            if (!transInfo.valid)
+            {
+                return aResult;
+            }
+
+            Vector2 searchPos = transInfo.pos.ToUVector3().xz();
+            Vector2 searchMoveDir = transInfo.dir.ToUVector3().xz();
+
+            switch (searchConfig.regionInfo.regionShapeType)
+            {
+                case config.collision.RegionShapeType.SPHERE:
+                    {
+                        GetCollectBySphere(searchPos, searchConfig.regionInfo.sphereRadius, aResult, filter);
+                        break;
+                    }
+                case config.collision.RegionShapeType.RECTANGLE:
+                    {
+                        GetCollectByRect(searchPos, searchConfig.regionInfo.rectangleWidth, searchConfig.regionInfo.rectangleLength, aResult, filter);
+                        break;
+                    }
+                case config.collision.RegionShapeType.SECTOR:
+                    {
+                        GetCollectBySector(searchPos, searchMoveDir, searchConfig.regionInfo.sectorRadius, searchConfig.regionInfo.sectorAngle, aResult, filter);
+                        break;
+                    }
+                default:
+                    break;
+            }
+
+            switch (searchConfig.searchType)
+            {
+                case config.search.SearchType.CLOSET:
+                    {
+                        float minDistQuare = 100000000000000f;
+                        Fighter closetFighter = null;
+                        for (int i = 0; i < aResult.Count; i++)
+                        {
+                            Fighter fighter = aResult[i];
+                            if (closetFighter == null)
+                            {
+                                closetFighter = fighter;
+                            }
+                            float distSqure = GameUtil.DistanceSqure(searchPos, fighter.WalkComp.Position.xz());
+                            if (distSqure < minDistQuare)
+                            {
+                                minDistQuare = distSqure;
+                                closetFighter = fighter;
+                            }
+                        }
+
+                        if (closetFighter != null)
+                        {
+                            aResult.Clear();
+                            aResult.Add(closetFighter);
+                        }
+                        break;
+                    }
+                default:
+                    break;
+            }
+
+            return aResult;
+        }
+        #endregion
+    }
+}

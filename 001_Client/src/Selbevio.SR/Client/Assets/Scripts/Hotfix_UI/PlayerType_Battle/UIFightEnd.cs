@@ -1,0 +1,21 @@
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering;
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine;
+using Cool;
+using Config;
+using Cool.Share;
+using Cool.Share.Protocol;
+
+namespace Cool
+{
+    public class UIFightEnd : UIBase
+    {
+        public override void OnInit()
+        {
+            base.OnInit();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Cool.Common
+{
+    public class Math
+    {
+    }
+}

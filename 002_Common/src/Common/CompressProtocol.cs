@@ -1,0 +1,15 @@
+namespace Cool
+{
+    public class CompressProtocol : IBuffProcessor
+    {
+        public byte[] DecodeBuffer(byte[] buff)
+        {
+            return buff;
+        }
+
+        public byte[] EncodeBuffer(byte[] buff, ref uint len)
+        {
+            return buff;
+        }
+    }
+}

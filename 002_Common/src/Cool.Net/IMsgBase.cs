@@ -1,0 +1,8 @@
+namespace Cool.Net
+{
+    public interface IMsgBase
+    {
+        byte[] ToBytes();
+        void FromBytes(byte[] bytes);
+    }
+}

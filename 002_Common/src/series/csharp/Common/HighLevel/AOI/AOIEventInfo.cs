@@ -1,0 +1,14 @@
+namespace Cool
+{
+    /// <summary>
+    /// AOI event.
+    /// </summary>
+    public enum AOIEvent
+    {
+        Enter,
+        Leave,
+        Modify,
+        Reenter,
+    }
+
+}

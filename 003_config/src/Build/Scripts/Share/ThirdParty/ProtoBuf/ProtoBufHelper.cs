@@ -1,0 +1,6 @@
+namespace Cool.Share
+{
+    class ProtoBufHelper
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+namespace config.collision
+{
+	public enum CollisionSetType
+	{
+		NULL = 0,
+		SHOTGUN = 1,
+	}
+}

@@ -1,0 +1,33 @@
+using System.Text;
+
+namespace config.common{
+    public class CommonInfoConfig : IdConf {
+
+        private string _desc;
+        private int _value;
+
+        public CommonInfoConfig() {
+        }
+
+        public string desc {
+            get {
+                return this._desc;
+            }
+        }
+
+        public int value {
+            get {
+                return this._value;
+            }
+        }
+
+        // Destructor
+        ~CommonInfoConfig() {
+        }
+
+        public override void load(DataLine dl) {
+            _desc = Decoder.decodeString(dl);
+            _value = Decoder.decodeInt(dl);
+        }
+    }
+}

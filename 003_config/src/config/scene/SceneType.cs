@@ -1,0 +1,12 @@
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+
+namespace config.scene
+{
+    public enum SceneType 
+    {
+        COMMON = 0,
+        FIGHTSCENE = 1,
+    }
+}

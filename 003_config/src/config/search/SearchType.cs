@@ -1,0 +1,13 @@
+using ProtoBuf;
+using ProtoBuf.Meta;
+using global::config.collision;
+
+
+namespace config.search
+{
+    public enum SearchType 
+    {
+        ST_NONE = 0,
+        ST_NEAREST_ENEMY = 1,
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+
+namespace config.skill
+{
+    public enum SkillSubType 
+    {
+        EST_ACTIVE = 1,
+        EST_PASSIVE = 2,
+        EST_NORMAL_ATTACK = 3,
+    }
+}

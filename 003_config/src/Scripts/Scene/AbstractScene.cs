@@ -3,7 +3,6 @@ using System;
 using Cool.Share.Define;
 using Cool.Share;
 using Cool.CoolMath;
-using config = Cool.Share.Config;
 
 namespace Cool
 {

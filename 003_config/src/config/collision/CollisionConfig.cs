@@ -3,7 +3,6 @@ using System.Text;
 
 using config.actor;
 using config.common;
-using config.cache;
 using config.function;
 using config.effect;
 using config.search;

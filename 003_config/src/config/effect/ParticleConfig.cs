@@ -1,7 +1,6 @@
 using System.Text;
 
 using config.common;
-using config.cache;
 
 namespace config.effect{
     public class ParticleConfig : IdConf {

@@ -1,7 +1,6 @@
 using System.Text;
 
 using config.buff;
-using config.cache;
 
 namespace config.function{
     public class ActionBuffParam {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cool.Share.XAsset;
 using Cool.Share.Define;
 
 namespace Cool

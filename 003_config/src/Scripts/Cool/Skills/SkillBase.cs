@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Cool.Control;
-using config = Cool.Share.Config;
 using Cool.Share.Protocol;
 
 namespace Cool
@@ -39,7 +37,7 @@ namespace Cool
                 _UsageCount = value;
                 if (OnUsageCountChangeCallBack.Handlers != null)
                 {
-                    OnUsageCountChangeCallBack.Handlers(Share.Config.skill.SkillStatus.ST_RELOAD_END, this.SkillID);
+                    OnUsageCountChangeCallBack.Handlers(global::config.skill.SkillStatus.ST_RELOAD_END, this.SkillID);
                 }
             }
         }
@@ -73,7 +71,7 @@ namespace Cool
 
         public virtual void Init(string skillID, LogicGameObj owner)
         {
-            Init(Share.Config.TableConfigs.getConfById<Share.Config.skill.SkillConfig>(skillID), owner);
+            Init(global::config.TableConfigs.getConfById<global::config.skill.SkillConfig>(skillID), owner);
         }
 
         public virtual void Init(config.skill.SkillConfig skillConfig, LogicGameObj owner)
@@ -81,7 +79,7 @@ namespace Cool
             Owner = owner;
             Config = skillConfig;
             RemainCDTime = 0;
-            CurSkillStatus = Share.Config.skill.SkillStatus.ST_CREATE;
+            CurSkillStatus = global::config.skill.SkillStatus.ST_CREATE;
             this.Remove = false;
             this.durTime = 0;
 
@@ -125,32 +123,32 @@ namespace Cool
         {
             get
             {
-                return Config != null && Config.skillMainType == Share.Config.skill.SkillMainType.EMT_FIREARM;
+                return Config != null && Config.skillMainType == global::config.skill.SkillMainType.EMT_FIREARM;
             }
         }
         public virtual void OnChangeStatus(config.skill.SkillStatus status)
         {
             switch (status)
             {
-                case Share.Config.skill.SkillStatus.ST_FAILED:
+                case global::config.skill.SkillStatus.ST_FAILED:
                     OnFailed();
                     break;
-                case Share.Config.skill.SkillStatus.ST_FIRE:
+                case global::config.skill.SkillStatus.ST_FIRE:
                     OnFire();
                     break;
-                case Share.Config.skill.SkillStatus.ST_USE:
+                case global::config.skill.SkillStatus.ST_USE:
                     OnUse();
                     break;
-                case Share.Config.skill.SkillStatus.ST_END:
+                case global::config.skill.SkillStatus.ST_END:
                     OnEnd();
                     break;
-                case Share.Config.skill.SkillStatus.ST_BREAK:
+                case global::config.skill.SkillStatus.ST_BREAK:
                     OnBreak();
                     break;
-                case Share.Config.skill.SkillStatus.ST_RELOAD:
+                case global::config.skill.SkillStatus.ST_RELOAD:
                     OnReload();
                     break;
-                case Share.Config.skill.SkillStatus.ST_UNRELOAD:
+                case global::config.skill.SkillStatus.ST_UNRELOAD:
                     OnUnReload();
                     break;
                 default:
@@ -165,7 +163,7 @@ namespace Cool
             IsUsing = false;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_FAILED, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_FAILED, SkillID);
             }
         }
         protected virtual void OnFire()
@@ -175,14 +173,14 @@ namespace Cool
             RemainCDTime = Config.skillCD;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_FIRE, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_FIRE, SkillID);
             }
         }
         protected virtual void OnUse()
         {
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_USE, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_USE, SkillID);
             }
         }
         protected virtual void OnEnd()
@@ -190,12 +188,12 @@ namespace Cool
             IsUsing = false;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_END, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_END, SkillID);
             }
         }
         protected virtual void OnBreak()
         {
-            if (CurSkillStatus == Share.Config.skill.SkillStatus.ST_BREAK)
+            if (CurSkillStatus == global::config.skill.SkillStatus.ST_BREAK)
             {
                 return;
             }
@@ -204,7 +202,7 @@ namespace Cool
             IsUsing = false;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_BREAK, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_BREAK, SkillID);
             }
         }
         protected virtual void OnReload()
@@ -218,7 +216,7 @@ namespace Cool
             IsUsing = false;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_RELOAD, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_RELOAD, SkillID);
             }
         }
         protected virtual void OnReloadEnd()
@@ -228,7 +226,7 @@ namespace Cool
             IsUsing = false;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_RELOAD_END, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_RELOAD_END, SkillID);
             }
         }     
         protected virtual void OnUnReload()
@@ -238,7 +236,7 @@ namespace Cool
             IsUsing = false;
             if (OnChangeSkillCallBack != null)
             {
-                OnChangeSkillCallBack(Share.Config.skill.SkillStatus.ST_UNRELOAD, SkillID);
+                OnChangeSkillCallBack(global::config.skill.SkillStatus.ST_UNRELOAD, SkillID);
             }
         }
         #endregion callback

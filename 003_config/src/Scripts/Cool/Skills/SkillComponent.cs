@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cool.Share;
-using config = Cool.Share.Config;
 
 namespace Cool
 {
@@ -88,7 +87,7 @@ namespace Cool
 
             skill.OnChangeSkillCallBack += OnChangeSkill;
             //执行一遍普通逻辑
-            OnChangeSkill(Share.Config.skill.SkillStatus.ST_CREATE, skillID);
+            OnChangeSkill(global::config.skill.SkillStatus.ST_CREATE, skillID);
 
             mAvaliableSkillCount++;
 
@@ -130,19 +129,19 @@ namespace Cool
         {
             switch (eventType)
             {
-                case Share.Config.skill.SkillStatus.ST_FIRE:
+                case global::config.skill.SkillStatus.ST_FIRE:
                     CurUsingSkillID = SkillID;
                     break;
-                case Share.Config.skill.SkillStatus.ST_USE:
+                case global::config.skill.SkillStatus.ST_USE:
                     {
                     }
                     break;
-                case Share.Config.skill.SkillStatus.ST_FAILED:
-                case Share.Config.skill.SkillStatus.ST_END:
-                case Share.Config.skill.SkillStatus.ST_STOP:
-                case Share.Config.skill.SkillStatus.ST_BREAK:
-                case Share.Config.skill.SkillStatus.ST_RELOAD_END:
-                case Share.Config.skill.SkillStatus.ST_UNRELOAD:
+                case global::config.skill.SkillStatus.ST_FAILED:
+                case global::config.skill.SkillStatus.ST_END:
+                case global::config.skill.SkillStatus.ST_STOP:
+                case global::config.skill.SkillStatus.ST_BREAK:
+                case global::config.skill.SkillStatus.ST_RELOAD_END:
+                case global::config.skill.SkillStatus.ST_UNRELOAD:
                     {
                         CurUsingSkillID = -1;
                         break;

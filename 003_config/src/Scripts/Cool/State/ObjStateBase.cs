@@ -1,4 +1,3 @@
-using config = Cool.Share.Config;
 
 namespace Cool
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cool.Share;
-using config = Cool.Share.Config;
 
 namespace Cool
 {

@@ -9,6 +9,7 @@ namespace Cool
         Leave,
         Modify,
         Reenter,
+        reborn,
     }
 
 }

@@ -1,0 +1,91 @@
+using System;
+using System.Text;
+using Cool;
+using Cool.Share;
+using Cool.Share.Define;
+using Cool.Share.Protocol;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SharedCoreTests
+    {
+        static string Str(string s)
+        {
+            return string.IsNullOrEmpty(s) ? "- " : Encoding.UTF8.GetByteCount(s) + " " + s + " ";
+        }
+
+        [Fact]
+        public void ConfigTablesLoadAndAnswerByUid()
+        {
+            byte[] prefixes = Encoding.UTF8.GetBytes(Str("CCI") + Str("config.common.CommonInfoConfig") + "\n"
+                + Str("FBW") + Str("config.common.ForbiddenWordConfig") + "\n");
+            config.XConfDefinition.init(new config.FileEngine(), prefixes);
+            config.XConfDefinition.load("config_common_CommonInfoConfig",
+                Encoding.UTF8.GetBytes(Str("CCI00001") + Str("max hp") + "100 \n" + Str("CCI00002") + Str("") + "-7 \n"));
+            config.XConfDefinition.load("config_common_ForbiddenWordConfig",
+                Encoding.UTF8.GetBytes(Str("FBW00001") + "2 " + Str("bad") + Str("坏") + "\n"));
+            config.XConfDefinition.finishLoad();
+
+            var hp = config.TableConfigs.getConfById<config.common.CommonInfoConfig>(config.Decoder.getIntUid("CCI00001"));
+            Assert.Equal("max hp", hp.desc);
+            Assert.Equal(100, hp.value);
+            Assert.Equal(-7, config.TableConfigs.getConfById<config.common.CommonInfoConfig>("CCI00002").value);
+            var words = config.TableConfigs.getConfById<config.common.ForbiddenWordConfig>("FBW00001");
+            Assert.Equal(new[] { "bad", "坏" }, words.word);
+            // a uid of another table is not answered as this type, an unknown uid not at all
+            Assert.Null(config.TableConfigs.getConfById<config.common.CommonInfoConfig>("FBW00001"));
+            Assert.Null(config.TableConfigs.getConfById<config.common.CommonInfoConfig>("CCI00003"));
+        }
+
+        [Fact]
+        public void ProtocolMessageRoundTripsWithItsId()
+        {
+            Global.InitCommonLib(null, new Log());
+            var settings = new ProtocolSettings();
+            settings.AddRange(ProtocolSettings.GetAllProtoTypes("Game", "Cool.Share.Protocol"));
+            var body = new ProtoBufFormatter { nProtocolIDByteLen = 4 };
+            var header = new ProtocolFormatter();
+
+            var msg = new C2L_Login { account = "alice1", password = "pw", name = "Alice" };
+            byte[] buff = new byte[256];
+            uint len = body.Serialize(msg, buff);
+            header.Serialize(settings.GetProtocolID(msg.GetType()), buff, ref len);
+            byte[] wire = new byte[len];
+            Array.Copy(buff, wire, len);
+
+            int id = 0;
+            header.Deserialize(wire, ref id);
+            Assert.Equal((int)ProtoID.C2L_Login, id);
+            var back = (C2L_Login)body.Deserialize(wire, settings.GetProtocolType(id));
+            Assert.Equal("alice1", back.account);
+            Assert.Equal("pw", back.password);
+            Assert.Equal("Alice", back.name);
+        }
+
+        class HitComp : LogicGameObjComp
+        {
+            public int entered;
+            public override COMPONENT_TYPE CompType() { return default(COMPONENT_TYPE); }
+            public override void OnEnterScene() { entered++; }
+        }
+
+        class SpecialHitComp : HitComp { }
+
+        [Fact]
+        public void GameObjFindsComponentsAndFiresMessagesToThem()
+        {
+            Global.InitCommonLib(null, new Log());
+            var go = new LogicGameObj(OBJ_TYPE.OBJ_TYPE_FIGHTER);
+            var comp = go.AddComp(new SpecialHitComp());
+            Assert.Same(comp, go.GetComp<HitComp>());
+            Assert.Same(go, comp.LogicGO);
+
+            go.OnEnterScene(null);
+            Assert.Equal(1, comp.entered);
+            // the sender itself is not called back
+            go.FireMsg(comp, "OnEnterScene");
+            Assert.Equal(1, comp.entered);
+        }
+    }
+}

@@ -3,7 +3,7 @@ using ESNet;
 
 namespace Cool.ESNetProcess
 {
-    public class ServerSocketHandler : SocketHandlerBase<ServerSession>
+    public class ServerSocketHandler : SocketHandlerBase<ServerSession>, IServerSocketHandler<ESNetConnection>
     {
         private ServerSessionMgr<ServerSession> m_SessionMgr;
 
@@ -17,7 +17,7 @@ namespace Cool.ESNetProcess
 
         public override void CloseSocket(ESNetConnection socket)
         {
-            UInt32 sessionID = (UInt32)socket.GetUserData();
+            UInt32 sessionID = ((ConnectionUserData)socket.GetUserData()).uSessionID;
             m_SessionMgr.RemoveSession(sessionID);
 
             if (socket.GetConnectionState() == ESNetConnectionState.ON)

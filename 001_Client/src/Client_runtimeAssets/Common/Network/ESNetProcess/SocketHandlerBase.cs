@@ -115,8 +115,15 @@ namespace Cool.ESNetProcess
             }
         }        
 
+        public void Send(ESNetConnection socket, Byte[] buff, UInt32 len)
+        {
+            socket.Send(buff, len);
+        }
+
         public virtual void DoSend(ESNetConnection socket, int nProtocolID, Byte[] buff, UInt32 len)
         {
+            buff = ProtocolFormatter.Serialize(nProtocolID, buff, ref len);
+            socket.Send(buff, len);
         }
 
         public virtual void Shutdown()

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Audio;
 using config;
 using config.effect;
-using Global;
 
 namespace Cool
 {
@@ -226,7 +225,7 @@ namespace Cool
             AudioSource audioSrc = audioGo.GetComponent<AudioSource>();
             if (audioSrc.clip == null)
             {
-                Log.Error("PlayBGMAudioClip failed, clip is null :{0}.prefab", audioGo.name);
+                Global.Log.Error("PlayBGMAudioClip failed, clip is null :{0}.prefab", audioGo.name);
                 return null;
             }
 
@@ -274,7 +273,7 @@ namespace Cool
                 }
                 else
                 {
-                    Log.Warning("Audio playing count > max count({0}):{1}", MaxAudioCount, audioName);
+                    Global.Log.Warning("Audio playing count > max count({0}):{1}", MaxAudioCount, audioName);
                 }
             }
             else
@@ -310,7 +309,7 @@ namespace Cool
             AudioSource audioSrc = audioGo.GetComponent<AudioSource>();
             if (audioSrc.clip == null)
             {
-                Log.Error("PlayBGMAudioClip failed, clip is null :{0}.prefab", audioGo.name);
+                Global.Log.Error("PlayBGMAudioClip failed, clip is null :{0}.prefab", audioGo.name);
                 return null;
             }
 
@@ -437,7 +436,7 @@ namespace Cool
                     }
                     else
                     {
-                        Log.Warning("UpdateAudioListener failed !");
+                        Global.Log.Warning("UpdateAudioListener failed !");
                     }
                 }
                 else

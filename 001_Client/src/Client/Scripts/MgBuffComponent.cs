@@ -1,6 +1,4 @@
-using Audio;
 using config;
-using config.fighter;
 using Cool.Share.Define;
 using Cool.Share.Protocol;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Global;
 using Cool.Share;
 using Cool.Share.Protocol;
 using Cool.Share.Define;
@@ -50,7 +49,7 @@ namespace Cool
             }
             catch (Exception e)
             {
-                Log.Exception(e);
+                Global.Log.Exception(e);
             }
             return null;
         }

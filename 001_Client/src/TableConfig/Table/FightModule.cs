@@ -1,11 +1,10 @@
 using Cool.Share;
 using Cool.Share.Protocol;
 using Cool.Share.Define;
-using Global;
 using config;
 using UnityEngine;
 using Cool.CoolMath;
-using Define;
+using static Define;
 using UnityEngine.SceneManagement;
 using System.Xml.Serialization;
 
@@ -48,7 +47,7 @@ namespace Cool.PlayerProtocolHandlers
                         if (skillConfig == null)
                         {
                             skillName = "ErrorSkillID " + msg.nSkillConfigID;
-                            Log.Warning("Can not find skill config id {0}", msg.nSkillConfigID);
+                            Global.Log.Warning("Can not find skill config id {0}", msg.nSkillConfigID);
                         }
                         else
                             skillName = skillConfig.name;
@@ -61,7 +60,7 @@ namespace Cool.PlayerProtocolHandlers
                         if (collisionConfig == null)
                         {
                             skillName = "ErrorCollisionID " + msg.nCollisionConfigID;
-                            Log.Warning("Can not find collision config id {0}", msg.nCollisionConfigID);
+                            Global.Log.Warning("Can not find collision config id {0}", msg.nCollisionConfigID);
                         }
                         else
                             skillName = collisionConfig.name;
@@ -69,7 +68,7 @@ namespace Cool.PlayerProtocolHandlers
                     }
                     else
                     {
-                        Log.Error("kill by other, but no valid config id gived");
+                        Global.Log.Error("kill by other, but no valid config id gived");
                     }
                     break;
                 case DeadReason.outBlue:

@@ -1,6 +1,5 @@
 using Cool.Share.Define;
 using Cool.Share.Protocol;
-using GameData;
 
 namespace Cool.PlayerProtocolHandlers
 {

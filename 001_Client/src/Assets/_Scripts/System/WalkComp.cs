@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Cool.Share;
-using Cool.Share.Config;
 using Cool.Share.Protocol;
 using UnityEngine;
 using UnityEngine.AI;
 using config.property;
-using config.upgrade;
 using Random = UnityEngine.Random;
 
 namespace Cool

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Define;
+using static Define;
 using System.Collections.Generic;
 using config;
 namespace Cool

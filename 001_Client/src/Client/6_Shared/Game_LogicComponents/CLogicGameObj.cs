@@ -1,5 +1,4 @@
-using Define;
-using Global;
+using static Define;
 using UnityEngine;
 
 namespace Cool

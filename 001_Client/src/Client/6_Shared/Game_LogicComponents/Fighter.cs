@@ -1,12 +1,10 @@
-using Define;
-using Global;
+using static Define;
 using System;
 using System.Collections.Generic;
 using config;
 using config.actor;
 using config.item;
 using System.Diagnostics;
-using Cool.ObjectVM.Attributes;
 using UnityEngine;
 
 namespace Cool
@@ -178,9 +176,9 @@ namespace Cool
             fighterPostureState = dbData.baseData.postureState;
 
             Config = config.TableConfigs.getConfById<config.player.PlayerConfig>(dbData.baseData.nPlayerTblDataID);
-            Log.Debug("Fighter OnLoad , PlayerUID:{0}, nPlayerTblDataID:{1}", PlayerUID, dbData.baseData.nPlayerTblDataID);
+            Global.Log.Debug("Fighter OnLoad , PlayerUID:{0}, nPlayerTblDataID:{1}", PlayerUID, dbData.baseData.nPlayerTblDataID);
             if (this.Config == null)
-                Log.Error("Fighter config is null :{0}", dbData.baseData.nPlayerTblDataID);
+                Global.Log.Error("Fighter config is null :{0}", dbData.baseData.nPlayerTblDataID);
             InitGameObject();
 
             //毒雾
@@ -204,7 +202,7 @@ namespace Cool
             fighterPostureState = dbData.postureState;
             Config = config.TableConfigs.getConfById<config.player.PlayerConfig>(dbData.nPlayerTblDataID);
             if (this.Config == null)
-                Log.Error("Fighter config is null :{0}", dbData.nPlayerTblDataID);
+                Global.Log.Error("Fighter config is null :{0}", dbData.nPlayerTblDataID);
             InitGameObject();
 
 
@@ -295,7 +293,7 @@ namespace Cool
         }
         T AddMonoComponent<T>() where T : Component
         {
-            Log.Assert(ViewComp != null && ViewComp.gameObject != null, "AddMonoComponent failed, ViewComp == null || go == null");
+            Global.Log.Assert(ViewComp != null && ViewComp.gameObject != null, "AddMonoComponent failed, ViewComp == null || go == null");
             return ViewComp.gameObject.AddComponent<T>();
         }
 
@@ -305,7 +303,7 @@ namespace Cool
             if (SkillComp == null || skill == null)
                 return null;
             var fightScene = this.Scene as FightScene;
-            Log.Assert(fightScene != null, "Fighter GetTargetInSkillRange() failed , fightScene == null");
+            Global.Log.Assert(fightScene != null, "Fighter GetTargetInSkillRange() failed , fightScene == null");
             List<Fighter> attackLst = new List<Fighter>();
             var r = WalkComp.ServerPosition;
             fightScene.GetCollectBySphere(r,
@@ -376,7 +374,7 @@ namespace Cool
             }
             catch (System.Exception e)
             {
-                Log.Exception(e);
+                Global.Log.Exception(e);
                 return 0.6f;
             }
         }
@@ -436,7 +434,7 @@ namespace Cool
                     }
                     catch (System.Exception e)
                     {
-                        Log.Exception(e);
+                        Global.Log.Exception(e);
                         return null;
                     }
                 }
@@ -489,7 +487,7 @@ namespace Cool
                 }
                 catch (System.Exception e)
                 {
-                    Log.Exception(e);
+                    Global.Log.Exception(e);
                     return null;
                 }
             }

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
-using Define;
+using static Define;
 using Cool.Share.Protocol;
 using System.Collections.Generic;
 using Cool.CoolMath;
-using config.playerai;
-using config.equipt;
 
 namespace Cool
 {

@@ -1,4 +1,4 @@
-using Define;
+using static Define;
 using DG.Tweening;
 using UnityEngine;
 using config;

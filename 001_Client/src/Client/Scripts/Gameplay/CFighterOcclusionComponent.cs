@@ -1,5 +1,4 @@
 using Cool.Share;
-using Cool.Tensor;
 
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 namespace Cool
 {
-    using Schema;
     using PropertyType = config.property.PropertyType;
     using PropertyValueType = config.property.PropertyValueType;
     using config;

@@ -1,14 +1,13 @@
 using System;
 using Cool.Share.Define;
 using Cool.Share.Protocol;
-using Cool.Util;
-using Define;
+using static Define;
 
 namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_ChangeSkill
     {
-        [Cool.Util.ProtocolHandler(ProtoID.F2C_ChangeSkill)]
+        [ProtocolHandler(ProtoID.F2C_ChangeSkill)]
         static void Handler_ChangeSkill(INetSession session, object _msg)
         {
             F2C_ChangeSkill msg = (F2C_ChangeSkill)_msg;

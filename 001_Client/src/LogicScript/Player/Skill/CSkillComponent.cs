@@ -1,5 +1,5 @@
 using Cool.Share.Protocol;
-using Define;
+using static Define;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Cool;
-using Cool.Beheavior;
 using config.tip;
 using UnityEngine;
 

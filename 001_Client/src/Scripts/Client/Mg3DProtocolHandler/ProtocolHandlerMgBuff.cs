@@ -6,7 +6,7 @@ namespace Cool.PlayerProtocolHandlers
     public static class ProtocolProcess_Buff
     {
         [ProtocolHandler(ProtoID.F2C_ChangeBuff)]
-        static void Handle_Changebuff(net.INetSession session, object _msg)
+        static void Handle_Changebuff(INetSession session, object _msg)
         {
             var msg = (Cool.Share.Protocol.F2C_Changebuff)_msg;
             Fighter player = (Helper.CurrScene.GetGameObj(msg.playerid)) as Fighter;
@@ -31,7 +31,7 @@ namespace Cool.PlayerProtocolHandlers
         }
 
         [ProtocolHandler(ProtoID.F2C_SyncReconnectChangeBuff)]
-        static void Handle_SyncReconnectChangeBuff(net.INetSession session, object _msg)
+        static void Handle_SyncReconnectChangeBuff(INetSession session, object _msg)
         {
             var msg = (Cool.Share.Protocol.F2C_SyncReconnectChangeBuff)_msg;
             if (msg == null)

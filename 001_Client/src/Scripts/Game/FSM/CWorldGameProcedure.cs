@@ -1,5 +1,4 @@
 using Cool.Share.Protocol;
-using GameData;
 
 namespace Cool
 {

@@ -1,6 +1,4 @@
 using System;
-using Cool.Util;
-using Cool.UIVM;
 using UnityEngine;
 using UnityEngine.UI;
 using Cool.Share.Define;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Cool.Share.Protocol;
-using cool;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using config;
 using config.item;
-using Cool.Client;
-using Common;
 
 namespace Cool
 {

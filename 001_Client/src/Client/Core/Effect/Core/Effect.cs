@@ -1,6 +1,5 @@
 using config.effect;
 using UnityEngine;
-using Global;
 
 namespace Cool
 {
@@ -75,7 +74,7 @@ namespace Cool
             mObject = PoolManager.Instance().GetResObj("Effect", resName, PoolManager.eRES_TYPE.RES_EFFECT) as GameObject;
             if (mObject == null)
             {
-                Log.Error("Effect Init failed :{0}", resName);
+                Global.Log.Error("Effect Init failed :{0}", resName);
                 return;
             }
 
@@ -91,7 +90,7 @@ namespace Cool
             mObject = PoolManager.Instance().GetResObj("Effect", resName, PoolManager.eRES_TYPE.RES_EFFECT) as GameObject;
             if (mObject == null)
             {
-                Log.Error("Effect Init failed :{0}", resName);
+                Global.Log.Error("Effect Init failed :{0}", resName);
                 return;
             }
 
@@ -108,7 +107,7 @@ namespace Cool
             mObject = PoolManager.Instance().GetResObj("Effect", resName, PoolManager.eRES_TYPE.RES_EFFECT) as GameObject;
             if (mObject == null)
             {
-                Log.Error("Effect Init failed :{0}", resName);
+                Global.Log.Error("Effect Init failed :{0}", resName);
                 return;
             }
 

@@ -2,7 +2,7 @@ using System;
 using config;
 using config.collision; 
 using Cool.Share.Protocol;
-using Define;
+using static Define;
 using DG.Tweening;
 using UnityEngine;
 

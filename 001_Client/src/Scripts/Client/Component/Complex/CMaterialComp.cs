@@ -1,5 +1,4 @@
 using Cool;
-using Cool.Beheavior;
 using System;
 using Cool.Share;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Cool;
-using Cool.Beheavior;
 using Cool.Share;
 using UnityEngine;
 using Cool.Unity;

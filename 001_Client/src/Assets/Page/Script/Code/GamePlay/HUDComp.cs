@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cool.Share;
 using Cool.Share.Protocol;
-using client.command;
 
 namespace Cool
 {

@@ -8,8 +8,6 @@ namespace Cool
     using config.item;
     using config.player;
     using config.skill;
-    using config.skill.shot;
-    using config.skill.throwable;
     using UnityEngine;
 
     public class CSourceInfo

@@ -1,5 +1,4 @@
 using config.common;
-using Cool.Update;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

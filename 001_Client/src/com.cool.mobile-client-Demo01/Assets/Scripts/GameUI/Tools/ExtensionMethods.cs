@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CoreNet.Client.Protocol;
 using Cool.Share;
 using Cool.Share.Protocol;
 namespace Cool

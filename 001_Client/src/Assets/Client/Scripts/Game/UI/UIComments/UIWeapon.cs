@@ -6,7 +6,6 @@ using Cool.Share;
 using config.item;
 using config.actor;
 using config.skill;
-using Helper;
 
 namespace Cool
 {

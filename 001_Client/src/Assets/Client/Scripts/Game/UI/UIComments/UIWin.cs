@@ -1,7 +1,6 @@
 using UnityEngine;
 using Cool.Share;
 using Cool.Share.Protocol;
-using Cool.Client;
 using Cool;
 
 namespace Cool

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine;
 using Cool;
-using Config;
 using Cool.Share;
 using Cool.Share.Protocol;
 

@@ -1,0 +1,174 @@
+// Stand-in for Unity's UnityEngine.Resources and TextAsset. Resources.Load(path) reads <data>/Resources/<path>.*:
+// a .prefab is a plain text tree (one GameObject a line, two spaces of indent a level, "Name : Component, Component",
+// '#' starts a comment); any other file is a TextAsset; art with no file is a blank placeholder named after the path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] m_Bytes;
+
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes, string name) { m_Bytes = bytes; this.name = name; }
+
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
+        public override string ToString() { return text; }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        internal Object m_Asset;
+        public Object asset { get { return m_Asset; } }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = systemTypeInstance.Name + ":" + path;
+            Object obj;
+            if (s_Loaded.TryGetValue(key, out obj) && obj != null)
+                return obj;
+            obj = LoadFile(path, systemTypeInstance);
+            if (obj != null)
+                s_Loaded[key] = obj;
+            return obj;
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { m_Asset = Load(path, type) }; }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        static Object LoadFile(string path, Type type)
+        {
+            string full = Path.Combine(Application.dataPath, "Resources", path);
+            string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
+            string found = null;
+            if (Directory.Exists(dir))
+            {
+                foreach (string f in Directory.GetFiles(dir, file + ".*"))
+                {
+                    if (Path.GetFileNameWithoutExtension(f) == file && !f.EndsWith(".meta"))
+                    {
+                        found = f;
+                        break;
+                    }
+                }
+            }
+            if (found == null)
+                return Placeholder(type, file);
+            if (found.EndsWith(".prefab"))
+                return PrefabReader.Read(File.ReadAllText(found), file);
+            Object asset = new TextAsset(File.ReadAllBytes(found), file);
+            return type.IsInstanceOfType(asset) ? asset : Placeholder(type, file);
+        }
+
+        /// <summary>Art that no file stands for: a blank object of the asked type, named after the path.</summary>
+        internal static Object Placeholder(Type type, string name)
+        {
+            if (!IsArt(type))
+                return null;
+            Object art = (Object)Activator.CreateInstance(type, true);
+            art.name = name;
+            return art;
+        }
+
+        static bool IsArt(Type type)
+        {
+            return type == typeof(Sprite) || typeof(Texture).IsAssignableFrom(type) || type == typeof(Material) || type == typeof(Shader)
+                || type == typeof(AudioClip) || type == typeof(Mesh) || type == typeof(Font) || type.Name == "AudioMixerGroup";
+        }
+    }
+
+    /// <summary>Reads the plain prefab format into a GameObject tree that is not in the world (an asset).</summary>
+    public static class PrefabReader
+    {
+        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+        public static GameObject Read(string text, string name)
+        {
+            GameObject root = null;
+            List<GameObject> stack = new List<GameObject>();
+            foreach (string raw in text.Replace("\r", "").Split('\n'))
+            {
+                string line = raw;
+                int hash = line.IndexOf('#');
+                if (hash >= 0)
+                    line = line.Substring(0, hash);
+                if (line.Trim().Length == 0)
+                    continue;
+                int depth = (line.Length - line.TrimStart(' ').Length) / 2;
+                string[] parts = line.Trim().Split(new[] { ':' }, 2);
+                GameObject go = new GameObject(parts[0].Trim(), typeof(Transform));
+                if (parts.Length > 1)
+                {
+                    foreach (string comp in parts[1].Split(','))
+                    {
+                        string typeName = comp.Trim();
+                        if (typeName.Length == 0)
+                            continue;
+                        Type t = FindComponentType(typeName);
+                        if (t == null)
+                            throw new Exception("prefab " + name + ": unknown component " + typeName);
+                        go.AddComponentSilently(t);
+                    }
+                }
+                if (depth == 0)
+                {
+                    root = go;
+                    stack.Clear();
+                }
+                else
+                {
+                    go.transform.SetParent(stack[depth - 1].transform, false);
+                }
+                if (stack.Count > depth)
+                    stack.RemoveRange(depth, stack.Count - depth);
+                stack.Add(go);
+            }
+            return root;
+        }
+
+        static Type FindComponentType(string simpleName)
+        {
+            Type found;
+            lock (s_Types)
+            {
+                if (s_Types.TryGetValue(simpleName, out found))
+                    return found;
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try { types = asm.GetTypes(); }
+                    catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (Type t in types)
+                    {
+                        if (t != null && t.Name == simpleName && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+                        {
+                            found = t;
+                            break;
+                        }
+                    }
+                    if (found != null)
+                        break;
+                }
+                s_Types[simpleName] = found;
+            }
+            return found;
+        }
+    }
+}

@@ -157,7 +157,6 @@ namespace UnityEngine
         public ContextMenu(string itemName) { }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -82,6 +82,10 @@ namespace UnityEngine
         public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+
+        /// <summary>Image files are not decoded: the texture keeps its size, and a non-empty file counts as read.</summary>
+        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
     }
 
     public class RenderTexture : Texture
@@ -125,7 +129,8 @@ namespace UnityEngine
         }
         public void SetVertices(List<Vector3> inVertices) { vertices = inVertices.ToArray(); }
         public void SetTriangles(List<int> inTriangles, int submesh) { triangles = inTriangles.ToArray(); }
-        public void SetUVs(int channel, List<Vector2> uvs) { uv = uvs.ToArray(); }
+        public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); }
+        public void SetUVs(int channel, List<Vector3> uvs) { }
         public void SetColors(List<Color> inColors) { colors = inColors.ToArray(); }
     }
 
@@ -145,6 +150,8 @@ namespace UnityEngine
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; }
+        public int lightmapIndex { get; set; } = -1;
+        public Vector4 lightmapScaleOffset { get; set; }
         public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
         public Material[] materials { get { return m_Materials; } set { sharedMaterials = value; } }
         public Material sharedMaterial
@@ -263,15 +270,41 @@ namespace UnityEngine
     }
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
+    public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+    public class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+        public Object objectReferenceParameter { get; set; }
+        public string stringParameter { get; set; }
+        public float floatParameter { get; set; }
+        public int intParameter { get; set; }
+    }
 
     public class AnimationClip : Object
     {
+        readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
+        public AnimationEvent[] events
+        {
+            get { return m_Events.ToArray(); }
+            set { m_Events.Clear(); m_Events.AddRange(value); }
+        }
+        public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
     }
 
     public class AnimationState
     {
+        public bool enabled { get; set; }
+        public int layer { get; set; }
+        public AnimationBlendMode blendMode { get; set; }
+        public void AddMixingTransform(Transform mix) { }
+        public void AddMixingTransform(Transform mix, bool recursive) { }
         public string name { get; set; }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
@@ -286,6 +319,7 @@ namespace UnityEngine
         string m_Playing;
 
         public AnimationClip clip { get; set; }
+        public AnimationCullingType cullingType { get; set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public bool isPlaying { get { return m_Playing != null; } }
@@ -303,11 +337,17 @@ namespace UnityEngine
 
         public bool Play() { m_Playing = clip != null ? clip.name : ""; return true; }
         public bool Play(string animation) { m_Playing = animation; return true; }
-        public AnimationState CrossFade(string animation, float fadeLength = 0.3f) { m_Playing = animation; return this[animation]; }
+        public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { m_Playing = animation; }
         public void Stop() { m_Playing = null; }
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
         public bool IsPlaying(string name) { return m_Playing == name; }
-        public AnimationClip GetClip(string name) { return null; }
+        public AnimationClip GetClip(string name)
+        {
+            AnimationState s = this[name];
+            if (s.clip == null)
+                s.clip = new AnimationClip { name = name };
+            return s.clip;
+        }
         public void AddClip(AnimationClip clip, string newName) { this[newName].clip = clip; }
         public int GetClipCount() { return m_States.Count; }
     }
@@ -340,8 +380,17 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        public struct MainModule
+        {
+            readonly ParticleSystem m_System;
+            internal MainModule(ParticleSystem system) { m_System = system; }
+            public bool loop { get { return m_System.loop; } set { m_System.loop = value; } }
+            public float duration { get { return m_System.duration; } }
+        }
+
         bool m_Playing;
 
+        public MainModule main { get { return new MainModule(this); } }
         public bool isPlaying { get { return m_Playing; } }
         public bool isStopped { get { return !m_Playing; } }
         public float duration { get; set; } = 1f;
@@ -361,10 +410,13 @@ namespace UnityEngine
         public float length { get; set; } = 1f;
     }
 
+    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+
     public class AudioSource : Behaviour
     {
         bool m_Playing;
 
+        public AudioRolloffMode rolloffMode { get; set; }
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
@@ -442,6 +494,23 @@ namespace UnityEngine.Audio
 {
     public class AudioMixerGroup : Object
     {
+        public AudioMixer audioMixer { get; set; } = new AudioMixer();
+    }
+
+    public class AudioMixer : Object
+    {
+        public AudioMixerSnapshot current { get; private set; }
+
+        public AudioMixerSnapshot FindSnapshot(string name) { return new AudioMixerSnapshot { name = name, m_Mixer = this }; }
+
+        internal void Transition(AudioMixerSnapshot snapshot) { current = snapshot; }
+    }
+
+    public class AudioMixerSnapshot : Object
+    {
+        internal AudioMixer m_Mixer;
+
+        public void TransitionTo(float timeToReach) { m_Mixer.Transition(this); }
     }
 }
 

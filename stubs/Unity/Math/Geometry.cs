@@ -20,10 +20,10 @@ namespace UnityEngine
         public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
         public Vector2 min { get { return new Vector2(xMin, yMin); } }
         public Vector2 max { get { return new Vector2(xMax, yMax); } }
-        public float xMin { get { return Mathf.Min(x, x + width); } }
-        public float xMax { get { return Mathf.Max(x, x + width); } }
-        public float yMin { get { return Mathf.Min(y, y + height); } }
-        public float yMax { get { return Mathf.Max(y, y + height); } }
+        public float xMin { get { return Mathf.Min(x, x + width); } set { float oldxmax = xMax; x = value; width = oldxmax - x; } }
+        public float xMax { get { return Mathf.Max(x, x + width); } set { width = value - x; } }
+        public float yMin { get { return Mathf.Min(y, y + height); } set { float oldymax = yMax; y = value; height = oldymax - y; } }
+        public float yMax { get { return Mathf.Max(y, y + height); } set { height = value - y; } }
 
         public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
         public bool Contains(Vector3 point) { return Contains((Vector2)point); }

@@ -11,6 +11,19 @@ namespace UnityEngine
     public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 }
 
+namespace UnityEngine
+{
+    public static class RectTransformUtility
+    {
+        /// <summary>Screen-space overlay: a screen point is a world point.</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(screenPoint);
+            return true;
+        }
+    }
+}
+
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
@@ -333,6 +346,12 @@ namespace UnityEngine.UI
         }
     }
 
+    public class Scrollbar : Selectable
+    {
+        public float value { get; set; }
+        public float size { get; set; }
+    }
+
     public class ScrollRect : UIBehaviour
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -345,6 +364,22 @@ namespace UnityEngine.UI
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public RectTransform viewport { get; set; }
+        Scrollbar m_VerticalScrollbar;
+
+        /// <summary>A prefab can't name it either: the child "Scrollbar Vertical".</summary>
+        public Scrollbar verticalScrollbar
+        {
+            get
+            {
+                if (m_VerticalScrollbar == null)
+                {
+                    Transform t = transform.Find("Scrollbar Vertical");
+                    m_VerticalScrollbar = t != null ? t.GetComponent<Scrollbar>() : null;
+                }
+                return m_VerticalScrollbar;
+            }
+            set { m_VerticalScrollbar = value; }
+        }
 
         /// <summary>The scrolled content: a prefab can't name it, so it is the child "Viewport/Content" or "Content".</summary>
         public RectTransform content

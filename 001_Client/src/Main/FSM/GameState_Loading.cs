@@ -6,7 +6,7 @@ namespace Cool
     public class GameState_Loading : StateBase
     {
         GameTimer m_GameTimer = new GameTimer(1);
-        public GameState_Loading() : base(GameState.LOADING) { }
+        public GameState_Loading() : base(GameStateID.LOADING) { }
 
         public override void Enter()
         {

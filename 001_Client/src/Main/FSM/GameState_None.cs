@@ -4,7 +4,7 @@ namespace Cool
 {
     public class GameState_None : StateBase
     {
-        public GameState_None() : base(GameState.NULL) { }
+        public GameState_None() : base(GameStateID.NULL) { }
         
         public override void Enter()
         {

@@ -16,6 +16,8 @@ namespace Cool.CoolMath
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
 
+        public Vector3 Vector3XZ { get { return new Vector3(x, 0, y); } }
+
         public static Vector2 operator +(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x + b.x, a.y + b.y);

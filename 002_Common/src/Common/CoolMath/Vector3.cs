@@ -38,9 +38,9 @@ namespace Cool.CoolMath
             }
         }
 
-        public static float Distance(Vector3 a, Vector3 b)
+        public float Distance(Vector3 other)
         {
-            return (a - b).magnitude;
+            return (this - other).magnitude;
         }
 
         /// <summary>

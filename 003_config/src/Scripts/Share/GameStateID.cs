@@ -17,5 +17,15 @@ namespace Cool
         public const int FightCountdown = 11;
         public const int FightRunning = 12;
         public const int FightEnd = 13;
+
+        public const int NULL = None;
+        public const int LOGIN = Login;
+        public const int LOBBY = Lobby;
+        public const int FIGHT = Fight;
+        public const int LOADING = Loading;
+        public const int FIGHT_READY = FightReady;
+        public const int FIGHT_COUNTDOWN = FightCountdown;
+        public const int FIGHT_RUNNING = FightRunning;
+        public const int FIGHT_END = FightEnd;
     }
 }

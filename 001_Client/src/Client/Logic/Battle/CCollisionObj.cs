@@ -188,7 +188,7 @@ namespace Cool
                 if (hitPar != null)
                 {
                     Vector3 pos     = Target != null ? Target.ViewComp.Position + collisionInfo.hitPosOffsetWithTarget.ToUVector3() : collisionInfo.hitPos.ToUVector3();
-                    Helper.EffectComp.CreateEffect(hitPar.effectName, pos, direction, Target);
+                    Helper.EffectComp.CreateEffect(hitPar.effectName, pos, direction, Target, true);
                 }
             }
 

@@ -25,7 +25,7 @@ namespace Cool
                 Global.Log.Debug("self dead, game state {0}", this.GetWorld<ClientWorld>().GameProcedure.gameFSM.CurrState, this.GetWorld<ClientWorld>().GameProcedure.gameFSM.CurrState.SubFSM.CurrState);
 
                 var dataProfiler = Helper.LocalFighter.GetComp<ClientDataProfiler>();
-                IntervalEvent intervalEvent = new IntervalEvent(GlobalGameData.Inst.DelayShowFightResultSecond,Cool.Tensor.EventBase.LoopType.PLAY_ONCE);
+                IntervalEvent intervalEvent = new IntervalEvent(GlobalGameData.Inst.DelayShowFightResultSecond,EventBase.LoopType.PLAY_ONCE);
                 intervalEvent.ExecuteEvent = () =>{
                     Main.Inst.BattleUI.GetUI<UILose>().Show(Main.Inst.Player.Name,dataProfiler.kill,dataProfiler.ranking,Main.Inst.ClientWorld.GameProcedure.GameData.nFightNum);
                 };

@@ -6,7 +6,7 @@ namespace Cool
     {
         F2C_GameData m_GameData;
 
-        int m_nServerGameState = GameState.FIGHT_READY;
+        int m_nServerGameState = GameStateID.FIGHT_READY;
 
         public int nServerGameState
         {
@@ -64,7 +64,7 @@ namespace Cool
 
         public void OnFightSceneShutdown()
         {
-            m_nServerGameState = GameState.FIGHT_READY;
+            m_nServerGameState = GameStateID.FIGHT_READY;
             m_GameData = null;
             CountdownTargetUnixTime = 0;
         }

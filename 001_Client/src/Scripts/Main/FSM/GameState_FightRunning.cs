@@ -4,7 +4,7 @@ namespace Cool
 {
     public class GameState_FightRunning : StateBase
     {
-        public GameState_FightRunning():base(GameState.FIGHT_RUNNING){ }
+        public GameState_FightRunning():base(GameStateID.FIGHT_RUNNING){ }
 
         public override void Enter()
         {

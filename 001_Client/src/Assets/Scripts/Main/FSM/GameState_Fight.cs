@@ -4,7 +4,7 @@ namespace Cool
 {
     public class GameState_Fight : NeedLoadingStateBase
     {
-       public GameState_Fight() : base(GameState.FIGHT) { }
+       public GameState_Fight() : base(GameStateID.FIGHT) { }
 
        public override void Enter()
        {
@@ -50,7 +50,7 @@ namespace Cool
             
 
 
-            if(subState == GameState.FIGHT_COUNTDOWN || subState == GameState.FIGHT_RUNNING)
+            if(subState == GameStateID.FIGHT_COUNTDOWN || subState == GameStateID.FIGHT_RUNNING)
             {
                 OnBreath_FightStartRun(nElapseMS);
             }

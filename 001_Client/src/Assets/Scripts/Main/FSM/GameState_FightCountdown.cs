@@ -5,7 +5,7 @@ namespace Cool
 {
     public class GameState_FightCountdown : StateBase
     {
-        public GameState_FightCountdown() : base(GameState.FIGHT_COUNTDOWN) { }
+        public GameState_FightCountdown() : base(GameStateID.FIGHT_COUNTDOWN) { }
 
         public override void Enter()
         {

@@ -4,7 +4,7 @@ namespace Cool
 {
     public class GameState_FightEnd : StateBase
     {
-        public GameState_FightEnd() : base(GameState.FIGHT_END) { }
+        public GameState_FightEnd() : base(GameStateID.FIGHT_END) { }
 
         public override void Enter()
         {

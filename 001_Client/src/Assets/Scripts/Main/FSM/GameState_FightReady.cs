@@ -9,7 +9,7 @@ namespace Cool
 
         GameTimer m_Timer = new GameTimer(1);
 
-        public GameState_FightReady() : base(GameState.FIGHT_READY) { }
+        public GameState_FightReady() : base(GameStateID.FIGHT_READY) { }
 
         public override void Enter()
         {
@@ -35,7 +35,7 @@ namespace Cool
                 m_bChangedScene = true;
                 try
                 {
-                    Main.Inst.ClientWorld.SceneMgr.ChangeScene(Cool.config.Decoder.getIntUid("SCE00002"));
+                    Main.Inst.ClientWorld.SceneMgr.ChangeScene(config.Decoder.getIntUid("SCE00002"));
                 }
                 catch(Exception ex)
                 {
@@ -46,7 +46,7 @@ namespace Cool
 
             if(Main.Inst.ClientWorld.GameProcedure.nServerGameState != nStateID)
             {
-                if(Main.Inst.ClientWorld.GameProcedure.nServerGameState == GameState.FIGHT_END)
+                if(Main.Inst.ClientWorld.GameProcedure.nServerGameState == GameStateID.FIGHT_END)
                 {
                     Main.Inst.BattleUI.HideAll();
                     Main.Inst.BattleUI.GetUI<UIFightEnd>().Show();

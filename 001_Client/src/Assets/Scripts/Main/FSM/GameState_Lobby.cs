@@ -2,7 +2,7 @@ namespace Cool
 {
     public class GameState_Lobby : NeedLoadingStateBase
     {
-        public GameState_Lobby() : base(GameState.LOBBY) { }
+        public GameState_Lobby() : base(GameStateID.LOBBY) { }
 
         public override void Enter()
         {

@@ -2,7 +2,7 @@ namespace Cool
 {
     public class GameState_Login : NeedLoadingStateBase
     {
-        public GameState_Login() : base(GameState.LOGIN) { }
+        public GameState_Login() : base(GameStateID.LOGIN) { }
 
         public override void Enter()
         {

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cool.Share.Define;
+using Cool.Unity;
 using config;
 
 namespace Cool

@@ -12,7 +12,7 @@ namespace Cool
     {
         public Item item;
         public GameObject gameObject { get; set; }
-        RandomTimer m_Timer = new RandomTimer(400, 600);
+        RandomTimer m_Timer = new RandomTimer(400, 600, true);
         int m_mask = LayerMask.GetMask(new string[1] { "BlockEnv" });
         private CMaterialComp mMatComp;
 

@@ -3,6 +3,7 @@ using config;
 using UnityEngine;
 using Cool;
 using Cool.CoolMath;
+using Vector2 = UnityEngine.Vector2;
 using Cool.Share.Define;
 using UnityEngine.SceneManagement;
 using Cool.PlayerProtocolHandlers;

@@ -52,7 +52,7 @@ namespace Cool
             }
             bool tlast = m_bInView;
 
-            m_bInView = Util.IsInView(Helper.MainCamera, LogicGO.Position.ToUVector3());
+            m_bInView = Cool.Unity.Util.IsInView(Helper.MainCamera, LogicGO.Position.ToUVector3());
 
             if (m_bInView)
             {

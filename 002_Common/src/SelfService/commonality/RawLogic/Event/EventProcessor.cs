@@ -10,7 +10,9 @@ namespace Cool
         public enum LoopType : int
         {
             ONCE,
-            LOOP
+            LOOP,
+            None = ONCE,
+            PLAY_ONCE = ONCE,
         }
 
         protected DateTime m_IntendTime;

@@ -233,7 +233,7 @@ namespace Cool
                     CSkill activeSkill = fighter.SkillComp.activeSkill;
                     SkillConfig activeConfig = fighter.SkillComp.activeSkill.Config;
                     CSkill.FailCode burstFailCode = CSkill.FailCode.NONE;
-                    bool canFire = activeSkill != null && activeSkill.CanFireSkill(out burstFailCode);
+                    bool canFire = activeSkill != null && activeSkill.CanFireSkill(ref burstFailCode);
                     if (activeConfig != null)
                     {
                         if (lastBurstFireTime < 0 || Time.time - lastBurstFireTime > GlobalGameData.Inst.BurstShootTimeStep)
@@ -492,7 +492,7 @@ namespace Cool
                     }
                 }
             }
-            if (skill.CanFireSkill(out failCode))
+            if (skill.CanFireSkill(ref failCode))
             {
                 fighter.WalkComp.SyncLocalFaceForward();
                 float angle_range = fighter.shootAngleRange * 0.5f;
@@ -638,7 +638,7 @@ namespace Cool
             }
             float remainCDTime = 0f;
             CSkill.FailCode code = CSkill.FailCode.NONE;
-            if (!talentSkill.CanFireSkill(out code))
+            if (!talentSkill.CanFireSkill(ref code))
             {
                 remainCDTime = talentSkill.RemainCDTime;
             }

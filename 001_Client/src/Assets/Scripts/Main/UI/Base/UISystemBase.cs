@@ -18,7 +18,8 @@ namespace Cool
             Loading,
             Mask,
 
-            End
+            End,
+            PNL = Back
         }
         public enum PanelLoadState
         {

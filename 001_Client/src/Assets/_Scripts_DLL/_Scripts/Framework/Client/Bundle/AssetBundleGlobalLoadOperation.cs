@@ -28,7 +28,7 @@ namespace Cool
             ResourceManager.Instance.EndLoadAsync();
 
             mTotalCount = ResourceLoadHelper.Instance.TotalCount;
-            LoadingSystem.AddLoadingProgress("global", mTotalCount, Progress);
+            Helper.LoadingSystem.AddLoadingProgress("global", mTotalCount, Progress);
         }
         int mCurrentCount;
         int mTotalCount;

@@ -11,6 +11,8 @@ public static class Define
         LowWall = 0,
 
         Player = 1,
+
+        BLOCK = LowWall,
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace Cool.PlayerProtocolHandlers
         /// <summary>
         /// 收到服务器发来的单位初始化信息
         /// </summary>
-        [ProtocolHandlerAttribute(Share.Define.ProtoID.FIGHT_S2C_INIT_FIGHTER_DATA)]
+        [ProtocolHandlerAttribute(Share.Define.ProtoID.F2C_InitFighterData)]
         static void Handler_PlayerInitData(INetSession session, Object _msg)
         {
             F2C_InitFighterData msg = (F2C_InitFighterData)_msg;
@@ -45,7 +45,7 @@ namespace Cool.PlayerProtocolHandlers
         /// <summary>
         /// 普通单位出现
         /// </summary>
-        [ProtocolHandlerAttribute(Share.Define.ProtoID.FIGHT_S2C_FIGHTER_APPEAR)]
+        [ProtocolHandlerAttribute(Share.Define.ProtoID.F2C_FighterAppear)]
         static void Handler_FighterAppear(INetSession session, Object _msg)
         {
             F2C_FighterAppear msg = (F2C_FighterAppear)_msg;

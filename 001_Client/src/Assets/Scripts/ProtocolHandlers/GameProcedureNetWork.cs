@@ -5,14 +5,14 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class CGameProcedureNetWork
     {
-        [ProtocolHandler(ProtoID.GameState)]
+        [ProtocolHandler(ProtoID.F2C_GameState)]
         static void Handler_GameState(INetSession session, object _msg)
         {
             var msg = (F2C_GameState)_msg;
             Main.Inst.ClientWorld.GameProcedure.nServerGameState = msg.nGameState;
         }
 
-        [ProtocolHandler(ProtoID.Winner)]
+        [ProtocolHandler(ProtoID.F2C_Winner)]
         static void Handler_Winner(INetSession session, object _msg)
         {
             var msg = (F2C_Winner)_msg;
@@ -31,7 +31,7 @@ namespace Cool.PlayerProtocolHandlers
             
         }
 
-        [ProtocolHandler(ProtoID.GameData)]
+        [ProtocolHandler(ProtoID.F2C_GameData)]
         static void Handler_GameData(INetSession session, object _msg)
         {
             var msg = (F2C_GameData)_msg;
@@ -41,7 +41,7 @@ namespace Cool.PlayerProtocolHandlers
             Main.Inst.BattleUI.GetUI<UIDataTips>().OnDataChanged();
         }
 
-        [ProtocolHandler(ProtoID.FightCountdownInfo)]
+        [ProtocolHandler(ProtoID.F2C_FightCountdownInfo)]
         static void Handler_FightCountdownInfo(INetSession session, object _msg)
         {
             var msg = (F2C_FightCountdownInfo)_msg;

@@ -9,7 +9,7 @@ namespace Cool.PlayerProtocolHandlers
     /// </summary>
     public static class ProtocolProcess_Property
     {
-        [ProtocolHandlerAttribute(Share.Define.ProtoID.FIGHT_S2C_UPDATE_PROPERTY)]
+        [ProtocolHandlerAttribute(Share.Define.ProtoID.F2C_UpdateProperty)]
         static void Handler_UpdateProperty(INetSession session, Object _msg)
         {
             F2C_UpdateProperty msg = (F2C_UpdateProperty)_msg;
@@ -26,7 +26,7 @@ namespace Cool.PlayerProtocolHandlers
             fighter.GfxPropertyComp.SetProperty(propertyType, config.property.PropertyValueType.CurValueBase, msg.curValue, msg.psInfo);
         }
 
-        [ProtocolHandlerAttribute(Share.Define.ProtoID.FIGHT_S2C_SYNC_RECONNECT_UPDATE_PROPERTY)]
+        [ProtocolHandlerAttribute(Share.Define.ProtoID.F2C_SyncReconnectUpdateProperty)]
         static void Handler_SyncReconnectUpdateProperty(INetSession session, Object _msg)
         {
             F2C_SyncReconnectUpdateProperty msg = (F2C_SyncReconnectUpdateProperty)_msg;

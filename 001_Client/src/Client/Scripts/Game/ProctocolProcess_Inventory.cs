@@ -6,7 +6,7 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_Inventory
     {
-        [ProtocolHandler(ProtoID.Proto_F2C_RefreshInventoryItem)]
+        [ProtocolHandler(ProtoID.F2C_RefreshInventoryItem)]
         static void Handler_RefreshInventoryItem(INetSession session, object _msg)
         {
             F2C_RefreshInventoryItem msg = _msg as F2C_RefreshInventoryItem;

@@ -5,7 +5,7 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_EquiptItem
     {
-        [ProtocolHandler(ProtoID.Proto_F2C_EquiptItem)]
+        [ProtocolHandler(ProtoID.F2C_EquiptItem)]
         static void Handler_EquiptItem(INetSession session, object _msg)
         {
             F2C_EquiptItem msg = _msg as F2C_EquiptItem;
@@ -52,7 +52,7 @@ namespace Cool.PlayerProtocolHandlers
             uiEquipt.RefreshItem(msg.equiptSlot);
         }
 
-        [ProtocolHandler(ProtoID.Proto_F2C_EquiptEmbedItem)]
+        [ProtocolHandler(ProtoID.F2C_EquiptEmbedItem)]
         static void Handler_EquiptEmbedItem(INetSession session, object _msg)
         {
             F2C_EquiptEmbedItem msg = _msg as F2C_EquiptEmbedItem;
@@ -89,7 +89,7 @@ namespace Cool.PlayerProtocolHandlers
             uiEquipt.RefreshEmbedItem(msg.equiptSlot, msg.embedSlot);
         }
 
-        [ProtocolHandler(ProtoID.Proto_F2C_SwicthAttackType)]
+        [ProtocolHandler(ProtoID.F2C_SwicthAttackType)]
         static void Handler_SwitchAttackType(INetSession session, object _msg)
         {
             F2C_SwicthAttackType msg = _msg as F2C_SwicthAttackType;

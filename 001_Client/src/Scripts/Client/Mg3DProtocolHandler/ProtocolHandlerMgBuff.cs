@@ -5,7 +5,7 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_Buff
     {
-        [ProtocolHandler(ProtoID.F2C_ChangeBuff)]
+        [ProtocolHandler(ProtoID.F2C_Changebuff)]
         static void Handle_Changebuff(INetSession session, object _msg)
         {
             var msg = (Cool.Share.Protocol.F2C_Changebuff)_msg;

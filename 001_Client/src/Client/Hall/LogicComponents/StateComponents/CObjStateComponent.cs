@@ -161,7 +161,7 @@ namespace Cool.PlayerProtocolHandlers
         /// <summary>
         /// 推送角色状态改变消息
         /// </summary>
-        [ProtocolHandler(ProtoID.F2C_CHANGE_STATE)]
+        [ProtocolHandler(ProtoID.F2C_ChangeState)]
         static void Handle_ChangeState(INetSession session, object _msg)
         {
             var msg = (F2C_ChangeState)_msg;

@@ -5,7 +5,7 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_CollisionInfo
     {
-        [ProtocolHandlerAttribute(ProtoID.SS_CollisionInfo)]
+        [ProtocolHandlerAttribute(ProtoID.CollisionInfo)]
         static private void Handler_CollisionInfo(INetSession session, System.Object _msg)
         {
             var msg = (CollisionInfo)_msg;

@@ -7,13 +7,13 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class SceneNetWork
     {
-        [ProtocolHandler(ProtoID.F2C_SCENE_CHANGE)]
+        [ProtocolHandler(ProtoID.F2C_ChangeScene)]
         static void Handler_ChangeScene(INetSession session, object _msg)
         {
             F2C_ChangeScene msg = (F2C_ChangeScene)_msg;
         }
 
-        [ProtocolHandler(ProtoID.F2C_SCENE_DISAPPEAR)]
+        [ProtocolHandler(ProtoID.F2C_Disappear)]
         static void Handler_Disappear(INetSession session, object _msg)
         {
             F2C_Disappear msg = (F2C_Disappear)_msg;

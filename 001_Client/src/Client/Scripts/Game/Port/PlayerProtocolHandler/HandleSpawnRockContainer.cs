@@ -5,7 +5,7 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class HandleSpawnItemContainer
     {
-        [ProtocolHandler((ProtoID)PScene.PS_SpawnRockContainer)]
+        [ProtocolHandler(ProtoID.F2C_SpawnItemContainer)]
         public static void DoSpawn(INetSession session, object obj)
         {
             F2C_SpawnItemContainer msg = obj as F2C_SpawnItemContainer;
@@ -19,7 +19,7 @@ namespace Cool.PlayerProtocolHandlers
             Main.Inst.ClientWorld.SceneMgr.CurrScene.Enter(newContainer);
         }
 
-        [ProtocolHandler((ProtoID)PScene.PS_SpawnRockContainerPackage)]
+        [ProtocolHandler(ProtoID.F2C_SpawnItemContainerPackage)]
         public static void DoSpawnPackage(INetSession session, object obj)
         {
             F2C_SpawnItemContainerPackage msg = obj as F2C_SpawnItemContainerPackage;
@@ -30,7 +30,7 @@ namespace Cool.PlayerProtocolHandlers
             Main.Inst.ClientWorld.SceneMgr.CurrScene.Enter(newContainer);
         }
 
-        [ProtocolHandler((ProtoID)PScene.PS_OpenRockContainer)]
+        [ProtocolHandler(ProtoID.F2C_OpenItemContainer)]
         public static void DoOpenContainer(INetSession session, object obj)
         {
             if (Main.Inst.Player == null || Main.Inst.Player.Fighter == null)

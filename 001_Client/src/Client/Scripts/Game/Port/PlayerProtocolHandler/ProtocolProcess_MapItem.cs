@@ -6,21 +6,21 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_MapItem
     {
-        [ProtocolHandler((ProtoID)PScene.PS_CreateMapItem)]
+        [ProtocolHandler(ProtoID.F2C_CreateMapItem)]
         private static void Handler_CreateMapItem(INetSession session, object _msg)
         {
             F2C_CreateMapItem msg = (F2C_CreateMapItem)_msg;
             Main.Inst.ClientWorld.MapItemMgr.Create(msg.uniqueId, msg.objId,msg.configId, msg.itemCount, msg.pos, msg.dir, msg.sceneId, msg.containerId);
         }
 
-        [ProtocolHandler((ProtoID)PScene.PS_RemoveMapItem)]
+        [ProtocolHandler(ProtoID.F2C_RemoveMapItem)]
         private static void Handler_RemoveMapItem(INetSession session, object _msg)
         {
             F2C_RemoveMapItem msg = (F2C_RemoveMapItem)_msg;
             Main.Inst.ClientWorld.MapItemMgr.Remove(msg.uniqueId);
         }
 
-        [ProtocolHandler((ProtoID)PScene.PS_RefreshMapItem)]
+        [ProtocolHandler(ProtoID.F2C_RefreshMapItem)]
         private static void Handler_RefreshMapItem(INetSession session, object _msg)
         {
             F2C_RefreshMapItem msg = (F2C_RefreshMapItem)_msg;

@@ -6,7 +6,7 @@ namespace Cool.PlayerProtocolHandlers
 {
     public static class ProtocolProcess_TopInfo
     {
-        [ProtocolHandlerAttribute(ProtoID.F2C_TipInfo)]
+        [ProtocolHandlerAttribute(ProtoID.F2C_TipContent)]
         static void Handler_TipInfo(INetSession session, object _msg)
         {
             F2C_TipContent msg = (F2C_TipContent)_msg;

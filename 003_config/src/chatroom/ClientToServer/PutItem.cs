@@ -13,6 +13,11 @@ namespace Cool.Share.Protocol
         [ProtoEnum(Name = @"Medical", Value = 2)]
         Medical = 2,
         [ProtoEnum(Name = @"Map", Value = 3)]
-        Map = 3
+        Map = 3,
+        // names the client uses
+        INVENTORY = Inventory,
+        Equipment = Equipt,
+        EQIIPMENT = Equipt,
+        Pit = Map,
     }
 }

@@ -27,5 +27,18 @@ namespace Cool.Share
         COM_PLAYER_OCC, // 玩家遮挡组件
         COM_OBJ_OCC,    // 物体遮挡组件
         COM_AOI_DBG,     // aoi debug
+        // names the client uses
+        LOGIC_MISC = COM_MOVE,
+        PROPERTY_COMP = COM_ATTR,
+        COMPONENT_TYPE_GEARS = COM_EQUIPT,
+        COMPONENT_TYPE_INVENTORY = COM_INVENTORY,
+        LIFE = COM_LIFE,
+        OPEN_CONTAINER = COM_OPEN_ITEM_CONTAINER,
+        DATA_PROFILER = COM_DATA_PROFILER,
+        VIEW = COM_GAME_OBJ_VIEW,
+        VISION = COM_PLAYER_VISION,
+        CMaterial = COM_MATERIAL,
+        OCCLUSION = COM_PLAYER_OCC,
+        CObjOcclusion = COM_OBJ_OCC,
     }
 }

@@ -14,6 +14,12 @@ namespace Cool.Share.Define
         OBJ_TYPE_ITEM_CONTAINER,    // 掉落物品容器
         OBJ_TYPE_COLLISION, // 物理碰撞
         OBJ_TYPE_NUM,
+        // names the client uses
+        FIGHTER = OBJ_TYPE_FIGHTER,
+        MAPITEM = OBJ_MAP_ITEM,
+        RockContainer = OBJ_TYPE_ITEM_CONTAINER,
+        CONTAINER = OBJ_TYPE_ITEM_CONTAINER,
+        OBJ_ITEM_BASE = OBJ_TYPE_ITEM_CONTAINER,
     }
 
     public enum LoginPlatform

@@ -16,6 +16,18 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "Generade", Value = 3)]
         Generade = 3,
+
+        // names the client uses
+        AtkType_Melee = Fist,
+        AttackType_NONE = Fist,
+        AtkType_Gun = PrimaryWeapon,
+        AttackType_PRIMARY = PrimaryWeapon,
+        AtkType_Melee1 = SideWeapon,
+        AttackType_MELEE = SideWeapon,
+        AtkType_Projectile = Generade,
+        AttackType_SSECONDARY = Generade,
+        GRENADE = Generade,
+        Indicator = Generade,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "DeadReason")]
@@ -29,6 +41,13 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "KillBySelf", Value = 2)]
         KillBySelf = 2,
+
+        // names the client uses
+        outBlue = KillWithPoison,
+        kill = KillByOtherFighter,
+
+        [global::ProtoBuf.ProtoEnum(Name = "bite", Value = 3)]
+        bite = 3,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "E_ChangeBuff")]
@@ -39,6 +58,10 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "E_Remove", Value = 1)]
         E_Remove = 1,
+
+        // names the client uses
+        CB_CREATE = E_Create,
+        CB_DESTROY = E_Remove,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "E_ChangeState")]
@@ -55,6 +78,12 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "E_Enable", Value = 3)]
         E_Enable = 3,
+
+        // names the client uses
+        E_CHANGE_STATE_ADD = E_Craete,
+        E_CHANGE_STATE_DEL = E_Remove,
+        E_CHANGE_STATE_DISABLE = E_Disable,
+        E_CHANGE_STATE_ENABLE = E_Enable,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "E_CollisionInfo")]
@@ -68,6 +97,12 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "E_Hit", Value = 2)]
         E_Hit = 2,
+
+        // names the client uses
+        CREATE = E_Add,
+        COMMON = E_Add,
+        REMOVE = E_Remove,
+        HIT = E_Hit,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "E_ProtoSourceType")]
@@ -90,6 +125,16 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "Collision", Value = 5)]
         Collision = 5,
+
+        // names the client uses
+        None = Null,
+        role = Entity,
+        ITEMEQUIPT = Item,
+        SKILL = Skill,
+        PST_FBUFF = Buff,
+        buff = Buff,
+        COLL = Collision,
+        MonsterSkillBall = Collision,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "Errno")]
@@ -130,6 +175,20 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "L_GAMESERVER_BUSY", Value = 109)]
         L_GAMESERVER_BUSY = 109,
+
+        // names the client uses
+        Success = OK,
+        L_OTHER_LOGIN = L_ALREADY_LOGIN,
+        L_MAX_PLAYER = L_BUSY,
+
+        [global::ProtoBuf.ProtoEnum(Name = "CURR_ROOM_CLOSE", Value = 110)]
+        CURR_ROOM_CLOSE = 110,
+
+        [global::ProtoBuf.ProtoEnum(Name = "HERO_TYPE_INVLIAD", Value = 111)]
+        HERO_TYPE_INVLIAD = 111,
+
+        [global::ProtoBuf.ProtoEnum(Name = "MATCH_ROOM_INVLIAD", Value = 112)]
+        MATCH_ROOM_INVLIAD = 112,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "MatchType")]
@@ -163,5 +222,16 @@ namespace Cool.Share.Protocol
 
         [global::ProtoBuf.ProtoEnum(Name = "Stand", Value = 1)]
         Stand = 1,
+
+        // names the client uses
+        STAND = Stand,
+        POSTURE_STAND = Stand,
+        STATE_ERECT = Stand,
+        CROUND = Crouch,
+        POSTURE_CRNCH = Crouch,
+        STATE_CROUCH = Crouch,
+
+        [global::ProtoBuf.ProtoEnum(Name = "PS_IN_ONWALL", Value = 2)]
+        PS_IN_ONWALL = 2,
     }
 }

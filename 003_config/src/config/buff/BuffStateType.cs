@@ -19,5 +19,9 @@ namespace config.buff
 		E_BUFF_ST_SCAN_ENEMY = 15,
 		E_BUFF_ST_FIGHT = 16,
 		E_BUFF_ST_NUM = 20,
+		// names the client uses
+		kBuffStateShowAttr = E_BUF_ST_NONE,
+		// client name with no state type here: new value
+		kBuffStateEnvironment = 21,
 	}
 }

@@ -18,5 +18,16 @@ namespace config.buff
 		E_BUF_SUBST_NO_MOVE = 12,
 		E_BUF_SUBST_STUN = 13,
 		E_BUF_SUBST_REPEL = 14,
+		// names the client uses
+		kBuffSubstateGrass = E_BUF_SUBST_IN_GRASS,
+		kBuffSubstateBush = E_BUF_SUBST_IN_BUSH,
+		kBuffSubstateHide = E_BUF_SUBST_SKILL_HIDE,
+		kBuffSubstateFOG = E_BUT_SUBST_IN_FOG,
+		kBuffSubstateOCC = E_BUT_SUBST_BE_OCCLUSION,
+		kBuffSubstateSmoke = E_BUT_SUBST_BE_IN_SMOKE,
+		kBuffSubstateMeat = E_BUF_SUBST_CHARGE,
+		// client names with no substate here: new values
+		kBuffSubstateRimate = 15,
+		kBuffSubstateBushRim = 16,
 	}
 }

@@ -7,5 +7,7 @@ namespace config.collision
 	{
 		NULL = 0,
 		SHOTGUN = 1,
+		// names the client uses
+		NORMAL = SHOTGUN,
 	}
 }

@@ -12,5 +12,8 @@ namespace config.common
 		TOUCHDIR = 4,
 		SPEEDDIR = 5,
 		FIXDIR = 6,
+		// names the client uses
+		Source = CASTERDIR,
+		Target = CASTERTOTARGETDIR,
 	}
 }

@@ -10,5 +10,8 @@ namespace config.function
         E_CASTER = 1,
         E_TARGET = 2,
         E_NUM = 3,
+        // names the client uses
+        Source = E_CASTER,
+        Target = E_TARGET,
     }
 }

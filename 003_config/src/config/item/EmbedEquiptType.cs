@@ -11,5 +11,9 @@ namespace config.item
 		EMBED_CHARGER = 1,
 		EMBED_FAST_CHARGER = 2,
 		EMBED_MAX_NUM = 3,
+		// names the client uses
+		EMB_Aim = EMBED_AIM,
+		EMB_Charger = EMBED_CHARGER,
+		EMB_FastCharger = EMBED_FAST_CHARGER,
 	}
 }

@@ -11,5 +11,9 @@ namespace config.item
 		E_AID_KIT = 1,
 		E_BEVERAGE = 2,
 		E_MAX_NUM = 3,
+		// names the client uses
+		MED_Bandage = E_BANDAGE,
+		MED_AidKit = E_AID_KIT,
+		MED_Beverage = E_BEVERAGE,
 	}
 }

@@ -19,5 +19,13 @@ namespace config.property
 		EPVT_CURRENT = 10,//当前属性增加
         EPVT_ABSOLUTE = 11,  //绝对值
         EPVT_NUM = 12,
+        // names the client uses
+        RATIO = EPVT_CURRENT_RATE,
+        RATIO_2 = EPVT_MAX_RATE,
+        PercentValue = EPVT_BASE_RATE,
+        ABSOLUTE_RATIO = EPVT_BASE_RATE,
+        FixValue = EPVT_BASE_UPDATE,
+        BaseValue = EPVT_BASE,
+        CurValueBase = EPVT_CURRENT,
     }
 }

@@ -8,5 +8,7 @@ namespace config.scene
     {
         COMMON = 0,
         FIGHTSCENE = 1,
+        // names the client uses
+        FIGHT = FIGHTSCENE,
     }
 }

@@ -17,5 +17,11 @@ namespace config.skill
         ST_RELOAD_END = 8, //装弹动画结束的时间
         ST_UNRELOAD = 9,
         ST_NUM = 10,
+        // names the client uses
+        FIRE_END = ST_END,
+        SWITCH_SKILL_END = ST_STOP,
+        // client names with no status here: new values
+        FIRE_CAN_END = 11,
+        NONE = -1,
     }
 }

@@ -9,5 +9,7 @@ namespace config.skill
         EST_ACTIVE = 1,
         EST_PASSIVE = 2,
         EST_NORMAL_ATTACK = 3,
+        // names the client uses
+        MOVING = EST_NORMAL_ATTACK,
     }
 }

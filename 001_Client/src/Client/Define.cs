@@ -21,6 +21,7 @@ namespace Cool
         Reload,
         Run,
         Num,
+        Max = Num,
     }
 
     public struct AssetBundleInfo

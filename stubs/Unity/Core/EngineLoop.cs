@@ -143,17 +143,17 @@ namespace UnityEngine
                     foreach (Component c in g.m_Components.ToArray())
                         if (c is MonoBehaviour)
                             SetEnabledState((MonoBehaviour)c, false);
+                Transform t = go.transform;
+                if (t.m_Parent != null)
+                    t.m_Parent.m_Children.Remove(t);
+                else
+                    SceneManagement.SceneManager.RemoveRoot(go);
                 foreach (GameObject g in tree)
                 {
                     foreach (Component c in g.m_Components.ToArray())
                         DestroyComponent(c);
                     g.m_Destroyed = true;
                 }
-                Transform t = go.transform;
-                if (t.m_Parent != null)
-                    t.m_Parent.m_Children.Remove(t);
-                else
-                    SceneManagement.SceneManager.RemoveRoot(go);
                 return;
             }
             Component comp = obj as Component;
@@ -166,8 +166,8 @@ namespace UnityEngine
                 }
                 if (comp is MonoBehaviour)
                     SetEnabledState((MonoBehaviour)comp, false);
-                DestroyComponent(comp);
                 comp.gameObject.m_Components.Remove(comp);
+                DestroyComponent(comp);
                 return;
             }
             obj.m_Destroyed = true;

@@ -39,7 +39,9 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             Object o = other as Object;
-            return o == this && (o != null || other == null);
+            if (o == null && other != null && !(other is Object))
+                return false;
+            return this == o;
         }
 
         public override int GetHashCode() { return m_InstanceID; }

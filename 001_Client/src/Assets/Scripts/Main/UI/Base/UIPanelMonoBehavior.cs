@@ -32,6 +32,7 @@ namespace Cool
                     DontDestroyOnLoad(gameObject);
                 }
 
+                gameObject.name = gameObject.name.Replace("(Clone)", "");
                 Main.Inst.InitPanel(gameObject.name, gameObject, uiType);
             }
         }

@@ -224,7 +224,7 @@ namespace Cool
 
             }
 
-            item.PanelObject = Activator.CreateInstance(item.PanelClass, panelRoot) as UIBase;
+            item.PanelObject = Activator.CreateInstance(item.PanelClass) as UIBase;
 
             if (item.ePanelLayer == PanelLayer.First || item.ePanelLayer == PanelLayer.Second)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Cool
 {
@@ -44,22 +45,23 @@ namespace Cool
             LoadConfigTables();
             GlobalGameData.Inst.Init();
 
+            BuildScene();
             Player = new Player();
             ClientWorld = new ClientWorld();
             ClientWorld.Init();
             ClientWorld.AfterInit();
 
-            CommonUI = CreateUISystem("common");
+            CommonUI = CreateUISystem("CommonUI", "UI2DRoot_Common");
             CommonUI.AddPanels(UISystemBase.PanelLayer.Loading, typeof(UILoading));
             CommonUI.AddPanels(UISystemBase.PanelLayer.Tips, typeof(UIPrompt));
             CommonUI.AddPanels(UISystemBase.PanelLayer.Mask, typeof(UIMask));
             CommonUI.AddPanels(UISystemBase.PanelLayer.Guide, typeof(UIDebug));
-            LoginUI = CreateUISystem("login");
+            LoginUI = CreateUISystem("LoginUI", "UI2DRoot_Login");
             LoginUI.AddPanels(UISystemBase.PanelLayer.First, typeof(UILogin));
-            LobbyUI = CreateUISystem("lobby");
+            LobbyUI = CreateUISystem("LobbyUI", "UI2DRoot_Lobby");
             LobbyUI.AddPanels(UISystemBase.PanelLayer.Back, typeof(UIMain));
             LobbyUI.AddPanels(UISystemBase.PanelLayer.First, typeof(UISelectHero));
-            BattleUI = CreateUISystem("battle");
+            BattleUI = CreateUISystem("BattleUI", "UI2DRoot_Battle");
             BattleUI.AddPanels(UISystemBase.PanelLayer.Back, typeof(UIFightSceneMain), typeof(UIHUD), typeof(UIMinimap),
                 typeof(UIJoyStickMove), typeof(UISkillPanel), typeof(UIFrameUI), typeof(UIWeapon), typeof(UISafeArea),
                 typeof(UIDataTips), typeof(UIMapObjectDesc), typeof(UIFightReady), typeof(UIFightCountdown), typeof(UIFightRunning),
@@ -69,15 +71,6 @@ namespace Cool
 
             ResLoadOpMgr = new ResourceLoadOperationManager();
             FixedUpdateProxyMgr = new UpdateProxyMgr();
-            Pool = new GameObject("Pool");
-            Pool.transform.SetParent(transform, false);
-            new GameObject("Reporter", typeof(Reporter)).transform.SetParent(transform, false);
-            gameObject.AddComponent<AudioManager>();
-            GameObject cameraRig = new GameObject("CameraRig");
-            DontDestroyOnLoad(cameraRig);
-            GameObject mainCamera = new GameObject("MainCamera", typeof(Camera), typeof(AudioListener));
-            mainCamera.tag = "MainCamera";
-            mainCamera.transform.SetParent(cameraRig.transform, false);
 
             NetWork = new NetWork();
         }
@@ -125,12 +118,47 @@ namespace Cool
             return asset.bytes;
         }
 
-        UISystemBase CreateUISystem(string szBundleName)
+        UISystemBase CreateUISystem(string szBundleName, string szRootName)
         {
-            GameObject goUIRoot = new GameObject("UIRoot_" + szBundleName, typeof(RectTransform), typeof(Canvas));
             UISystemBase system = new UISystem_UGUI2D();
-            system.Init(goUIRoot, szBundleName);
+            system.Init(transform.Find(szRootName).gameObject, szBundleName);
             return system;
+        }
+
+        /// <summary>
+        /// 启动场景里Main下的对象：各UI根、迷雾、日志窗、对象池、音频，以及主相机
+        /// </summary>
+        void BuildScene()
+        {
+            foreach (string root in new[] { "UI2DRoot_Common", "UI2DRoot_Login", "UI2DRoot_Lobby", "UI2DRoot_Battle" })
+                AddChild(transform, root, typeof(RectTransform), typeof(Canvas));
+            GameObject profiler = AddChild(transform.Find("UI2DRoot_Common"), "Profiler", typeof(RectTransform));
+            profiler.SetActive(false);
+            FPSCounter fpsCounter = profiler.AddComponent<FPSCounter>();
+            fpsCounter.m_Text = AddChild(profiler.transform, "FPS", typeof(Text)).GetComponent<Text>();
+            fpsCounter.NetDelay = AddChild(profiler.transform, "NetDelay", typeof(Text)).GetComponent<Text>();
+            fpsCounter.RTT = AddChild(profiler.transform, "RTT", typeof(Text)).GetComponent<Text>();
+            fpsCounter.NetPackageCount = AddChild(profiler.transform, "NetPackageCount", typeof(Text)).GetComponent<Text>();
+            AddChild(transform.Find("UI2DRoot_Battle"), "Canvas_SmokeScreenEffect", typeof(RectTransform), typeof(Canvas));
+            Transform blackFog = AddChild(transform, "BlackFog").transform;
+            AddChild(blackFog, "Mesh", typeof(MeshFilter), typeof(MeshRenderer));
+            AddChild(blackFog, "BlackFogCamera", typeof(Camera));
+            AddChild(blackFog, "Canvas", typeof(RectTransform), typeof(Canvas));
+            AddChild(transform, "Reporter", typeof(Reporter));
+            Pool = AddChild(transform, "Pool");
+            gameObject.AddComponent<AudioManager>();
+
+            GameObject cameraRig = new GameObject("CameraRig");
+            DontDestroyOnLoad(cameraRig);
+            GameObject mainCamera = AddChild(cameraRig.transform, "MainCamera", typeof(Camera), typeof(AudioListener));
+            mainCamera.tag = "MainCamera";
+        }
+
+        static GameObject AddChild(Transform parent, string name, params Type[] components)
+        {
+            GameObject go = new GameObject(name, components);
+            go.transform.SetParent(parent, false);
+            return go;
         }
 
         /// <summary>

@@ -88,7 +88,7 @@ namespace UnityEngine
         public static void LogError(object message) { Application.Log(LogType.Error, message + "", Environment.StackTrace); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception exception) { Application.Log(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+        public static void LogException(Exception exception) { Application.Log(LogType.Exception, exception.ToString(), exception.StackTrace); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void Assert(bool condition) { if (!condition) Application.Log(LogType.Assert, "Assertion failed", Environment.StackTrace); }
         public static void Assert(bool condition, object message) { if (!condition) Application.Log(LogType.Assert, message + "", Environment.StackTrace); }

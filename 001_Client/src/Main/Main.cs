@@ -73,6 +73,7 @@ namespace Cool
             FixedUpdateProxyMgr = new UpdateProxyMgr();
 
             NetWork = new NetWork();
+            NetWork.ConnectLobby();
         }
 
         void Start()
@@ -84,6 +85,7 @@ namespace Cool
         void Update()
         {
             int nElapseMS = (int)(Time.deltaTime * 1000);
+            NetWork.Breath();
             ResLoadOpMgr.Breath();
             ClientWorld.Breath(nElapseMS);
             CommonUI.Breath(nElapseMS);

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the player (or the stand-in server) as its own process, as a user would, and reads what it prints.
+    /// </summary>
+    public sealed class GameProcess : IDisposable
+    {
+        public static readonly string Root = FindRoot();
+        readonly Process m_Process;
+        readonly List<string> m_Lines = new List<string>();
+
+        GameProcess(string project, string args)
+        {
+            string config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
+            string dll = Path.Combine(Root, "stubs", project, "bin", config, "net10.0", project + ".dll");
+            var info = new ProcessStartInfo("dotnet", "exec \"" + dll + "\" " + args)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            m_Process = Process.Start(info);
+            m_Process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_Lines) m_Lines.Add(e.Data); };
+            m_Process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (m_Lines) m_Lines.Add(e.Data); };
+            m_Process.BeginOutputReadLine();
+            m_Process.BeginErrorReadLine();
+        }
+
+        static string FindRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Game.sln")))
+                dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>A player whose data folder holds the game's resources and a client.json naming this lobby port.</summary>
+        public static GameProcess Player(int lobbyPort)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "data", "StreamingAssets"));
+            Directory.CreateSymbolicLink(Path.Combine(dir, "data", "Resources"), Path.Combine(Root, "001_Client", "Resources"));
+            string json = File.ReadAllText(Path.Combine(Root, "001_Client", "StreamingAssets", "client.json"));
+            File.WriteAllText(Path.Combine(dir, "data", "StreamingAssets", "client.json"), json.Replace("9000", lobbyPort.ToString()));
+            return new GameProcess("UnityPlayer", "--data \"" + Path.Combine(dir, "data") + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
+        }
+
+        public static GameProcess Server(int lobbyPort, int players)
+        {
+            return new GameProcess("GameServer", "--lobby-port " + lobbyPort + " --fight-port " + FreePort() + " --players " + players
+                + " --data \"" + Path.Combine(Root, "001_Client") + "\"");
+        }
+
+        /// <summary>Where the output stands now; WaitFor looks only after it.</summary>
+        public int Mark { get { lock (m_Lines) return m_Lines.Count; } }
+
+        public void Send(string command)
+        {
+            m_Process.StandardInput.WriteLine(command);
+            m_Process.StandardInput.Flush();
+        }
+
+        /// <summary>The first line after mark that contains text, within the timeout.</summary>
+        public string WaitFor(string text, int mark = 0, int timeoutMs = 30000)
+        {
+            var clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < timeoutMs)
+            {
+                lock (m_Lines)
+                {
+                    for (int i = mark; i < m_Lines.Count; ++i)
+                        if (m_Lines[i].Contains(text))
+                            return m_Lines[i];
+                }
+                if (m_Process.HasExited)
+                    break;
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("\"" + text + "\" did not appear; output:\n" + Output(mark));
+        }
+
+        /// <summary>Sends a command and waits for a line that it brings.</summary>
+        public string Expect(string command, string text, int timeoutMs = 30000)
+        {
+            int mark = Mark;
+            Send(command);
+            return WaitFor(text, mark, timeoutMs);
+        }
+
+        public string Output(int mark = 0)
+        {
+            var sb = new StringBuilder();
+            lock (m_Lines)
+                for (int i = mark; i < m_Lines.Count; ++i)
+                    sb.AppendLine(m_Lines[i]);
+            return sb.ToString();
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!m_Process.HasExited)
+                {
+                    Send("quit");
+                    if (!m_Process.WaitForExit(3000))
+                        m_Process.Kill(true);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            m_Process.Dispose();
+        }
+    }
+}

@@ -136,8 +136,11 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+        Mesh m_Mesh;
+
+        /// <summary>As in Unity, a filter with no mesh makes an empty one when its mesh is asked for.</summary>
+        public Mesh mesh { get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; } set { m_Mesh = value; } }
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
     }
 
     public class Renderer : Component

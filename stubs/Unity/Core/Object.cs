@@ -197,14 +197,18 @@ namespace UnityEngine
 
         static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
         {
+            if (src is Behaviour)
+                ((Behaviour)dst).m_Enabled = ((Behaviour)src).m_Enabled;
             for (Type t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
             {
                 if (t == typeof(Transform) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour))
                     continue;
+                bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
                                               System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
-                    if (!IsSerialized(f))
+                    // the engine's own components keep all their state; the game's keep their serialized fields
+                    if (engine ? f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType) : !IsSerialized(f))
                         continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }

@@ -103,6 +103,7 @@ namespace UnityEngine
         {
             GameObject root = null;
             List<GameObject> stack = new List<GameObject>();
+            List<KeyValuePair<Component, string>> assignments = new List<KeyValuePair<Component, string>>();
             foreach (string raw in text.Replace("\r", "").Split('\n'))
             {
                 string line = raw;
@@ -116,15 +117,14 @@ namespace UnityEngine
                 GameObject go = new GameObject(parts[0].Trim(), typeof(Transform));
                 if (parts.Length > 1)
                 {
-                    foreach (string comp in parts[1].Split(','))
+                    foreach (System.Text.RegularExpressions.Match m in s_Component.Matches(parts[1]))
                     {
-                        string typeName = comp.Trim();
-                        if (typeName.Length == 0)
-                            continue;
-                        Type t = FindComponentType(typeName);
+                        Type t = FindComponentType(m.Groups[1].Value);
                         if (t == null)
-                            throw new Exception("prefab " + name + ": unknown component " + typeName);
-                        go.AddComponentSilently(t);
+                            throw new Exception("prefab " + name + ": unknown component " + m.Groups[1].Value);
+                        Component c = go.AddComponentSilently(t);
+                        if (m.Groups[2].Success)
+                            assignments.Add(new KeyValuePair<Component, string>(c, m.Groups[2].Value));
                     }
                 }
                 if (depth == 0)
@@ -140,7 +140,60 @@ namespace UnityEngine
                     stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go);
             }
+            foreach (var a in assignments)
+                foreach (string assignment in a.Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    Assign(root, a.Key, assignment, name);
             return root;
+        }
+
+        static readonly System.Text.RegularExpressions.Regex s_Component = new System.Text.RegularExpressions.Regex(@"(\w+)\s*(?:\(([^)]*)\))?");
+
+        /// <summary>
+        /// A serialized field set in the prefab, "field=value": an object of the prefab by path from the root ("." is the
+        /// object itself) for GameObject and component fields, an asset name for art ("a|b" for an array), else a number,
+        /// bool or text.
+        /// </summary>
+        static void Assign(GameObject root, Component c, string assignment, string prefab)
+        {
+            string[] kv = assignment.Split(new[] { '=' }, 2);
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            System.Reflection.FieldInfo field = null;
+            System.Reflection.PropertyInfo property = null;
+            for (Type t = c.GetType(); t != null && field == null && property == null; t = t.BaseType)
+            {
+                field = t.GetField(kv[0], flags | System.Reflection.BindingFlags.DeclaredOnly);
+                property = field == null ? t.GetProperty(kv[0], flags | System.Reflection.BindingFlags.DeclaredOnly) : null;
+            }
+            Type type = field != null ? field.FieldType : property != null ? property.PropertyType : null;
+            if (type == null || kv.Length < 2)
+                throw new Exception("prefab " + prefab + ": can't set " + assignment + " on " + c.GetType().Name);
+            object value = Value(root, c.gameObject, type, kv[1]);
+            if (field != null)
+                field.SetValue(c, value);
+            else
+                property.SetValue(c, value);
+        }
+
+        static object Value(GameObject root, GameObject self, Type type, string text)
+        {
+            if (type.IsArray)
+            {
+                string[] items = text.Split('|');
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; ++i)
+                    array.SetValue(Value(root, self, type.GetElementType(), items[i]), i);
+                return array;
+            }
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                Transform target = text == "." ? self.transform : root.transform.Find(text);
+                if (target == null)
+                    return null;
+                return type == typeof(GameObject) ? (object)target.gameObject : target.GetComponent(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+                return Resources.Load(text, type);
+            return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static Type FindComponentType(string simpleName)

@@ -198,6 +198,7 @@ namespace Cool
         protected override void OnShow()
         {
             base.OnShow();
+            this.Heros.SetActive(true);
 
             // 加载英雄
             Dictionary<int, config.IdConf> players = config.TableConfigs.getTableConf<config.player.PlayerConfig>();
@@ -212,7 +213,6 @@ namespace Cool
             _RefreshTalent(0);
             mSelectHeroIndex = 0;
             SetUserName();
-            this.Heros.SetActive(true);
         }
 
         protected override void OnHide()

@@ -135,7 +135,6 @@ namespace Cool
             foreach (string root in new[] { "UI2DRoot_Common", "UI2DRoot_Login", "UI2DRoot_Lobby", "UI2DRoot_Battle" })
                 AddChild(transform, root, typeof(RectTransform), typeof(Canvas));
             GameObject profiler = AddChild(transform.Find("UI2DRoot_Common"), "Profiler", typeof(RectTransform));
-            profiler.SetActive(false);
             FPSCounter fpsCounter = profiler.AddComponent<FPSCounter>();
             fpsCounter.m_Text = AddChild(profiler.transform, "FPS", typeof(Text)).GetComponent<Text>();
             fpsCounter.NetDelay = AddChild(profiler.transform, "NetDelay", typeof(Text)).GetComponent<Text>();

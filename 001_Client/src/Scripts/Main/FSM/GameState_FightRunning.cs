@@ -14,7 +14,7 @@ namespace Cool
             Main.Inst.BattleUI.GetUI<UIHUD>().Show();
             Main.Inst.BattleUI.GetUI<UIFightSceneMain>().Show();
 
-            GameObject.Find("Main/UI2DRoot_Common/Profiler").SetActive(true);
+            Main.Inst.transform.Find("UI2DRoot_Common/Profiler").gameObject.SetActive(true);
         }
 
         public override void Exit()

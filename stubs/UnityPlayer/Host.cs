@@ -88,7 +88,7 @@ namespace UnityPlayer
                     Application.Quit();
                     return "";
                 case "show":
-                    return Show(words.Length > 1 ? words[1] : null);
+                    return Show(words.Length > 1 ? line.Trim().Substring(4).Trim() : null);
             }
             if (words.Length < 2)
                 return "usage: " + words[0] + " PATH ...";

@@ -106,6 +106,24 @@ namespace Game.Tests
             return WaitFor(text, mark, timeoutMs);
         }
 
+        /// <summary>Asks "show path" until what it prints holds text (the screen may take some frames to get there).</summary>
+        public string Shows(string path, string text, int timeoutMs = 30000)
+        {
+            var clock = Stopwatch.StartNew();
+            while (true)
+            {
+                try
+                {
+                    return Expect("show " + path, text, 1000);
+                }
+                catch (TimeoutException)
+                {
+                    if (clock.ElapsedMilliseconds > timeoutMs)
+                        throw;
+                }
+            }
+        }
+
         public string Output(int mark = 0)
         {
             var sb = new StringBuilder();

@@ -10,15 +10,15 @@ namespace Game.Tests
             using (var player = GameProcess.Player(GameProcess.FreePort()))
             {
                 player.WaitFor("=> Cool.GameState_Login");
-                player.Expect("show UILogin", "EnterGame");
+                player.Shows("UILogin", "EnterGame");
 
                 // the name rules and their tips come from the config tables
                 player.Send("type UILogin/Input_Account ad");
                 player.Send("click UILogin/EnterGame");
-                player.Expect("show UIPrompt", "A name needs at least 4 characters");
+                player.Shows("UIPrompt", "A name needs at least 4 characters");
                 player.Send("type UILogin/Input_Account min");
                 player.Send("click UILogin/EnterGame");
-                player.Expect("show UIPrompt", "may not contain \"admin\"");
+                player.Shows("UIPrompt", "may not contain \"admin\"");
             }
         }
     }

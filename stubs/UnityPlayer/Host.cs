@@ -232,12 +232,20 @@ namespace UnityPlayer
             if (!t.gameObject.activeInHierarchy)
                 return;
             sb.Append(' ', depth * 2).Append(t.name);
+            if (t.parent == null && !(t is RectTransform))
+                sb.Append(" @ ").Append(t.position.ToString("F2"));
             Text text = t.GetComponent<Text>();
             if (text != null && text.enabled && text.text.Length > 0)
                 sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
             InputField field = t.GetComponent<InputField>();
             if (field != null)
                 sb.Append(" [").Append(field.text).Append(']');
+            Image image = t.GetComponent<Image>();
+            if (image != null && image.sprite != null)
+                sb.Append(" <").Append(image.sprite.name).Append('>');
+            Animation animation = t.GetComponent<Animation>();
+            if (animation != null && animation.isPlaying)
+                sb.Append(" (playing ").Append(animation.playing).Append(')');
             Toggle toggle = t.GetComponent<Toggle>();
             if (toggle != null)
                 sb.Append(toggle.isOn ? " (on)" : " (off)");

@@ -326,6 +326,8 @@ namespace UnityEngine
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public bool isPlaying { get { return m_Playing != null; } }
+        /// <summary>The clip playing now, for the player's show.</summary>
+        public string playing { get { return m_Playing; } }
 
         public AnimationState this[string name]
         {

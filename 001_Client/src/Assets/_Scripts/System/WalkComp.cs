@@ -628,7 +628,7 @@ namespace Cool
 			{
 			    C2F_StopMove stopMoveMsg = new C2F_StopMove();
                 stopMoveMsg.uObjID = Helper.LocalFighter.ObjID;
-                stopMoveMsg.CurrPos = Helper.LocalFighter.ServerPosition.ToCoolVector2XZ();
+                stopMoveMsg.CurrPos = ServerPosition.ToCoolVector2();
                 Main.Inst.NetWork.SendToFightServer(stopMoveMsg);
 			}
         }

@@ -25,6 +25,18 @@ namespace GameServer
         public readonly List<CoolVector2> Path = new List<CoolVector2>();
         public float PathSpeed;
         public int Kills;
+        // combat
+        public AttackType Atk = AttackType.Fist;
+        public readonly Dictionary<int, int> Ammo = new Dictionary<int, int>();
+        public readonly Dictionary<int, long> CdEnd = new Dictionary<int, long>();
+        public bool Reloading;
+        public Cast Casting;
+        public readonly List<Buff> Buffs = new List<Buff>();
+        // items: equipment by slot (EquiptType), its embedded items by embed slot, the bag
+        public readonly int[] Equip = new int[9];
+        public readonly int[,] Embed = new int[9, 3];
+        public readonly List<BagItem> Bag = new List<BagItem>();
+        public float Armor, ShootRate;
 
         public bool Alive { get { return !Dead && !Gone; } }
 

@@ -21,6 +21,19 @@ namespace GameServer
             port.On(ProtoID.FighterChangeFace, (s, m) => With(s, f => f.Fight.ChangeFace(f, (FighterChangeFace)m)));
             port.On(ProtoID.C2F_FighterFaceTarget, (s, m) => With(s, f => f.Fight.FaceTarget(f, (C2F_FighterFaceTarget)m)));
             port.On(ProtoID.C2F_ChangeActorState, (s, m) => With(s, f => f.Fight.ChangePosture(f, (C2F_ChangeActorState)m)));
+            port.On(ProtoID.C2F_ChangeSkill, (s, m) => With(s, f => f.Fight.ChangeSkill(f, (C2F_ChangeSkill)m)));
+            port.On(ProtoID.C2F_BurstSkill, (s, m) => With(s, f => ((C2F_BurstSkill)m).burstSkills.ForEach(one => f.Fight.ChangeSkill(f, one))));
+            port.On(ProtoID.C2F_Reload, (s, m) => With(s, f => f.Fight.Reload(f, config.TableConfigs.getConfById<config.skill.SkillConfig>(((C2F_Reload)m).skillId))));
+            port.On(ProtoID.C2F_SwicthAttackType, (s, m) => With(s, f => f.Fight.SwitchAttackType(f, ((C2F_SwicthAttackType)m).atkType)));
+            port.On(ProtoID.CollisionInfo, (s, m) => With(s, f => f.Fight.CollisionFromClient(f, (CollisionInfo)m)));
+            port.On(ProtoID.C2F_PickUpMapItem, (s, m) => With(s, f => f.Fight.PickUp(f, (C2F_PickUpMapItem)m)));
+            port.On(ProtoID.C2F_OpenItemContainer, (s, m) => With(s, f => f.Fight.OpenBox(f, (C2F_OpenItemContainer)m)));
+            port.On(ProtoID.C2F_EquiptItem, (s, m) => With(s, f => f.Fight.EquipFromBag(f, (C2F_EquiptItem)m)));
+            port.On(ProtoID.C2F_UnEquiptItem, (s, m) => With(s, f => f.Fight.UnEquip(f, (C2F_UnEquiptItem)m)));
+            port.On(ProtoID.C2F_EquiptEmbedItem, (s, m) => With(s, f => f.Fight.EmbedFromBag(f, (C2F_EquiptEmbedItem)m)));
+            port.On(ProtoID.C2F_UnEquiptEmbedItem, (s, m) => With(s, f => f.Fight.UnEmbed(f, (C2F_UnEquiptEmbedItem)m)));
+            port.On(ProtoID.C2F_UseMedicalItem, (s, m) => With(s, f => f.Fight.UseMedical(f, (C2F_UseMedicalItem)m)));
+            port.On(ProtoID.C2F_DropItem, (s, m) => With(s, f => f.Fight.Drop(f, (C2F_DropItem)m)));
             port.OnClosed = session => With(session, f => f.Fight.OnDisconnect(f));
         }
 

@@ -1,6 +1,7 @@
 // Stands in for the game's lobby and fight servers (not part of the project): a plain console server on 127.0.0.1,
 // built on the project's own ServerSocketHandler, ServerSessionMgr, ServerSession and ProtocolDispatcherBase.
-// dotnet run --project stubs/GameServer -- [--lobby-port 9000] [--fight-port 9001] [--players N] [--data 001_Client]
+// dotnet run --project stubs/GameServer -- [--lobby-port 9000] [--fight-port 9001] [--players N] [--data 001_Client] [--verbose]
+// (--verbose prints every message that comes in)
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -46,7 +47,12 @@ namespace GameServer
 
         public void On(ProtoID id, ProtocolHandler handler)
         {
-            AddProtocolHandler((int)id, handler);
+            AddProtocolHandler((int)id, (session, msg) =>
+            {
+                if (Program.Verbose)
+                    Global.Log.Debug("<- {0} {1} {2}", session.SessionID, id, System.Text.Json.JsonSerializer.Serialize(msg, msg.GetType()));
+                handler(session, msg);
+            });
         }
 
         static SocketHandlerBase<ServerSession>.ConnectionUserData UserData(ProtocolPack pack)
@@ -133,13 +139,25 @@ namespace GameServer
         public static readonly Sched Timers = new Sched();
         public static int Players = 1;
         public static int FightPort = 9001;
+        public static bool Verbose;
 
         static int Main(string[] args)
         {
             int lobbyPort = 9000;
             string data = "001_Client";
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i < args.Length; i += 2)
             {
+                if (args[i] == "--verbose")
+                {
+                    Verbose = true;
+                    i--;
+                    continue;
+                }
+                if (i + 1 >= args.Length)
+                {
+                    Console.Error.WriteLine("option " + args[i] + " needs a value");
+                    return 2;
+                }
                 switch (args[i])
                 {
                     case "--lobby-port": lobbyPort = int.Parse(args[i + 1]); break;

@@ -405,8 +405,15 @@ namespace GameServer
             Send(msg, f);
         }
 
+        /// <summary>
+        /// C2F_FighterFaceTarget: the fighter turns to its target (a punch goes where it faces), relayed to the others.
+        /// </summary>
         public void FaceTarget(Fighter f, C2F_FighterFaceTarget msg)
         {
+            Fighter t = FindObj(msg.uFaceTargetID);
+            float dx = t == null ? 0 : t.X - f.X, dz = t == null ? 0 : t.Z - f.Z, len = (float)Math.Sqrt(dx * dx + dz * dz);
+            if (len > 0.001f)
+                f.Face = V3(dx / len, 0, dz / len);
             Send(new F2C_FighterFaceTarget { uObjID = f.ObjID, uFaceTargetID = msg.uFaceTargetID }, f);
         }
 

@@ -92,6 +92,8 @@ namespace UnityPlayer
             }
             if (words.Length < 2)
                 return "usage: " + words[0] + " PATH ...";
+            if (words[0] == "click")
+                words = new[] { "click", line.Trim().Substring(5).Trim() };
             GameObject target = Find(words[1]);
             if (target == null)
                 return "no active object at " + words[1];

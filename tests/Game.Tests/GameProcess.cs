@@ -53,14 +53,20 @@ namespace Game.Tests
             return port;
         }
 
-        /// <summary>A player whose data folder holds the game's resources and a client.json naming this lobby port.</summary>
-        public static GameProcess Player(int lobbyPort)
+        /// <summary>A player whose data folder holds the game's resources (with load type 1, asset bundles: only
+        /// StreamingAssets) and a client.json naming this lobby port and load type.</summary>
+        public static GameProcess Player(int lobbyPort, int loadType = 0)
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "data", "StreamingAssets"));
-            Directory.CreateSymbolicLink(Path.Combine(dir, "data", "Resources"), Path.Combine(Root, "001_Client", "Resources"));
+            string assets = Path.Combine(dir, "data", "StreamingAssets");
+            Directory.CreateDirectory(assets);
+            if (loadType == 0)
+                Directory.CreateSymbolicLink(Path.Combine(dir, "data", "Resources"), Path.Combine(Root, "001_Client", "Resources"));
+            foreach (string entry in Directory.GetFileSystemEntries(Path.Combine(Root, "001_Client", "StreamingAssets")))
+                if (Path.GetFileName(entry) != "client.json")
+                    File.CreateSymbolicLink(Path.Combine(assets, Path.GetFileName(entry)), entry);
             string json = File.ReadAllText(Path.Combine(Root, "001_Client", "StreamingAssets", "client.json"));
-            File.WriteAllText(Path.Combine(dir, "data", "StreamingAssets", "client.json"), json.Replace("9000", lobbyPort.ToString()));
+            File.WriteAllText(Path.Combine(assets, "client.json"), json.Replace("9000", lobbyPort.ToString()).Replace("\"LoadType\": 0", "\"LoadType\": " + loadType));
             return new GameProcess("UnityPlayer", "--data \"" + Path.Combine(dir, "data") + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
         }
 

@@ -21,5 +21,19 @@ namespace Game.Tests
                 player.Shows("UIPrompt", "may not contain \"admin\"");
             }
         }
+
+        [Fact]
+        public void GameStartsFromAssetBundlesToLoginScreen()
+        {
+            // LoadType 1: no Resources folder; panels and tables come from the bundles the build made
+            using (var player = GameProcess.Player(GameProcess.FreePort(), 1))
+            {
+                player.WaitFor("=> Cool.GameState_Login");
+                player.Shows("UILogin", "EnterGame");
+                player.Send("type UILogin/Input_Account ad");
+                player.Send("click UILogin/EnterGame");
+                player.Shows("UIPrompt", "A name needs at least 4 characters");
+            }
+        }
     }
 }

@@ -116,7 +116,7 @@ namespace Cool
 
         static byte[] LoadConfigData(string name)
         {
-            TextAsset asset = ResourceManager.Instance.Load("ConfigData", "config", name) as TextAsset;
+            TextAsset asset = ResourceManager.Instance.Load("ConfigData", "ConfigData", name) as TextAsset;
             return asset.bytes;
         }
 
@@ -148,6 +148,8 @@ namespace Cool
             AddChild(transform, "Reporter", typeof(Reporter));
             Pool = AddChild(transform, "Pool");
             gameObject.AddComponent<AudioManager>();
+            gameObject.AddComponent<ResourceLoadHelper>();
+            gameObject.AddComponent<LoadHelp>();
 
             GameObject cameraRig = new GameObject("CameraRig");
             DontDestroyOnLoad(cameraRig);

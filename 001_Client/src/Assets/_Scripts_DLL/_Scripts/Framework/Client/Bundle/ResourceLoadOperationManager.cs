@@ -50,6 +50,7 @@ namespace Cool
         {
             if (Main.Inst.LoadType == LOADTYPE.LT_ASSETBUNDLE)
             {
+                ResourceManager.Instance.LoadPreLoadConfig();
                 AssetBundleLoadOperation op = new AssetBundleGlobalLoadOperation();
                 m_InProgressOperations.Add(op);
                 Global.Log.Debug("load Init from assetbundle");

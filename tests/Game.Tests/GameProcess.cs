@@ -72,8 +72,10 @@ namespace Game.Tests
 
         public static GameProcess Server(int lobbyPort, int players)
         {
-            return new GameProcess("GameServer", "--lobby-port " + lobbyPort + " --fight-port " + FreePort() + " --players " + players
+            var server = new GameProcess("GameServer", "--lobby-port " + lobbyPort + " --fight-port " + FreePort() + " --players " + players
                 + " --data \"" + Path.Combine(Root, "001_Client") + "\"");
+            server.WaitFor("game server: lobby");
+            return server;
         }
 
         /// <summary>Where the output stands now; WaitFor looks only after it.</summary>

@@ -13,21 +13,21 @@ namespace Game.Tests
             return new[] { float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) };
         }
 
-        /// <summary>Walks a's fighter with the joystick until it stands next to b's.</summary>
-        public static void Approach(GameProcess a, GameProcess b)
+        /// <summary>Walks the local fighter with the joystick until it stands within near of (x, z).</summary>
+        public static void WalkTo(GameProcess p, float x, float z, float near)
         {
             for (int i = 0; i < 4; ++i)
             {
-                float[] from = Pos(a, "local player"), to = Pos(b, "local player");
-                float dx = to[0] - from[0], dz = to[1] - from[1], d = (float)Math.Sqrt(dx * dx + dz * dz);
-                if (d < 1.2f)
+                float[] from = Pos(p, "local player");
+                float dx = x - from[0], dz = z - from[1], d = (float)Math.Sqrt(dx * dx + dz * dz);
+                if (d < near)
                     return;
-                a.Send("send UIJoyStickMove/Joystick OnMoveStart");
-                a.Send(string.Format(CultureInfo.InvariantCulture, "send UIJoyStickMove/Joystick OnMove {0} {1}", dx / d, dz / d));
-                a.Send(string.Format(CultureInfo.InvariantCulture, "wait {0}", (d - 0.8f) / 4f));
-                a.Send("send UIJoyStickMove/Joystick OnMoveEnd");
-                a.Expect("wait 0.5", "");
-                System.Threading.Thread.Sleep((int)((d - 0.8f) / 4f * 1000) + 700);
+                float seconds = Math.Max(0.05f, (d - near / 2) / 4f);
+                p.Send("send UIJoyStickMove/Joystick OnMoveStart");
+                p.Send(string.Format(CultureInfo.InvariantCulture, "send UIJoyStickMove/Joystick OnMove {0} {1}", dx / d, dz / d));
+                p.Send(string.Format(CultureInfo.InvariantCulture, "wait {0}", seconds));
+                p.Send("send UIJoyStickMove/Joystick OnMoveEnd");
+                System.Threading.Thread.Sleep((int)(seconds * 1000) + 700);
             }
         }
 
@@ -40,7 +40,8 @@ namespace Game.Tests
             using (var b = GameProcess.Player(port))
             {
                 MoveTests.StartFight(a, b);
-                Approach(a, b);
+                float[] target = Pos(b, "local player");
+                WalkTo(a, target[0], target[1], 1.2f);
 
                 a.Send("click AttackTouchBtn");
                 b.Shows("UIHUD", "\"90/100\"");

@@ -114,7 +114,7 @@ namespace Game.Tests
             return WaitFor(text, mark, timeoutMs);
         }
 
-        /// <summary>Asks "show path" until what it prints holds text (the screen may take some frames to get there).</summary>
+        /// <summary>Asks "show path" until what it prints holds text (the screen may take some frames to get there); returns all it printed.</summary>
         public string Shows(string path, string text, int timeoutMs = 30000)
         {
             var clock = Stopwatch.StartNew();
@@ -122,7 +122,10 @@ namespace Game.Tests
             {
                 try
                 {
-                    return Expect("show " + path, text, 1000);
+                    int mark = Mark;
+                    Expect("show " + path, text, 1000);
+                    Thread.Sleep(100);
+                    return Output(mark);
                 }
                 catch (TimeoutException)
                 {

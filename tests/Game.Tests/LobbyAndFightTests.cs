@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     public class LobbyAndFightTests
     {
-        static void Login(GameProcess player, string name)
+        public static void Login(GameProcess player, string name)
         {
             player.Shows("UILogin", "EnterGame");
             player.Send("type UILogin/Input_Account " + name);

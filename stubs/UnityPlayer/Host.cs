@@ -235,7 +235,12 @@ namespace UnityPlayer
                 return;
             sb.Append(' ', depth * 2).Append(t.name);
             if (t.parent == null && !(t is RectTransform))
+            {
                 sb.Append(" @ ").Append(t.position.ToString("F2"));
+                Renderer[] renderers = t.GetComponentsInChildren<Renderer>();
+                if (renderers.Length > 0 && System.Array.TrueForAll(renderers, r => !r.enabled))
+                    sb.Append(" (hidden)");
+            }
             Text text = t.GetComponent<Text>();
             if (text != null && text.enabled && text.text.Length > 0)
                 sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');

@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     public class CombatTests
     {
-        static float[] Pos(GameProcess p, string path)
+        public static float[] Pos(GameProcess p, string path)
         {
             Match m = Regex.Match(p.Shows(path, "@"), @"@ \(([-0-9.]+), [-0-9.]+, ([-0-9.]+)\)");
             return new[] { float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) };

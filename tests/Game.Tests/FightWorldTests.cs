@@ -1,0 +1,64 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FightWorldTests
+    {
+        static void Solo(GameProcess server, GameProcess player, string name)
+        {
+            LobbyAndFightTests.Login(player, name);
+            player.Send("click btnEnterGame");
+            player.WaitFor("=> Cool.GameState_FightRunning");
+        }
+
+        [Fact]
+        public void OutsideTheSafeAreaTheSmokeShowsAndHpDropsUntilDeath()
+        {
+            int port = GameProcess.FreePort();
+            using (var server = GameProcess.Server(port, 1))
+            using (var player = GameProcess.Player(port))
+            {
+                Solo(server, player, "safe1");
+                player.Shows("UISafeArea/Text_LeftSecond", "\"1");
+                // a corner of the map lies outside the first circle
+                CombatTests.WalkTo(player, 2, 2, 1.5f);
+                player.Shows("Canvas_SmokeScreenEffect", "Smoke(Clone)");
+                player.Shows("UILose", "Ranking", 60000);
+            }
+        }
+
+        [Fact]
+        public void AFighterBeyondTheFogRangeIsHiddenAndShowsWhenNear()
+        {
+            int port = GameProcess.FreePort();
+            using (var server = GameProcess.Server(port, 2))
+            using (var a = GameProcess.Player(port))
+            using (var b = GameProcess.Player(port))
+            {
+                MoveTests.StartFight(a, b);
+                float[] other = CombatTests.Pos(b, "local player");
+                // in the camera's view, ahead of the fighter: 18 m is past the fog's 15 m, 10 m is within it
+                CombatTests.WalkTo(a, other[0], other[1] - 18, 1f);
+                a.Shows("other player", "(hidden)");
+                CombatTests.WalkTo(a, other[0], other[1] - 10, 1f);
+                a.Shows("other player", "@ (", 5000);
+                Assert.DoesNotContain("(hidden)", a.Shows("other player", "(playing"));
+            }
+        }
+
+        [Fact]
+        public void LosingTheFightServerReturnsToTheLobby()
+        {
+            int port = GameProcess.FreePort();
+            var server = GameProcess.Server(port, 1);
+            using (var player = GameProcess.Player(port))
+            {
+                Solo(server, player, "beat1");
+                int mark = player.Mark;
+                server.Dispose();
+                player.WaitFor("=> Cool.GameState_Lobby", mark, 40000);
+                player.Shows("UIPrompt", "Lost the connection to the fight server");
+            }
+        }
+    }
+}

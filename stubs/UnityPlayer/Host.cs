@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: it creates the GameObject "Main" with the game's Main component, as the first
 // scene would, runs frames, and carries out typed commands on the game's objects (click, type, drag, drop, send,
-// wait, show, quit).
+// wait, show, activate, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,34 +38,34 @@ namespace UnityPlayer
             }
         }
 
-        /// <summary>The first active GameObject whose hierarchy path ends with path.</summary>
-        public static GameObject Find(string path)
+        /// <summary>The first active GameObject whose hierarchy path ends with path (or inactive one too, if asked).</summary>
+        public static GameObject Find(string path, bool includeInactive = false)
         {
             string suffix = "/" + path.Trim('/');
-            foreach (GameObject go in ActiveObjects())
+            foreach (GameObject go in ActiveObjects(includeInactive))
                 if (("/" + PathOf(go.transform)).EndsWith(suffix, StringComparison.Ordinal))
                     return go;
             return null;
         }
 
-        static List<GameObject> ActiveObjects()
+        static List<GameObject> ActiveObjects(bool includeInactive = false)
         {
             List<GameObject> all = new List<GameObject>();
             foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-                Collect(root.transform, all);
+                Collect(root.transform, all, includeInactive);
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
                 if (t.parent == null && !all.Contains(t.gameObject))
-                    Collect(t, all);
+                    Collect(t, all, includeInactive);
             return all;
         }
 
-        static void Collect(Transform t, List<GameObject> into)
+        static void Collect(Transform t, List<GameObject> into, bool includeInactive)
         {
-            if (!t.gameObject.activeInHierarchy)
+            if (!t.gameObject.activeInHierarchy && !includeInactive)
                 return;
             into.Add(t.gameObject);
             for (int i = 0; i < t.childCount; ++i)
-                Collect(t.GetChild(i), into);
+                Collect(t.GetChild(i), into, includeInactive);
         }
 
         static string PathOf(Transform t)
@@ -89,6 +89,12 @@ namespace UnityPlayer
                     return "";
                 case "show":
                     return Show(words.Length > 1 ? line.Trim().Substring(4).Trim() : null);
+                case "activate":
+                    GameObject hidden = words.Length > 1 ? Find(line.Trim().Substring(8).Trim(), true) : null;
+                    if (hidden == null)
+                        return "no object at " + (words.Length > 1 ? words[1] : "") + "\n";
+                    hidden.SetActive(true);
+                    return "";
             }
             if (words.Length < 2)
                 return "usage: " + words[0] + " PATH ...";
@@ -107,6 +113,7 @@ namespace UnityPlayer
                     if (field == null)
                         return "no InputField at " + words[1];
                     int at = line.IndexOf(words[1], line.IndexOf("type", StringComparison.Ordinal) + 4, StringComparison.Ordinal) + words[1].Length + 1;
+                    field.text = "";
                     field.ProcessTyping(at < line.Length ? line.Substring(at) : "");
                     return "";
                 case "drag":

@@ -16,7 +16,7 @@ namespace Game.Tests
                 player.Send("type UILogin/Input_Account ad");
                 player.Send("click UILogin/EnterGame");
                 player.Shows("UIPrompt", "A name needs at least 4 characters");
-                player.Send("type UILogin/Input_Account min");
+                player.Send("type UILogin/Input_Account admin");
                 player.Send("click UILogin/EnterGame");
                 player.Shows("UIPrompt", "may not contain \"admin\"");
             }

@@ -393,18 +393,20 @@ namespace UnityEngine
             public float duration { get { return m_System.duration; } }
         }
 
-        bool m_Playing;
+        float m_StartTime = Time.time;
+        bool m_Stopped;
 
         public MainModule main { get { return new MainModule(this); } }
-        public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
+        /// <summary>Plays from its creation (Unity's play on awake) for its duration, or on until stopped if it loops.</summary>
+        public bool isPlaying { get { return !m_Stopped && (loop || Time.time - m_StartTime < duration); } }
+        public bool isStopped { get { return !isPlaying; } }
         public float duration { get; set; } = 1f;
         public bool loop { get; set; }
-        public void Play() { m_Playing = true; }
-        public void Play(bool withChildren) { m_Playing = true; }
-        public void Stop() { m_Playing = false; }
-        public void Stop(bool withChildren) { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
+        public void Play() { m_StartTime = Time.time; m_Stopped = false; }
+        public void Play(bool withChildren) { Play(); }
+        public void Stop() { m_Stopped = true; }
+        public void Stop(bool withChildren) { m_Stopped = true; }
+        public void Pause() { m_Stopped = true; }
         public void Clear() { }
         public void Clear(bool withChildren) { }
         public void Simulate(float t) { }

@@ -6,7 +6,7 @@ namespace Game.Tests
     {
         static void Solo(GameProcess server, GameProcess player, string name)
         {
-            LobbyAndFightTests.Login(player, name);
+            Play.Login(player, name);
             player.Send("click btnEnterGame");
             player.WaitFor("=> Cool.GameState_FightRunning");
         }
@@ -21,7 +21,7 @@ namespace Game.Tests
                 Solo(server, player, "safe1");
                 player.Shows("UISafeArea/Text_LeftSecond", "\"1");
                 // a corner of the map lies outside the first circle
-                CombatTests.WalkTo(player, 2, 2, 1.5f);
+                Play.WalkTo(player, 2, 2, 1.5f);
                 player.Shows("Canvas_SmokeScreenEffect", "Smoke(Clone)");
                 player.Shows("UILose", "Ranking", 60000);
             }
@@ -35,12 +35,12 @@ namespace Game.Tests
             using (var a = GameProcess.Player(port))
             using (var b = GameProcess.Player(port))
             {
-                MoveTests.StartFight(a, b);
-                float[] other = CombatTests.Pos(b, "local player");
+                Play.StartFight(a, b);
+                float[] other = Play.Pos(b, "local player");
                 // in the camera's view, ahead of the fighter: 18 m is past the fog's 15 m, 10 m is within it
-                CombatTests.WalkTo(a, other[0], other[1] - 18, 1f);
+                Play.WalkTo(a, other[0], other[1] - 18, 1f);
                 a.Shows("other player", "(hidden)");
-                CombatTests.WalkTo(a, other[0], other[1] - 10, 1f);
+                Play.WalkTo(a, other[0], other[1] - 10, 1f);
                 a.Shows("other player", "@ (", 5000);
                 Assert.DoesNotContain("(hidden)", a.Shows("other player", "(playing"));
             }

@@ -17,6 +17,7 @@ namespace Game.Tests
         public static readonly string Root = FindRoot();
         readonly Process m_Process;
         readonly List<string> m_Lines = new List<string>();
+        string m_TempDir;
 
         GameProcess(string project, string args)
         {
@@ -67,7 +68,9 @@ namespace Game.Tests
                     File.CreateSymbolicLink(Path.Combine(assets, Path.GetFileName(entry)), entry);
             string json = File.ReadAllText(Path.Combine(Root, "001_Client", "StreamingAssets", "client.json"));
             File.WriteAllText(Path.Combine(assets, "client.json"), json.Replace("9000", lobbyPort.ToString()).Replace("\"LoadType\": 0", "\"LoadType\": " + loadType));
-            return new GameProcess("UnityPlayer", "--data \"" + Path.Combine(dir, "data") + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
+            var player = new GameProcess("UnityPlayer", "--data \"" + Path.Combine(dir, "data") + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
+            player.m_TempDir = dir;
+            return player;
         }
 
         public static GameProcess Server(int lobbyPort, int players)
@@ -159,6 +162,21 @@ namespace Game.Tests
             {
             }
             m_Process.Dispose();
+            if (m_TempDir != null)
+                DeleteTree(m_TempDir);
+        }
+
+        /// <summary>Deletes the folder, removing the links in it without following them.</summary>
+        static void DeleteTree(string dir)
+        {
+            foreach (string entry in Directory.GetFileSystemEntries(dir))
+            {
+                if (new FileInfo(entry).LinkTarget == null && Directory.Exists(entry))
+                    DeleteTree(entry);
+                else
+                    File.Delete(entry);
+            }
+            Directory.Delete(dir);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Game.Tests
             using (var server = GameProcess.Server(port, 1))
             using (var player = GameProcess.Player(port))
             {
-                LobbyAndFightTests.Login(player, "picker1");
+                Play.Login(player, "picker1");
                 player.Send("click btnEnterGame");
                 player.WaitFor("=> Cool.GameState_FightRunning");
                 player.Shows("", "Bandage(Clone)");
@@ -32,7 +32,7 @@ namespace Game.Tests
                 var me = all.First(o => o.Item1.StartsWith("local player"));
                 var bandage = all.Where(o => o.Item1.StartsWith("Bandage"))
                     .OrderBy(o => Math.Pow(o.Item2 - me.Item2, 2) + Math.Pow(o.Item3 - me.Item3, 2)).First();
-                CombatTests.WalkTo(player, bandage.Item2, bandage.Item3, 0.3f);
+                Play.WalkTo(player, bandage.Item2, bandage.Item3, 0.3f);
 
                 // with more than one item in reach the map item list opens: pick the bandage's row
                 player.Send("click PickItem");

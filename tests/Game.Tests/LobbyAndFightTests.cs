@@ -4,13 +4,6 @@ namespace Game.Tests
 {
     public class LobbyAndFightTests
     {
-        public static void Login(GameProcess player, string name)
-        {
-            player.Shows("UILogin", "EnterGame");
-            player.Send("type UILogin/Input_Account " + name);
-            player.Expect("click UILogin/EnterGame", "=> Cool.GameState_Lobby");
-        }
-
         [Fact]
         public void LoginReachesTheLobbyWithTheOpenHeroes()
         {
@@ -18,7 +11,7 @@ namespace Game.Tests
             using (var server = GameProcess.Server(port, 1))
             using (var player = GameProcess.Player(port))
             {
-                Login(player, "alice1");
+                Play.Login(player, "alice1");
                 player.Shows("Heros", "Runner");
                 Assert.DoesNotContain("Ghost", player.Output());
 
@@ -40,7 +33,7 @@ namespace Game.Tests
             using (var server = GameProcess.Server(port, 1))
             using (var player = GameProcess.Player(port))
             {
-                Login(player, "fighter1");
+                Play.Login(player, "fighter1");
                 player.Send("click btnEnterGame");
                 player.WaitFor("=> Cool.GameState_FightCountdown");
                 player.WaitFor("=> Cool.GameState_FightRunning");

@@ -6,21 +6,6 @@ namespace Game.Tests
 {
     public class MoveTests
     {
-        /// <summary>Two players logged in and matched into one running fight.</summary>
-        public static void StartFight(GameProcess a, GameProcess b)
-        {
-            foreach (var p in new[] { a, b })
-            {
-                p.Shows("UILogin", "EnterGame");
-                p.Send("type UILogin/Input_Account " + (p == a ? "first1" : "second1"));
-                p.Expect("click UILogin/EnterGame", "=> Cool.GameState_Lobby");
-                p.Shows("Heros", "Medic");
-                p.Send("click btnEnterGame");
-            }
-            a.WaitFor("=> Cool.GameState_FightRunning");
-            b.WaitFor("=> Cool.GameState_FightRunning");
-        }
-
         static float X(string line)
         {
             return float.Parse(Regex.Match(line, @"@ \(([-0-9.]+),").Groups[1].Value, CultureInfo.InvariantCulture);
@@ -34,7 +19,7 @@ namespace Game.Tests
             using (var a = GameProcess.Player(port))
             using (var b = GameProcess.Player(port))
             {
-                StartFight(a, b);
+                Play.StartFight(a, b);
                 float start = X(a.Shows("local player", "@"));
                 Assert.Equal(start, X(b.Shows("other player", "@")), 1);
 

@@ -18,8 +18,6 @@ namespace UnityEngine
             return File.Exists(path) ? LoadFromMemory(File.ReadAllBytes(path), Path.GetFileNameWithoutExtension(path)) : null;
         }
 
-        public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, ""); }
-
         static AssetBundle LoadFromMemory(byte[] binary, string name)
         {
             AssetBundle bundle = new AssetBundle { name = name };
@@ -35,9 +33,6 @@ namespace UnityEngine
             }
             return bundle;
         }
-
-        public bool Contains(string name) { return Find(name) != null; }
-        public string[] GetAllAssetNames() { return new List<string>(m_Files.Keys).ToArray(); }
 
         string Find(string name)
         {
@@ -98,10 +93,7 @@ namespace UnityEngine
         public string url { get; private set; }
         public string error { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return false; } }
-        public byte[] bytes { get { return m_Bytes; } }
-        public string text { get { return m_Bytes == null ? "" : System.Text.Encoding.UTF8.GetString(m_Bytes); } }
         public AssetBundle assetBundle { get { return AssetBundle.LoadFromFile(m_Path); } }
         public void Dispose() { m_Bytes = null; }
     }

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal object m_Waiting;
         internal float m_WaitUntil;
         internal bool m_Done;
@@ -27,7 +26,6 @@ namespace UnityEngine
     public sealed class WaitForSecondsRealtime : YieldInstruction
     {
         internal readonly float m_Seconds;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
@@ -46,20 +44,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     /// <summary>
     /// An operation that finishes over frames; scene and bundle loads here finish on the frame after they start.
     /// </summary>
@@ -72,7 +56,6 @@ namespace UnityEngine
         public AsyncOperation() { EngineLoop.Track(this); }
 
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
         public bool isDone
         {

@@ -6,7 +6,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cube = 3 }
 
     public sealed class GameObject : Object
     {
@@ -16,8 +16,6 @@ namespace UnityEngine
         internal bool m_InWorld;
         internal bool m_DontDestroyOnLoad;
         internal string m_SceneName;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, typeof(Transform), true) { }
 
@@ -47,18 +45,14 @@ namespace UnityEngine
         public Transform transform { get { return m_Transform; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
             get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy); }
         }
-        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_InWorld ? m_SceneName : null); } }
 
         /// <summary>Active in the running world: only such objects get Awake, OnEnable, Update and the rest.</summary>
         internal bool IsLive { get { return m_InWorld && !m_Destroyed && activeInHierarchy; } }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
         {
@@ -157,20 +151,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if (c.GetType().Name == type && !c.m_Destroyed)
-                    return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -178,12 +158,6 @@ namespace UnityEngine
                 if (c is T && !c.m_Destroyed)
                     list.Add((T)(object)c);
             return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
         }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -201,12 +175,6 @@ namespace UnityEngine
             List<T> list = new List<T>();
             CollectComponents(list, includeInactive);
             return list.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            CollectComponents(results, includeInactive);
         }
 
         void CollectComponents<T>(List<T> list, bool includeInactive)
@@ -229,18 +197,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                list.AddRange(t.m_GameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -256,15 +212,6 @@ namespace UnityEngine
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            List<GameObject> tree = new List<GameObject>();
-            CollectTree(tree, false);
-            foreach (GameObject go in tree)
-                if (go.activeInHierarchy)
-                    go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -294,24 +241,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject root in SceneManagement.SceneManager.AllRootObjects())
-            {
-                List<GameObject> tree = new List<GameObject>();
-                root.CollectTree(tree, true);
-                found.AddRange(tree.FindAll(go => go.tag == tag));
-            }
-            return found.ToArray();
-        }
-
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             GameObject go = new GameObject(type.ToString());
@@ -334,28 +263,12 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.m_Transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return m_GameObject.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> results) { m_GameObject.GetComponents(results); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { m_GameObject.GetComponentsInChildren(includeInactive, results); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.BroadcastMessage(methodName, parameter, options);
-        }
     }
 }

@@ -36,8 +36,6 @@ namespace UnityEngine
         };
 
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, s_Settings); }
-        public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, s_Settings); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings); }
         public static string ToJson(object obj) { return ToJson(obj, false); }
         public static string ToJson(object obj, bool prettyPrint)
         {

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+    public enum QueryTriggerInteraction { UseGlobal = 0, Collide = 2 }
 
     public struct RaycastHit
     {
@@ -17,15 +17,12 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         /// <summary>Distance along the (unit) ray to this collider's surface, or -1.</summary>
         internal virtual float Intersect(Ray ray, out Vector3 normal) { normal = Vector3.zero; return -1f; }
@@ -63,8 +60,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
-        public override Bounds bounds { get { float r = radius * MaxScale(); return new Bounds(transform.TransformPoint(center), Vector3.one * r * 2f); } }
-
         internal override float Intersect(Ray ray, out Vector3 normal)
         {
             Vector3 c = transform.TransformPoint(center);
@@ -81,18 +76,6 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         /// <summary>The axis of the capsule: 0 = X, 1 = Y, 2 = Z.</summary>
         public int direction { get; set; } = 1;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 a, b;
-                float r = Segment(out a, out b);
-                Bounds bb = new Bounds(a, Vector3.one * r * 2f);
-                bb.Encapsulate(new Bounds(b, Vector3.one * r * 2f));
-                return bb;
-            }
-        }
 
         float Segment(out Vector3 a, out Vector3 b)
         {
@@ -151,8 +134,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
-
         internal override float Intersect(Ray ray, out Vector3 normal)
         {
             normal = Vector3.zero;
@@ -188,24 +169,16 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
-    }
-
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static bool queriesHitTriggers { get; set; } = true;
 
@@ -215,12 +188,6 @@ namespace UnityEngine
             RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask, queryTriggerInteraction);
             hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
             return hits.Length > 0;
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray, out hit, maxDistance, layerMask);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity,

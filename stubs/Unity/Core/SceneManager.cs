@@ -14,11 +14,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { m_Name = name; }
 
         public string name { get { return m_Name; } }
-        public string path { get { return m_Name; } }
-        public int buildIndex { get { return -1; } }
         public bool isLoaded { get { return m_Name != null && SceneManager.s_Scenes.Contains(m_Name); } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-        public bool IsValid() { return isLoaded; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -26,8 +22,6 @@ namespace UnityEngine.SceneManagement
             return SceneManager.s_Roots.FindAll(go => go.m_SceneName == n).ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) { return a.m_Name == b.m_Name; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_Name != b.m_Name; }
         public override bool Equals(object other) { return other is Scene && ((Scene)other).m_Name == m_Name; }
         public override int GetHashCode() { return (m_Name ?? "").GetHashCode(); }
     }
@@ -44,7 +38,6 @@ namespace UnityEngine.SceneManagement
         internal static string ActiveSceneName { get { return s_Active; } }
         internal static void AddRoot(GameObject go) { if (!s_Roots.Contains(go)) s_Roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { s_Roots.Remove(go); }
-        internal static int RootIndex(GameObject go) { return s_Roots.IndexOf(go); }
         internal static GameObject[] AllRootObjects() { return s_Roots.ToArray(); }
 
         public static int sceneCount { get { return s_Scenes.Count; } }
@@ -77,8 +70,6 @@ namespace UnityEngine.SceneManagement
             op.m_OnFinish = () => Unload(sceneName);
             return op;
         }
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene) { return UnloadSceneAsync(scene.name); }
 
         static void Load(string sceneName, LoadSceneMode mode)
         {

@@ -9,9 +9,6 @@ public class bl_MiniMap : MonoBehaviour
     internal GameObject m_Target;
     internal bool m_WorldConfigured;
 
-    /// <summary>The items shown on the map: every bl_MiniMapItem in the scene.</summary>
-    internal bl_MiniMapItem[] Items { get { return FindObjectsOfType<bl_MiniMapItem>(); } }
-
     /// <summary>The part of the world the map shows: its center and its size on the ground (x, z).</summary>
     public void SetWorldInfo(Vector3 center, Vector2 size)
     {

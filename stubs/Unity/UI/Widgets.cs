@@ -1,15 +1,8 @@
 // Stand-in for Unity's UnityEngine.UI widgets: their state and events as the game reads and drives them. Nothing is
 // drawn or laid out.
-using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-
-namespace UnityEngine
-{
-    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-}
 
 namespace UnityEngine
 {
@@ -30,20 +23,12 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
-        public virtual void SetAllDirty() { }
-        public virtual void SetNativeSize() { }
     }
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Text : MaskableGraphic
@@ -51,60 +36,33 @@ namespace UnityEngine.UI
         string m_Text = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public float lineSpacing { get; set; } = 1f;
-        public float preferredWidth { get { return m_Text.Length * fontSize * 0.5f; } }
-        public float preferredHeight { get { return fontSize * 1.2f; } }
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-
         float m_FillAmount = 1f;
 
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
     public class RawImage : MaskableGraphic
     {
-        public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-    }
-
-    public class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic { get; set; } = true;
     }
 
     [RequireComponent(typeof(RectTransform))]
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
 
         public virtual bool IsInteractable() { return interactable; }
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
 
@@ -117,12 +75,6 @@ namespace UnityEngine.UI
             if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
                 m_OnClick.Invoke();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-                m_OnClick.Invoke();
-        }
     }
 
     public class ToggleGroup : UIBehaviour
@@ -130,9 +82,6 @@ namespace UnityEngine.UI
         readonly List<Toggle> m_Toggles = new List<Toggle>();
 
         public bool allowSwitchOff { get; set; }
-
-        internal void Register(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
-        internal void Unregister(Toggle toggle) { m_Toggles.Remove(toggle); }
 
         internal void NotifyToggleOn(Toggle toggle)
         {
@@ -142,7 +91,6 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-        public void SetAllTogglesOff() { foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false; }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -154,24 +102,6 @@ namespace UnityEngine.UI
         bool m_IsOn;
 
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { } }
-        public Graphic graphic { get; set; }
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                if (m_Group != null)
-                    m_Group.Unregister(this);
-                m_Group = value;
-                if (m_Group != null)
-                {
-                    m_Group.Register(this);
-                    if (m_IsOn)
-                        m_Group.NotifyToggleOn(this);
-                }
-            }
-        }
 
         public bool isOn
         {
@@ -203,24 +133,18 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public enum ContentType { Standard = 0, Autocorrected = 1, IntegerNumber = 2, DecimalNumber = 3, Alphanumeric = 4, Name = 5, EmailAddress = 6, Password = 7, Pin = 8, Custom = 9 }
-        public enum LineType { SingleLine = 0, MultiLineSubmit = 1, MultiLineNewline = 2 }
+        public enum ContentType { Name = 5 }
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
 
         readonly OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        readonly SubmitEvent m_OnEndEdit = new SubmitEvent();
         string m_Text = "";
 
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { } }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { } }
         public OnValidateInput onValidateInput { get; set; }
         public int characterLimit { get; set; }
         public ContentType contentType { get; set; }
-        public LineType lineType { get; set; }
         public Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
         public bool readOnly { get; set; }
         public bool isFocused { get; private set; }
 
@@ -255,27 +179,14 @@ namespace UnityEngine.UI
                 text = m_Text + c;
             }
         }
-
-        /// <summary>Focus leaves the field: onEndEdit.</summary>
-        public void DeactivateInputField()
-        {
-            if (!isFocused)
-                return;
-            isFocused = false;
-            m_OnEndEdit.Invoke(m_Text);
-        }
-
-        public void ActivateInputField() { isFocused = true; }
     }
 
     public class Dropdown : Selectable
     {
         public class OptionData
         {
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
             public string text { get; set; }
-            public Sprite image { get; set; }
         }
 
         public class DropdownEvent : UnityEvent<int> { }
@@ -288,23 +199,8 @@ namespace UnityEngine.UI
         public Text captionText { get; set; }
         public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
 
-        public int value
-        {
-            get { return m_Value; }
-            set
-            {
-                int v = Mathf.Clamp(value, 0, Math.Max(0, m_Options.Count - 1));
-                if (v == m_Value)
-                    return;
-                m_Value = v;
-                RefreshShownValue();
-                m_OnValueChanged.Invoke(v);
-            }
-        }
-
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (string s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
 
         public void RefreshShownValue()
         {
@@ -320,15 +216,9 @@ namespace UnityEngine.UI
         readonly SliderEvent m_OnValueChanged = new SliderEvent();
         float m_Value;
 
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { } }
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
 
         public float value
         {
@@ -349,21 +239,12 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         public float value { get; set; }
-        public float size { get; set; }
     }
 
     public class ScrollRect : UIBehaviour
     {
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-
-        readonly ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         RectTransform m_Content;
-        Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
 
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { } }
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public RectTransform viewport { get; set; }
         Scrollbar m_VerticalScrollbar;
 
         /// <summary>A prefab can't name it either: the child "Scrollbar Vertical".</summary>
@@ -395,21 +276,5 @@ namespace UnityEngine.UI
             }
             set { m_Content = value; }
         }
-
-        public Vector2 normalizedPosition
-        {
-            get { return m_NormalizedPosition; }
-            set
-            {
-                if (m_NormalizedPosition == value)
-                    return;
-                m_NormalizedPosition = value;
-                m_OnValueChanged.Invoke(value);
-            }
-        }
-
-        public float horizontalNormalizedPosition { get { return m_NormalizedPosition.x; } set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); } }
-        public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); } }
-        public void StopMovement() { }
     }
 }

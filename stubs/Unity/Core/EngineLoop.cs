@@ -293,12 +293,10 @@ namespace UnityEngine
         static bool Ready(Coroutine co)
         {
             object w = co.m_Waiting;
-            if (w == null || w is WaitForEndOfFrame || w is WaitForFixedUpdate)
+            if (w == null || w is WaitForEndOfFrame)
                 return true;
             if (w is WaitForSeconds)
                 return Time.time >= co.m_WaitUntil;
-            if (w is WaitForSecondsRealtime)
-                return Time.realtimeSinceStartup >= co.m_WaitUntil;
             if (w is Coroutine)
                 return ((Coroutine)w).m_Done;
             if (w is AsyncOperation)
@@ -332,8 +330,6 @@ namespace UnityEngine
             co.m_Waiting = y;
             if (y is WaitForSeconds)
                 co.m_WaitUntil = Time.time + ((WaitForSeconds)y).m_Seconds;
-            else if (y is WaitForSecondsRealtime)
-                co.m_WaitUntil = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).m_Seconds;
         }
 
         #endregion

@@ -113,7 +113,7 @@ namespace UnityEngine
         internal Component AddComponentSilently(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
                     if (t != null && GetComponent(t) == null)
                         AddComponentSilently(t);
             if (typeof(Transform).IsAssignableFrom(componentType))

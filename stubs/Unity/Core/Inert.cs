@@ -62,10 +62,6 @@ namespace UnityEngine
     {
     }
 
-    public class Font : Object
-    {
-    }
-
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.JsonUtility: the public fields (and [SerializeField] ones) of [Serializable]
+// Stand-in for Unity's UnityEngine.JsonUtility: the public fields of [Serializable]
 // classes, through Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UnityEngine
             {
                 List<MemberInfo> members = new List<MemberInfo>();
                 foreach (FieldInfo f in objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    if (!f.IsNotSerialized && f.IsPublic)
                         members.Add(f);
                 return members;
             }

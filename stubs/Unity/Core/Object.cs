@@ -206,7 +206,7 @@ namespace UnityEngine
         {
             if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
                 return false;
-            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+            if (!f.IsPublic)
                 return false;
             if (typeof(Delegate).IsAssignableFrom(f.FieldType))
                 return false;

@@ -77,7 +77,7 @@ namespace UnityEngine
         static bool IsArt(Type type)
         {
             return type == typeof(Sprite) || typeof(Texture).IsAssignableFrom(type) || type == typeof(Material) || type == typeof(Shader)
-                || type == typeof(AudioClip) || type == typeof(Mesh) || type == typeof(Font) || type.Name == "AudioMixerGroup";
+                || type == typeof(AudioClip) || type == typeof(Mesh) || type.Name == "AudioMixerGroup";
         }
     }
 

@@ -77,28 +77,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : UIBehaviour
-    {
-        readonly List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
-
-        internal void NotifyToggleOn(Toggle toggle)
-        {
-            foreach (Toggle t in m_Toggles.ToArray())
-                if (t != toggle)
-                    t.isOn = false;
-        }
-
-        public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-    }
-
     public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
         readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
-        ToggleGroup m_Group;
         bool m_IsOn;
 
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { } }
@@ -110,11 +93,7 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value)
                     return;
-                if (!value && m_Group != null && !m_Group.allowSwitchOff && !m_Group.AnyTogglesOn())
-                    return;
                 m_IsOn = value;
-                if (value && m_Group != null)
-                    m_Group.NotifyToggleOn(this);
                 m_OnValueChanged.Invoke(value);
             }
         }
@@ -124,8 +103,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
-                return;
-            if (m_IsOn && m_Group != null && !m_Group.allowSwitchOff)
                 return;
             isOn = !m_IsOn;
         }

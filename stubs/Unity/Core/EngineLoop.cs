@@ -16,7 +16,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly List<AsyncOperation> s_Operations = new List<AsyncOperation>();
         static readonly Dictionary<string, MethodInfo> s_Messages = new Dictionary<string, MethodInfo>();
-        static readonly object s_MissingMethod = new object();
 
         class InvokeEntry
         {
@@ -120,8 +119,12 @@ namespace UnityEngine
                 if (liveBefore.Contains(go))
                     continue;
                 foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (c is ParticleSystem)
+                        ((ParticleSystem)c).m_StartTime = Time.time;
                     if (c is MonoBehaviour && !c.m_Destroyed && go.IsLive)
                         Activate((MonoBehaviour)c);
+                }
             }
         }
 
@@ -294,12 +297,10 @@ namespace UnityEngine
         static bool Ready(Coroutine co)
         {
             object w = co.m_Waiting;
-            if (w == null || w is WaitForEndOfFrame || w is WaitForFixedUpdate)
+            if (w == null || w is WaitForEndOfFrame)
                 return true;
             if (w is WaitForSeconds)
                 return Time.time >= co.m_WaitUntil;
-            if (w is WaitForSecondsRealtime)
-                return Time.realtimeSinceStartup >= co.m_WaitUntil;
             if (w is Coroutine)
                 return ((Coroutine)w).m_Done;
             if (w is AsyncOperation)
@@ -333,8 +334,6 @@ namespace UnityEngine
             co.m_Waiting = y;
             if (y is WaitForSeconds)
                 co.m_WaitUntil = Time.time + ((WaitForSeconds)y).m_Seconds;
-            else if (y is WaitForSecondsRealtime)
-                co.m_WaitUntil = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).m_Seconds;
         }
 
         #endregion
@@ -349,11 +348,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             s_Invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(e => e.owner == owner && (method == null || e.method == method));
         }
 
         static void RunInvokes()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.JsonUtility: the public fields (and [SerializeField] ones) of [Serializable]
+// Stand-in for Unity's UnityEngine.JsonUtility: the public fields of [Serializable]
 // classes, through Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UnityEngine
             {
                 List<MemberInfo> members = new List<MemberInfo>();
                 foreach (FieldInfo f in objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    if (!f.IsNotSerialized && f.IsPublic)
                         members.Add(f);
                 return members;
             }
@@ -36,8 +36,6 @@ namespace UnityEngine
         };
 
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, s_Settings); }
-        public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, s_Settings); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings); }
         public static string ToJson(object obj) { return ToJson(obj, false); }
         public static string ToJson(object obj, bool prettyPrint)
         {

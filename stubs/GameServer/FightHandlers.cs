@@ -15,7 +15,12 @@ namespace GameServer
             port.On(ProtoID.C2F_PING, (s, m) => s.Send(new F2C_PONG { lastReqClientTimeUTC = ((C2F_PING)m).ClientTimeUTC, ServerTimeUTC = Program.UnixMS }));
             port.On(ProtoID.C2F_FighterLogin, OnFighterLogin);
             port.On(ProtoID.C2F_StartFightForTest, (s, m) => With(s, f => f.Fight.StartCountdown()));
-            port.On(ProtoID.C2F_GMCommond, (s, m) => Global.Log.WriteLine("GM command ignored: {0}", ((C2F_GMCommond)m).strCommond));
+            // the stand-in runs no GM commands: it says so in a tip (F2C_TipContent)
+            port.On(ProtoID.C2F_GMCommond, (s, m) => s.Send(new F2C_TipContent
+            {
+                tipID = config.Decoder.getIntUid("TSX00065"),
+                content = "GM command not supported here: " + ((C2F_GMCommond)m).strCommond,
+            }));
             port.On(ProtoID.C2F_MovePosList, (s, m) => With(s, f => f.Fight.MovePosList(f, (C2F_MovePosList)m)));
             port.On(ProtoID.C2F_StopMove, (s, m) => With(s, f => f.Fight.StopMove(f, (C2F_StopMove)m)));
             port.On(ProtoID.FighterChangeFace, (s, m) => With(s, f => f.Fight.ChangeFace(f, (FighterChangeFace)m)));

@@ -87,5 +87,28 @@ namespace Game.Tests
             go.FireMsg(comp, "OnEnterScene");
             Assert.Equal(1, comp.entered);
         }
+    
+        static string F(float f)
+        {
+            return BitConverter.SingleToInt32Bits(f) + " ";
+        }
+
+        [Fact]
+        public void AFirePointTurnsWithTheCasterAndTheShotGoesWhereItFaces()
+        {
+            // caster-based fire point 1.5 m up and 0.5 m ahead, shot along the caster's facing
+            var confirm = new config.common.ConfirmPosDir();
+            confirm.load(new config.DataLine(Encoding.UTF8.GetBytes("1 @ " + F(0) + F(1.5f) + F(0.5f) + "1 0 0 - \n"), 0));
+            // a caster at (10, 0, 10) facing +x: the point ahead of it lies at +x
+            var at = LocationTrans.GetLocationInfo(confirm, new Cool.CoolMath.Vector3(10, 0, 10),
+                new Cool.CoolMath.Vector3(1, 0, 0), Cool.CoolMath.Vector3.zero);
+
+            Assert.True(at.valid);
+            Assert.Equal(10.5f, at.pos.x, 3);
+            Assert.Equal(1.5f, at.pos.y, 3);
+            Assert.Equal(10f, at.pos.z, 3);
+            Assert.Equal(1f, at.dir.x, 3);
+            Assert.Equal(0f, at.dir.z, 3);
+        }
     }
 }

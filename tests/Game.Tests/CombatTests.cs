@@ -8,7 +8,7 @@ namespace Game.Tests
     public class CombatTests
     {
         [Fact]
-        public void PunchesLowerTheOthersHpUntilItDiesAndBothGetTheirResult()
+        public void PunchesLowerTheOthersHpUntilItDiesAndBothGetTheirResultThenFightAgain()
         {
             int port = GameProcess.FreePort();
             using (var server = GameProcess.Server(port, 2))
@@ -23,6 +23,23 @@ namespace Game.Tests
                 b.Shows("UIHUD", "\"90/100\"");
                 a.Shows("UIHUD", "\"-10\"");
 
+                // a fighter that walks while its talent (a heal) and then a punch end still stands in Idle and runs
+                foreach (string skill in new[] { "UISkillPanel/Talent", "AttackTouchBtn" })
+                {
+                    b.Send("click " + skill);
+                    b.Send("send UIJoyStickMove/Joystick OnMoveStart");
+                    b.Send("send UIJoyStickMove/Joystick OnMove 0 1");
+                    b.Send("wait 1");
+                    b.Send("send UIJoyStickMove/Joystick OnMoveEnd");
+                    b.Shows("local player", "(playing Idle)", 5000);
+                }
+                b.Send("send UIJoyStickMove/Joystick OnMoveStart");
+                b.Send("send UIJoyStickMove/Joystick OnMove 0 -1");
+                b.Shows("local player", "(playing Run)", 5000);
+                b.Send("send UIJoyStickMove/Joystick OnMoveEnd");
+                target = Play.Pos(b, "local player");
+                Play.WalkTo(a, target[0], target[1], 1.2f);
+
                 for (int i = 0; i < 12; ++i)
                 {
                     a.Send("click AttackTouchBtn");
@@ -35,6 +52,13 @@ namespace Game.Tests
                 a.WaitFor("=> Cool.GameState_Lobby");
                 b.Send("click UILose/return button");
                 b.WaitFor("=> Cool.GameState_Lobby");
+
+                // and both play a second fight in the same run
+                int markA = a.Mark, markB = b.Mark;
+                a.Send("click btnEnterGame");
+                b.Send("click btnEnterGame");
+                a.WaitFor("=> Cool.GameState_FightRunning", markA);
+                b.WaitFor("=> Cool.GameState_FightRunning", markB);
             }
         }
     }

@@ -106,9 +106,9 @@ namespace Cool
             meshObject = blackFogRoot.Find("Mesh").gameObject;
             meshObject.transform.position = new Vector3(meshObject.transform.position.x, mapHeight, meshObject.transform.position.z);
 
-            blackfogCamera = GameObject.Find("Main/BlackFog/BlackFogCamera").GetComponent<Camera>();
+            blackfogCamera = blackFogRoot.Find("BlackFogCamera").GetComponent<Camera>();
             blackfogCamera.gameObject.SetActive(false);
-            blackfogCanvas = GameObject.Find("Main/BlackFog/Canvas");
+            blackfogCanvas = blackFogRoot.Find("Canvas").gameObject;
             blackfogCanvas.SetActive(false);
 
             if (DebugParams.Inst.BlackFogUsingImage)

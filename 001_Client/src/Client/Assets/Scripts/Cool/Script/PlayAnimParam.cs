@@ -6,7 +6,7 @@ namespace Cool
     /// <summary>
     /// 一次动画播放：动画配置中的第几段及速度
     /// </summary>
-    public class PlayAnimParam
+    public struct PlayAnimParam
     {
         public static readonly PlayAnimParam Empty = new PlayAnimParam(null, 0, 1f);
 
@@ -29,6 +29,26 @@ namespace Cool
         public AnimationParam animParam
         {
             get { return valid ? animationConfig.animationParams[animIndex] : null; }
+        }
+
+        public static bool operator ==(PlayAnimParam a, PlayAnimParam b)
+        {
+            return a.animationConfig == b.animationConfig && a.animIndex == b.animIndex;
+        }
+
+        public static bool operator !=(PlayAnimParam a, PlayAnimParam b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is PlayAnimParam && this == (PlayAnimParam)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return (animationConfig == null ? 0 : animationConfig.GetHashCode()) ^ animIndex;
         }
     }
 

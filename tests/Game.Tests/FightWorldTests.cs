@@ -47,7 +47,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LosingTheFightServerReturnsToTheLobby()
+        public void LosingTheServersReturnsToTheLobbyWhichLogsInAgainWhenTheServerIsBack()
         {
             int port = GameProcess.FreePort();
             var server = GameProcess.Server(port, 1);
@@ -58,6 +58,16 @@ namespace Game.Tests
                 server.Dispose();
                 player.WaitFor("=> Cool.GameState_Lobby", mark, 40000);
                 player.Shows("UIPrompt", "Lost the connection to the fight server");
+                player.Shows("UIMask", "(L)");
+
+                // the lobby comes back: the player logs in again by itself and can fight again
+                mark = player.Mark;
+                using (server = GameProcess.Server(port, 1))
+                {
+                    player.WaitFor("=> Cool.GameState_Lobby", mark);
+                    player.Send("click btnEnterGame");
+                    player.WaitFor("=> Cool.GameState_FightRunning", mark);
+                }
             }
         }
     }

@@ -22,6 +22,8 @@ namespace Game.Tests
                     second.Send("type UILogin/Input_Account alice1");
                     second.Send("click UILogin/EnterGame");
                     second.Shows("UIPrompt", "logged in elsewhere");
+                    // the refusal ends the logging in: its mask goes, so no timeout follows
+                    Assert.DoesNotContain("UIMask", second.Shows("UI2DRoot_Common", "UIPrompt"));
                 }
             }
         }

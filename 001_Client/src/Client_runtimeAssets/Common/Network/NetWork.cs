@@ -36,14 +36,18 @@ namespace Cool
 
                 public override void OnDisConnect(ProtocolPack pack)
                 {
-                    if (GetSession(pack) != null)
-                        Link.m_Session.OnDisconnect();
+                    if (GetSession(pack) == null)
+                        return;
+                    Link.m_Session.OnDisconnect();
+                    if (Link.m_OnLost != null)
+                        Link.m_OnLost();
                 }
             }
 
             readonly string m_szName;
             ServerSession m_Session = new ServerSession();
             Action m_OnConnected;
+            Action m_OnLost;
 
             public ServerLink(string szName, IProtocolSettings settings, string szHandlerNameSpace)
             {
@@ -55,11 +59,12 @@ namespace Cool
                 Cool.ProtocolSettings.GetAllProtocolHandlers("Game", szHandlerNameSpace, ProtocolDispatcher.ProtocolHandlers);
             }
 
-            public void Connect(string ip, int port, Action onConnected)
+            public void Connect(string ip, int port, Action onConnected, Action onLost = null)
             {
                 Close();
                 Global.Log.Debug("connect {0} server {1}:{2}", m_szName, ip, port);
                 m_OnConnected = onConnected;
+                m_OnLost = onLost;
                 m_Session = new ServerSession { SocketHandler = this };
                 m_Session.Connection = ESNetConnection.Connect(ip, port, this);
             }
@@ -91,7 +96,10 @@ namespace Cool
                 if (success)
                     ProtocolDispatcher.SetClientOpCode(connection, DispatcherOpCode.NEW_CONNECT);
                 else
+                {
                     Global.Log.Warning("can not connect {0} server", m_szName);
+                    ProtocolDispatcher.SetClientOpCode(connection, DispatcherOpCode.DISCONNECT);
+                }
             }
 
             public void OnConnectionBroken(ESNetConnection connection)
@@ -132,6 +140,7 @@ namespace Cool
 
         ServerLink m_Lobby;
         ServerLink m_Fight;
+        GameTimer m_LobbyRetryTimer = new GameTimer(1.0f, false);
 
         public NetWork()
         {
@@ -143,7 +152,30 @@ namespace Cool
 
         public void ConnectLobby()
         {
-            m_Lobby.Connect(GlobalConfig.Inst.LobbyServerIP, GlobalConfig.Inst.LobbyServerPort, null);
+            m_Lobby.Connect(GlobalConfig.Inst.LobbyServerIP, GlobalConfig.Inst.LobbyServerPort, OnLobbyConnected, OnLobbyLost);
+        }
+
+        /// <summary>
+        /// 大厅连上：登录过的玩家用保存的名字重登
+        /// </summary>
+        void OnLobbyConnected()
+        {
+            Helper.UIMaskHide(UIMask.E_TextInfo.DisconnectLobby);
+            if (Main.Inst.Player.CanLogin)
+            {
+                Helper.UIMaskShow(UIMask.E_TextInfo.UnLogin);
+                Main.Inst.Player.SendPlayerLogin();
+            }
+        }
+
+        /// <summary>
+        /// 大厅断开或连不上：提示并稍后重连
+        /// </summary>
+        void OnLobbyLost()
+        {
+            Helper.UIMaskShow(UIMask.E_TextInfo.DisconnectLobby);
+            m_LobbyRetryTimer.Reset();
+            m_LobbyRetryTimer.bIsActive = true;
         }
 
         /// <summary>
@@ -176,6 +208,11 @@ namespace Cool
 
         public void Breath()
         {
+            if (m_LobbyRetryTimer.bIsActive && m_LobbyRetryTimer.bIsPassed)
+            {
+                m_LobbyRetryTimer.bIsActive = false;
+                ConnectLobby();
+            }
             m_Lobby.Breath();
             m_Fight.Breath();
         }

@@ -18,11 +18,11 @@ namespace Cool.LobbyProtocolHandlers
             L2C_LoginRep msg = obj as L2C_LoginRep;
 
             Global.Log.Debug("登录代码：" + (int)msg.code);
+            Helper.UIMaskHide(UIMask.E_TextInfo.Logining);
             switch (msg.code)
             {
                 case Errno.Success:
                     Helper.UIMaskHide(UIMask.E_TextInfo.UnLogin);
-                    Helper.UIMaskHide(UIMask.E_TextInfo.Logining);
 
                     Global.Log.Debug("登录成功，playerid：{0},name:{1},account:{2}", msg.id, msg.name, msg.account);
                     Main.Inst.Player.Account = msg.account;

@@ -26,7 +26,7 @@ namespace GameServer
 
     class Box
     {
-        public uint Id, Opener;
+        public uint Id;
         public float X, Z;
         public readonly List<KeyValuePair<int, int>> Content = new List<KeyValuePair<int, int>>();
     }
@@ -116,14 +116,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// C2F_OpenItemContainer: F2C_OpenItemContainer to all, then its contents as map items beside it.
+        /// C2F_OpenItemContainer: F2C_OpenItemContainer to all, then its contents as map items beside it; the emptied
+        /// container goes (F2C_Disappear), so that it doesn't stand before another one.
         /// </summary>
         public void OpenBox(Fighter f, C2F_OpenItemContainer msg)
         {
             Box b;
-            if (!f.Alive || !m_Boxes.TryGetValue((uint)msg.id, out b) || b.Opener != 0)
+            if (!f.Alive || !m_Boxes.TryGetValue((uint)msg.id, out b))
                 return;
-            b.Opener = f.ObjID;
             Send(new F2C_OpenItemContainer { containerid = b.Id, playerid = f.ObjID });
             float x, z;
             foreach (var kv in b.Content)
@@ -131,6 +131,8 @@ namespace GameServer
                 Near(b.X, b.Z, 0.5f, 1.5f, out x, out z);
                 SpawnItem(kv.Key, kv.Value, x, z, b.Id);
             }
+            m_Boxes.Remove(b.Id);
+            Send(new F2C_Disappear { uObjID = b.Id, uSceneID = (uint)SceneId });
         }
 
         // ---- the bag --------------------------------------------------------------------------------
@@ -371,23 +373,28 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A dead fighter's bag and equipment fall where it died.
+        /// A dead fighter's bag and equipment stay where it died as its package, a container that others open.
         /// </summary>
         void DropAll(Fighter f)
         {
+            Box p = new Box { Id = NewId(), X = f.X, Z = f.Z };
             foreach (BagItem b in f.Bag)
-                SpawnNear(f, b.Conf, b.Count);
+                p.Content.Add(new KeyValuePair<int, int>(b.Conf, b.Count));
             f.Bag.Clear();
             for (int slot = 0; slot < f.Equip.Length; slot++)
             {
                 for (int e = 0; e < 3; e++)
                     if (f.Embed[slot, e] != 0)
-                        SpawnNear(f, f.Embed[slot, e], 1);
+                        p.Content.Add(new KeyValuePair<int, int>(f.Embed[slot, e], 1));
                 if (f.Equip[slot] != 0)
-                    SpawnNear(f, f.Equip[slot], 1);
+                    p.Content.Add(new KeyValuePair<int, int>(f.Equip[slot], 1));
                 f.Equip[slot] = 0;
             }
             Array.Clear(f.Embed, 0, f.Embed.Length);
+            if (p.Content.Count == 0)
+                return;
+            m_Boxes[p.Id] = p;
+            Send(BoxMsg(p));
         }
 
         /// <summary>
@@ -417,11 +424,7 @@ namespace GameServer
                 foreach (MapItem m in m_Items.Values)
                     f.Send(CreateMsg(m));
                 foreach (Box b in m_Boxes.Values)
-                {
                     f.Send(BoxMsg(b));
-                    if (b.Opener != 0)
-                        f.Send(new F2C_OpenItemContainer { containerid = b.Id, playerid = b.Opener });
-                }
             }
             if (!reconnect)
                 return;

@@ -36,11 +36,12 @@ namespace Game.Tests
             using (var b = GameProcess.Player(port))
             {
                 Play.StartFight(a, b);
-                float[] other = Play.Pos(b, "local player");
-                // in the camera's view, ahead of the fighter: 18 m is past the fog's 15 m, 10 m is within it
-                Play.WalkTo(a, other[0], other[1] - 18, 1f);
+                // a, the first to match, stands where x and z are above 50; b comes in the camera's view, ahead of
+                // it: 18 m is past the fog's 15 m, 10 m is within it
+                float[] me = Play.Pos(a, "local player");
+                Play.WalkTo(b, me[0], me[1] + 18, 1f);
                 a.Shows("other player", "(hidden)");
-                Play.WalkTo(a, other[0], other[1] - 10, 1f);
+                Play.WalkTo(b, me[0], me[1] + 10, 1f);
                 a.Shows("other player", "@ (", 5000);
                 Assert.DoesNotContain("(hidden)", a.Shows("other player", "(playing"));
             }

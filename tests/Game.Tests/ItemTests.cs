@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -14,7 +15,7 @@ namespace Game.Tests
         {
             return Regex.Matches(p.Shows("", "local player"), @"(?m)^(\S.*?) @ \(([-0-9.]+), [-0-9.]+, ([-0-9.]+)\)")
                 .Select(m => Tuple.Create(m.Groups[1].Value, float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture),
-                    float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture))).ToList();
+                    float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture))).Distinct().ToList();
         }
 
         [Fact]
@@ -48,6 +49,60 @@ namespace Game.Tests
                 player.Send("wait 0.5");
                 player.Send("click medicalItem_0");
                 player.Shows("UIPrompt", "Your health is full");
+            }
+        }
+
+        /// <summary>Opens the container at (x, z) and takes an item (not a gun) out of it: its model leaves the
+        /// ground.</summary>
+        static void OpenAndTake(GameProcess p, float x, float z)
+        {
+            Play.WalkTo(p, x, z, 1f);
+            p.Shows("UIMapObjectDesc", "\"Open\"");
+            p.Send("click PickItem");
+            p.Send("wait 1");
+            string items = Path.Combine(GameProcess.Root, "001_Client", "Resources", "Item");
+            Func<int> near = () => Objects(p).Count(o => o.Item1.EndsWith("(Clone)") && !o.Item1.StartsWith("Jdqs")
+                && File.Exists(Path.Combine(items, o.Item1.Replace("(Clone)", ".prefab"))) && Math.Abs(o.Item2 - x) < 3 && Math.Abs(o.Item3 - z) < 3);
+            int before = near();
+            // one item in reach is taken at once; with more, the map item list opens
+            p.Send("click PickItem");
+            p.Send("wait 0.5");
+            Match row = Regex.Matches(p.Shows("UI2DRoot_Battle", "UIFrameUI"), @"(map_\d+)\n\s*icon <(\w+)>").Cast<Match>()
+                .FirstOrDefault(m => m.Groups[2].Value != "Rifle" && m.Groups[2].Value != "Shotgun");
+            if (row != null)
+                p.Send("click " + row.Groups[1].Value);
+            p.Send("wait 1");
+            Assert.Equal(before - 1, near());
+        }
+
+        [Fact]
+        public void BoxesAndADeadFightersPackageOpenAndTheirItemsAreTaken()
+        {
+            int port = GameProcess.FreePort();
+            using (var server = GameProcess.Server(port, 3))
+            using (var a = GameProcess.Player(port))
+            using (var b = GameProcess.Player(port))
+            using (var c = GameProcess.Player(port))
+            {
+                Play.StartFight(a, b, c);
+                foreach (var p in new[] { a, b })
+                {
+                    var me = Objects(p).First(o => o.Item1.StartsWith("local player"));
+                    var box = Objects(p).Where(o => o.Item1.StartsWith("Jdqs_M_WJ_Bujixiang_01"))
+                        .OrderBy(o => Math.Pow(o.Item2 - me.Item2, 2) + Math.Pow(o.Item3 - me.Item3, 2)).First();
+                    OpenAndTake(p, box.Item2, box.Item3);
+                }
+
+                // b, killed by a, leaves its things as a package that c opens
+                float[] target = Play.Pos(b, "local player");
+                Play.WalkTo(a, target[0], target[1], 1.2f);
+                for (int i = 0; i < 13; ++i)
+                {
+                    a.Send("click AttackTouchBtn");
+                    a.Send("wait 0.6");
+                }
+                b.Shows("UILose", "Ranking");
+                OpenAndTake(c, target[0], target[1]);
             }
         }
     }

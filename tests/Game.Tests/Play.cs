@@ -16,17 +16,18 @@ namespace Game.Tests
             player.Expect("click UILogin/EnterGame", "=> Cool.GameState_Lobby");
         }
 
-        /// <summary>Two players logged in and matched into one running fight.</summary>
-        public static void StartFight(GameProcess a, GameProcess b)
+        /// <summary>The players logged in and matched into one running fight.</summary>
+        public static void StartFight(params GameProcess[] players)
         {
-            foreach (var p in new[] { a, b })
+            string[] names = { "first1", "second1", "third1" };
+            for (int i = 0; i < players.Length; ++i)
             {
-                Login(p, p == a ? "first1" : "second1");
-                p.Shows("Heros", "Medic");
-                p.Send("click btnEnterGame");
+                Login(players[i], names[i]);
+                players[i].Shows("Heros", "Medic");
+                players[i].Send("click btnEnterGame");
             }
-            a.WaitFor("=> Cool.GameState_FightRunning");
-            b.WaitFor("=> Cool.GameState_FightRunning");
+            foreach (var p in players)
+                p.WaitFor("=> Cool.GameState_FightRunning");
         }
 
         public static float[] Pos(GameProcess p, string path)

@@ -66,8 +66,8 @@ namespace Cool
                 typeof(UIJoyStickMove), typeof(UISkillPanel), typeof(UIFrameUI), typeof(UIWeapon), typeof(UISafeArea),
                 typeof(UIDataTips), typeof(UIMapObjectDesc), typeof(UIFightReady), typeof(UIFightCountdown), typeof(UIFightRunning),
                 typeof(UIFightEnd));
-            BattleUI.AddPanels(UISystemBase.PanelLayer.Second, typeof(UIEquiptWnd), typeof(UIMapItem), typeof(UIDissembleItem));
-            BattleUI.AddPanels(UISystemBase.PanelLayer.MsgBox, typeof(UIWin), typeof(UILose));
+            BattleUI.AddPanels(UISystemBase.PanelLayer.Second, typeof(UIEquiptWnd), typeof(UIMapItem));
+            BattleUI.AddPanels(UISystemBase.PanelLayer.MsgBox, typeof(UIDissembleItem), typeof(UIWin), typeof(UILose));
 
             ResLoadOpMgr = new ResourceLoadOperationManager();
             FixedUpdateProxyMgr = new UpdateProxyMgr();

@@ -67,6 +67,8 @@ namespace Cool
         private GameTimer m_Timer = new GameTimer(0.05f, true);
 
         private float m_MapHeight;
+        private float m_MapX;//地图左下角
+        private float m_MapZ;
 
         public bool enableDebug
         {
@@ -80,8 +82,10 @@ namespace Cool
 
         private List<Vector2i> shortPoints = new List<Vector2i>();
 
-        public void Init(float mapWidth, float mapLength, float mapHeight)
+        public void Init(float mapWidth, float mapLength, float mapHeight, float mapX, float mapZ)
         {
+            m_MapX = mapX;
+            m_MapZ = mapZ;
             viewWidth = (int)System.Math.Ceiling(30f / len);
             viewHeight = (int)System.Math.Ceiling(20f / len);
             width = Mathf.CeilToInt(mapWidth / len);
@@ -158,12 +162,12 @@ namespace Cool
 
         public Vector2i WorldSpaceToFogSpace(float x, float z)
         {
-            return new Vector2i(Mathf.FloorToInt((x + 0.5f * width * len) / len), Mathf.FloorToInt((z + 0.5f * height * len) / len));
+            return new Vector2i(Mathf.FloorToInt((x - m_MapX) / len), Mathf.FloorToInt((z - m_MapZ) / len));
         }
 
         public Vector2 FogSpaceToWorldSpace(int x, int z)
         {
-            return new Vector2(x * len - 0.5f * width * len + 0.5f * len, z * len - 0.5f * height * len + 0.5f * len);
+            return new Vector2(x * len + m_MapX + 0.5f * len, z * len + m_MapZ + 0.5f * len);
         }
 
         public void Set(int x, int z, float value)

@@ -18,6 +18,7 @@ namespace Cool
 
         public override void OnEnterScene(AbstractScene scene)
         {
+            base.OnEnterScene(scene);
             if (item.Empty)
             {
                 return;

@@ -50,7 +50,7 @@ namespace Cool
         public override void AfterInit()
         {
             base.AfterInit();
-            World.GetComp<BlackFog>().Init(MapDataComp.Size.x, MapDataComp.Size.y, MapDataComp.Height);
+            World.GetComp<BlackFog>().Init(MapDataComp.Size.x, MapDataComp.Size.y, MapDataComp.Height, MapDataComp.Position.x, MapDataComp.Position.z);
             GridMgr.Init((int)(MapDataComp.Size.x * 100), (int)(MapDataComp.Size.y * 100), 1500);
         }
 

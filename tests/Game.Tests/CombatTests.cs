@@ -23,12 +23,14 @@ namespace Game.Tests
                 b.Shows("UIHUD", "\"90/100\"");
                 a.Shows("UIHUD", "\"-10\"");
 
-                // a fighter that walks while its talent (a heal) and then a punch end still stands in Idle and runs
-                foreach (string skill in new[] { "UISkillPanel/Talent", "AttackTouchBtn" })
+                // a fighter that walks while its talent (a heal) and then a punch end still stands in Idle and runs;
+                // each skill plays its sound when used
+                foreach (string[] skill in new[] { new[] { "UISkillPanel/Talent", "sfx_heal" }, new[] { "AttackTouchBtn", "sfx_punch" } })
                 {
-                    b.Send("click " + skill);
+                    b.Send("click " + skill[0]);
                     b.Send("send UIJoyStickMove/Joystick OnMoveStart");
                     b.Send("send UIJoyStickMove/Joystick OnMove 0 1");
+                    b.Shows("", skill[1] + " @", 5000);
                     b.Send("wait 1");
                     b.Send("send UIJoyStickMove/Joystick OnMoveEnd");
                     b.Shows("local player", "(playing Idle)", 5000);
@@ -45,6 +47,7 @@ namespace Game.Tests
                     a.Send("click AttackTouchBtn");
                     a.Send("wait 0.6");
                 }
+                b.Shows("UIPrompt", "You were eliminated");
                 b.Shows("UILose", "Ranking");
                 a.Shows("UIWin/Kill", "\"1\"");
 

@@ -19,6 +19,7 @@ namespace Game.Tests
             using (var player = GameProcess.Player(port))
             {
                 Solo(server, player, "safe1");
+                player.Shows("UIPrompt", "The safe area shrinks in 20 seconds");
                 player.Shows("UISafeArea/Text_LeftSecond", "\"1");
                 // a corner of the map lies outside the first circle
                 Play.WalkTo(player, 2, 2, 1.5f);

@@ -93,7 +93,7 @@ namespace Cool
             long rtt = now - pong.lastReqClientTimeUTC;
             if (rtt < 200)
             {
-                ClientTimeMgr.SetServerTime(pong.ServerTimeUTC - rtt / 2);
+                ClientTimeMgr.SetServerTime(pong.ServerTimeUTC + rtt / 2);
                 m_bIsAJustTimeOK = true;
             }
             else

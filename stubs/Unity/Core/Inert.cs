@@ -240,9 +240,11 @@ namespace UnityEngine
         internal float m_StartTime = Time.time;
 
         public MainModule main { get { return new MainModule(this); } }
-        /// <summary>Plays from when its object becomes active (Unity's play on awake) for a second, or on if it loops.</summary>
-        public bool isStopped { get { return !loop && Time.time - m_StartTime >= 1f; } }
+        /// <summary>Plays from when its object becomes active (Unity's play on awake) for its duration, or on if it loops.</summary>
+        public bool isStopped { get { return !loop && Time.time - m_StartTime >= duration; } }
         public bool loop { get; set; }
+        /// <summary>Seconds it plays (settable in a prefab: <c>ParticleSystem(duration=10)</c>); a second unless set.</summary>
+        public float duration { get; set; } = 1f;
     }
 
     public class AudioClip : Object

@@ -110,11 +110,11 @@ namespace UnityEngine
             return c;
         }
 
-        internal Component AddComponentSilently(Type componentType)
+        internal Component AddComponentSilently(Type componentType, bool withRequired = true)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-                    if (t != null && GetComponent(t) == null)
+                    if (withRequired && t != null && GetComponent(t) == null)
                         AddComponentSilently(t);
             if (typeof(Transform).IsAssignableFrom(componentType))
             {

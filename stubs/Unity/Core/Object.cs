@@ -150,7 +150,7 @@ namespace UnityEngine
             {
                 if (c is Transform)
                     continue;
-                map[c] = dst.AddComponentSilently(c.GetType());
+                map[c] = dst.AddComponentSilently(c.GetType(), false);   // the copy has the original's components, no more
             }
             for (int i = 0; i < src.transform.childCount; ++i)
             {

@@ -104,12 +104,15 @@ namespace UnityEngine
                 GameObject go = new GameObject(parts[0].Trim(), typeof(Transform));
                 if (parts.Length > 1)
                 {
+                    List<Component> listed = new List<Component>();
                     foreach (System.Text.RegularExpressions.Match m in s_Component.Matches(parts[1]))
                     {
                         Type t = FindComponentType(m.Groups[1].Value);
                         if (t == null)
                             throw new Exception("prefab " + name + ": unknown component " + m.Groups[1].Value);
-                        Component c = go.AddComponentSilently(t);
+                        // one that an earlier one's [RequireComponent] added is that one, as in Unity
+                        Component c = go.m_Components.Find(x => x.GetType() == t && !listed.Contains(x)) ?? go.AddComponentSilently(t);
+                        listed.Add(c);
                         if (m.Groups[2].Success)
                             assignments.Add(new KeyValuePair<Component, string>(c, m.Groups[2].Value));
                     }

@@ -541,7 +541,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Move speed: the hero's, raised by the base rates of the buffs it has.
+        /// Move speed: the hero's for its posture, raised by the base rates of the buffs it has.
         /// </summary>
         void UpdateSpeed(Fighter t)
         {
@@ -551,7 +551,7 @@ namespace GameServer
                     foreach (var pu in b.Conf.propertyUpdateList)
                         if (!pu.isPermanent && pu.propertyArg != null && pu.propertyArg.propertyPair.propertyType == PropertyType.EPT_MOVE_SPEED)
                             rate += pu.propertyArg.propertyUpdateValue.sign == config.common.OperatorType.SUB ? -pu.propertyArg.propertyUpdateValue.propertyValue : pu.propertyArg.propertyUpdateValue.propertyValue;
-            float speed = t.Hero.baseMoveSpeedInfo.stand * (1 + rate);
+            float speed = (t.Posture == PostureState.Crouch ? t.Hero.baseMoveSpeedInfo.crouch : t.Hero.baseMoveSpeedInfo.stand) * (1 + rate);
             if (speed == t.Speed)
                 return;
             t.Speed = speed;

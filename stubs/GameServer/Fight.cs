@@ -418,12 +418,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// C2F_ChangeActorState: stand or crouch, told to everyone (the fighter's own view shows it too).
+        /// C2F_ChangeActorState: stand or crouch, told to everyone (the fighter's own view shows it too), and its speed.
         /// </summary>
         public void ChangePosture(Fighter f, C2F_ChangeActorState msg)
         {
             f.Posture = msg.state;
             Send(new F2C_ChangeActorState { playerid = f.ObjID, state = msg.state });
+            UpdateSpeed(f);
         }
     }
 }

@@ -24,6 +24,7 @@ namespace GameServer
         public PostureState Posture = PostureState.Stand;
         public readonly List<CoolVector2> Path = new List<CoolVector2>();
         public float PathSpeed;
+        public bool PathToEdge;
         public int Kills;
         // combat
         public AttackType Atk = AttackType.Fist;
@@ -296,7 +297,15 @@ namespace GameServer
         {
             m_Timers.Run();
             foreach (Fighter f in Fighters)
+            {
                 Walk(f, elapsed / 1000f);
+                // a walk cut at the map's edge ends there: the fighter's own view stops there too
+                if (f.PathToEdge && f.Path.Count == 0)
+                {
+                    f.PathToEdge = false;
+                    Send(new F2C_ForceFighterPosition { uObjID = f.ObjID, CurrPos = V2(f.X, f.Z) });
+                }
+            }
 
             bool anyone = Fighters.Any(f => f.Session != null && !f.Gone);
             if (State == GameStateID.FightReady && Program.Now - m_Created > ReadyWaitSeconds * 1000L)
@@ -348,13 +357,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// C2F_MovePosList: relayed to the others; a move that leaves the map puts the fighter back (F2C_ForceFighterPosition).
+        /// C2F_MovePosList: relayed to the others; a move from off the map puts the fighter back (F2C_ForceFighterPosition),
+        /// a path that leaves the map ends at its edge.
         /// </summary>
         public void MovePosList(Fighter f, C2F_MovePosList msg)
         {
             if (!f.Alive || msg.CurrPos == null)
                 return;
-            bool inside = Inside(msg.CurrPos.X, msg.CurrPos.Y) && msg.PosList.All(p => p != null && Inside(p.X, p.Y));
+            bool inside = Inside(msg.CurrPos.X, msg.CurrPos.Y);
             f.X = ClampX(msg.CurrPos.X);
             f.Z = ClampZ(msg.CurrPos.Y);
             f.Path.Clear();
@@ -362,6 +372,15 @@ namespace GameServer
             {
                 Send(new F2C_ForceFighterPosition { uObjID = f.ObjID, CurrPos = V2(f.X, f.Z) });
                 return;
+            }
+            int off = msg.PosList.FindIndex(p => p == null || !Inside(p.X, p.Y));
+            f.PathToEdge = off >= 0;
+            if (off >= 0)
+            {
+                CoolVector2 to = msg.PosList[off];
+                msg.PosList.RemoveRange(off, msg.PosList.Count - off);
+                if (to != null)
+                    msg.PosList.Add(Edge(off == 0 ? msg.CurrPos : msg.PosList[off - 1], to));
             }
             f.Path.AddRange(msg.PosList);
             f.PathSpeed = msg.fMoveSpeed > 0 ? msg.fMoveSpeed : f.Speed;

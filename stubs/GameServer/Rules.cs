@@ -1,5 +1,6 @@
 // Stands in for the game's lobby and fight servers (not part of the project): the game rules they read from the
 // config tables (the same tables as the client's), and small message helpers.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using config;
@@ -58,6 +59,17 @@ namespace GameServer
 
         public static float ClampX(float x) { return x < MinX ? MinX : x > MaxX ? MaxX : x; }
         public static float ClampZ(float z) { return z < MinZ ? MinZ : z > MaxZ ? MaxZ : z; }
+
+        /// <summary>Where the way from a (on the map) to b (off it) crosses the map's edge.</summary>
+        public static CoolVector2 Edge(CoolVector2 a, CoolVector2 b)
+        {
+            float t = 1;
+            if (b.X < MinX || b.X > MaxX)
+                t = Math.Min(t, ((b.X < MinX ? MinX : MaxX) - a.X) / (b.X - a.X));
+            if (b.Y < MinZ || b.Y > MaxZ)
+                t = Math.Min(t, ((b.Y < MinZ ? MinZ : MaxZ) - a.Y) / (b.Y - a.Y));
+            return V2(ClampX(a.X + (b.X - a.X) * t), ClampZ(a.Y + (b.Y - a.Y) * t));
+        }
 
         public static CoolVector3 V3(float x, float y, float z) { return new CoolVector3 { X = x, Y = y, Z = z }; }
         public static CoolVector2 V2(float x, float y) { return new CoolVector2 { X = x, Y = y }; }

@@ -354,6 +354,7 @@ namespace GameServer
         static void StopMove(Fighter f)
         {
             f.Path.Clear();
+            f.PathToEdge = false;
         }
 
         /// <summary>

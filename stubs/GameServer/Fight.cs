@@ -25,6 +25,7 @@ namespace GameServer
         public readonly List<CoolVector2> Path = new List<CoolVector2>();
         public float PathSpeed;
         public bool PathToEdge;
+        public float ShownX = float.NaN, ShownZ;
         public int Kills;
         // combat
         public AttackType Atk = AttackType.Fist;
@@ -304,6 +305,13 @@ namespace GameServer
                 {
                     f.PathToEdge = false;
                     Send(new F2C_ForceFighterPosition { uObjID = f.ObjID, CurrPos = V2(f.X, f.Z) });
+                }
+                // where the server has it now (the client's debug move cube, GM "-mv 1")
+                if (f.X != f.ShownX || f.Z != f.ShownZ)
+                {
+                    f.ShownX = f.X;
+                    f.ShownZ = f.Z;
+                    Send(new F2C_LogicGameObjMove { uObjID = f.ObjID, position = V3(f.X, 0, f.Z), forward = f.Forward, speed = f.Path.Count > 0 ? f.PathSpeed : 0 });
                 }
             }
 

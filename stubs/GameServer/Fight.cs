@@ -283,6 +283,8 @@ namespace GameServer
             Global.Log.WriteLine("fight {0}: {1} disconnected (kept for reconnection)", Id, f.Name);
             f.Session = null;
             StopMove(f);
+            if (!f.Dead)
+                Lobby.AskBack(f.Uid);
         }
 
         public static void BreathAll()

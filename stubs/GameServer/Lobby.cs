@@ -1,5 +1,6 @@
 // Stands in for the game's lobby server (not part of the project): login, matching N players into a fight, reconnection.
 using System.Collections.Generic;
+using System.Linq;
 using Cool;
 using Cool.ESNetProcess;
 using Cool.Share.Define;
@@ -36,7 +37,7 @@ namespace GameServer
 
         /// <summary>
         /// A new id for a new name (the same name keeps its id, so its fight knows it again); a name whose
-        /// connection is still up gets L_OTHER_LOGIN. A player whose fight still runs is asked whether to go back.
+        /// connection is still up gets L_OTHER_LOGIN.
         /// </summary>
         static void OnLogin(INetSession session, object obj)
         {
@@ -58,16 +59,24 @@ namespace GameServer
             s_Online[name] = player;
             Global.Log.WriteLine("login {0}: id {1}", name, id);
             session.Send(new L2C_LoginRep { code = Errno.Success, account = player.Account, name = name, id = id });
+            AskBack((ulong)id);
+        }
 
-            if (Fight.FindRunning((ulong)id) != null)
+        /// <summary>
+        /// A player whose fight still runs is asked whether to go back: at login, and when its fight link drops while
+        /// its lobby session is up.
+        /// </summary>
+        public static void AskBack(ulong uid)
+        {
+            LobbyPlayer player = s_Online.Values.FirstOrDefault(p => (ulong)p.Id == uid);
+            if (player == null || Fight.FindRunning(uid) == null)
+                return;
+            // after the lobby's views have loaded: the inquiry goes to the hero selection view
+            Program.Timers.After(2000, () =>
             {
-                // after the lobby's views have loaded: the inquiry goes to the hero selection view
-                Program.Timers.After(2000, () =>
-                {
-                    if (!player.Session.bIsClose && Fight.FindRunning((ulong)id) != null)
-                        player.Session.Send(new L2C_ReconnectionInquiry());
-                });
-            }
+                if (!player.Session.bIsClose && Fight.FindRunning(uid) != null)
+                    player.Session.Send(new L2C_ReconnectionInquiry());
+            });
         }
 
         /// <summary>

@@ -24,6 +24,8 @@ namespace GameServer
         public PostureState Posture = PostureState.Stand;
         public readonly List<CoolVector2> Path = new List<CoolVector2>();
         public float PathSpeed;
+        public bool PathToEdge;
+        public float ShownX = float.NaN, ShownZ;
         public int Kills;
         // combat
         public AttackType Atk = AttackType.Fist;
@@ -281,6 +283,8 @@ namespace GameServer
             Global.Log.WriteLine("fight {0}: {1} disconnected (kept for reconnection)", Id, f.Name);
             f.Session = null;
             StopMove(f);
+            if (!f.Dead)
+                Lobby.AskBack(f.Uid);
         }
 
         public static void BreathAll()
@@ -296,7 +300,22 @@ namespace GameServer
         {
             m_Timers.Run();
             foreach (Fighter f in Fighters)
+            {
                 Walk(f, elapsed / 1000f);
+                // a walk cut at the map's edge ends there: the fighter's own view stops there too
+                if (f.PathToEdge && f.Path.Count == 0)
+                {
+                    f.PathToEdge = false;
+                    Send(new F2C_ForceFighterPosition { uObjID = f.ObjID, CurrPos = V2(f.X, f.Z) });
+                }
+                // where the server has it now (the client's debug move cube, GM "-mv 1")
+                if (f.X != f.ShownX || f.Z != f.ShownZ)
+                {
+                    f.ShownX = f.X;
+                    f.ShownZ = f.Z;
+                    Send(new F2C_LogicGameObjMove { uObjID = f.ObjID, position = V3(f.X, 0, f.Z), forward = f.Forward, speed = f.Path.Count > 0 ? f.PathSpeed : 0 });
+                }
+            }
 
             bool anyone = Fighters.Any(f => f.Session != null && !f.Gone);
             if (State == GameStateID.FightReady && Program.Now - m_Created > ReadyWaitSeconds * 1000L)
@@ -345,16 +364,18 @@ namespace GameServer
         static void StopMove(Fighter f)
         {
             f.Path.Clear();
+            f.PathToEdge = false;
         }
 
         /// <summary>
-        /// C2F_MovePosList: relayed to the others; a move that leaves the map puts the fighter back (F2C_ForceFighterPosition).
+        /// C2F_MovePosList: relayed to the others; a move from off the map puts the fighter back (F2C_ForceFighterPosition),
+        /// a path that leaves the map ends at its edge.
         /// </summary>
         public void MovePosList(Fighter f, C2F_MovePosList msg)
         {
             if (!f.Alive || msg.CurrPos == null)
                 return;
-            bool inside = Inside(msg.CurrPos.X, msg.CurrPos.Y) && msg.PosList.All(p => p != null && Inside(p.X, p.Y));
+            bool inside = Inside(msg.CurrPos.X, msg.CurrPos.Y);
             f.X = ClampX(msg.CurrPos.X);
             f.Z = ClampZ(msg.CurrPos.Y);
             f.Path.Clear();
@@ -362,6 +383,15 @@ namespace GameServer
             {
                 Send(new F2C_ForceFighterPosition { uObjID = f.ObjID, CurrPos = V2(f.X, f.Z) });
                 return;
+            }
+            int off = msg.PosList.FindIndex(p => p == null || !Inside(p.X, p.Y));
+            f.PathToEdge = off >= 0;
+            if (off >= 0)
+            {
+                CoolVector2 to = msg.PosList[off];
+                msg.PosList.RemoveRange(off, msg.PosList.Count - off);
+                if (to != null)
+                    msg.PosList.Add(Edge(off == 0 ? msg.CurrPos : msg.PosList[off - 1], to));
             }
             f.Path.AddRange(msg.PosList);
             f.PathSpeed = msg.fMoveSpeed > 0 ? msg.fMoveSpeed : f.Speed;
@@ -418,12 +448,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// C2F_ChangeActorState: stand or crouch, told to everyone (the fighter's own view shows it too).
+        /// C2F_ChangeActorState: stand or crouch, told to everyone (the fighter's own view shows it too), and its speed.
         /// </summary>
         public void ChangePosture(Fighter f, C2F_ChangeActorState msg)
         {
             f.Posture = msg.state;
             Send(new F2C_ChangeActorState { playerid = f.ObjID, state = msg.state });
+            UpdateSpeed(f);
         }
     }
 }

@@ -110,11 +110,11 @@ namespace UnityEngine
             return c;
         }
 
-        internal Component AddComponentSilently(Type componentType)
+        internal Component AddComponentSilently(Type componentType, bool withRequired = true)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-                    if (t != null && GetComponent(t) == null)
+                    if (withRequired && t != null && GetComponent(t) == null)
                         AddComponentSilently(t);
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
@@ -224,9 +224,9 @@ namespace UnityEngine
                 {
                     string path = name.TrimStart('/');
                     int slash = path.IndexOf('/');
-                    if (root.name == path.Substring(0, slash))
+                    if (root.name == (slash < 0 ? path : path.Substring(0, slash)))
                     {
-                        Transform t = root.transform.Find(path.Substring(slash + 1));
+                        Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
                         if (t != null && t.gameObject.activeInHierarchy)
                             return t.gameObject;
                     }

@@ -56,11 +56,9 @@ namespace Cool
                     foreach (var pairs in m_AllGameObjectPath)
                     {
                         string path = pairs.Value;                        
-                        GameObject goSceneObject = GameObject.Find(path);
-                        if (goSceneObject == null)
-                            continue;   // not in this scene
                         GameObject item = (GameObject)GameObject.Instantiate(m_Template);
                         m_AllGameObjectsShowHide.Add(item);
+                        GameObject goSceneObject = GameObject.Find(path);
                         item.SetActive(true);
                         item.GetComponent<Toggle>().onValueChanged.AddListener((bool bActived2) => 
                         {

@@ -57,7 +57,7 @@ namespace UnityEngine
             else if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
                 obj = PrefabReader.Read(System.Text.Encoding.UTF8.GetString(m_Files[file]), Path.GetFileNameWithoutExtension(file));
             else
-                obj = new TextAsset(m_Files[file], Path.GetFileNameWithoutExtension(file));
+                obj = Resources.Asset(m_Files[file], file, type);
             if (obj != null && !type.IsInstanceOfType(obj))
                 obj = Resources.Placeholder(type, name);
             if (obj != null)

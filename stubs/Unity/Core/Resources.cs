@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Resources and TextAsset. Resources.Load(path) reads <data>/Resources/<path>.*:
 // a .prefab is a plain text tree (one GameObject a line, two spaces of indent a level, "Name : Component, Component",
-// '#' starts a comment); any other file is a TextAsset; art with no file is a blank placeholder named after the path.
+// '#' starts a comment); a .mat file is a blank Material, any other file a TextAsset; art with no file is a blank
+// placeholder named after the path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,8 +61,16 @@ namespace UnityEngine
                 return Placeholder(type, file);
             if (found.EndsWith(".prefab"))
                 return PrefabReader.Read(File.ReadAllText(found), file);
-            Object asset = new TextAsset(File.ReadAllBytes(found), file);
-            return type.IsInstanceOfType(asset) ? asset : Placeholder(type, file);
+            return Asset(File.ReadAllBytes(found), Path.GetFileName(found), type);
+        }
+
+        /// <summary>A file that is not a prefab: a material (.mat) is blank art of its name, any other a TextAsset;
+        /// blank art of the asked type where that is art.</summary>
+        internal static Object Asset(byte[] bytes, string file, Type type)
+        {
+            string name = Path.GetFileNameWithoutExtension(file);
+            Object asset = file.EndsWith(".mat", StringComparison.OrdinalIgnoreCase) ? Placeholder(typeof(Material), name) : new TextAsset(bytes, name);
+            return type.IsInstanceOfType(asset) ? asset : Placeholder(type, name);
         }
 
         /// <summary>Art that no file stands for: a blank object of the asked type, named after the path.</summary>

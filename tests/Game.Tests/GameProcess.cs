@@ -58,6 +58,15 @@ namespace Game.Tests
         /// StreamingAssets) and a client.json naming this lobby port and load type.</summary>
         public static GameProcess Player(int lobbyPort, int loadType = 0)
         {
+            string dir = DataFolder(lobbyPort, loadType);
+            var player = new GameProcess("UnityPlayer", "--data \"" + Path.Combine(dir, "data") + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
+            player.m_TempDir = dir;
+            return player;
+        }
+
+        /// <summary>A new temp folder whose data folder (data/) is what Player describes; persistent/ is for the saved login.</summary>
+        public static string DataFolder(int lobbyPort, int loadType = 0)
+        {
             string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             string assets = Path.Combine(dir, "data", "StreamingAssets");
             Directory.CreateDirectory(assets);
@@ -68,9 +77,7 @@ namespace Game.Tests
                     File.CreateSymbolicLink(Path.Combine(assets, Path.GetFileName(entry)), entry);
             string json = File.ReadAllText(Path.Combine(Root, "001_Client", "StreamingAssets", "client.json"));
             File.WriteAllText(Path.Combine(assets, "client.json"), json.Replace("9000", lobbyPort.ToString()).Replace("\"LoadType\": 0", "\"LoadType\": " + loadType));
-            var player = new GameProcess("UnityPlayer", "--data \"" + Path.Combine(dir, "data") + "\" --persistent \"" + Path.Combine(dir, "persistent") + "\"");
-            player.m_TempDir = dir;
-            return player;
+            return dir;
         }
 
         public static GameProcess Server(int lobbyPort, int players)
@@ -167,7 +174,7 @@ namespace Game.Tests
         }
 
         /// <summary>Deletes the folder, removing the links in it without following them.</summary>
-        static void DeleteTree(string dir)
+        internal static void DeleteTree(string dir)
         {
             foreach (string entry in Directory.GetFileSystemEntries(dir))
             {

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("Engine")]
     public class SharedCoreTests
     {
         static string Str(string s)

@@ -62,6 +62,31 @@ namespace Game.Tests
             Assert.Equal("alice1", back.account);
             Assert.Equal("pw", back.password);
             Assert.Equal("Alice", back.name);
+            // a type that is no message has no id
+            Assert.Equal(-1, settings.GetProtocolID(typeof(string)));
+        }
+
+        class AddOne : IBuffProcessor
+        {
+            public byte[] EncodeBuffer(byte[] buff, ref uint len) { return Array.ConvertAll(buff, b => (byte)(b + 1)); }
+            public byte[] DecodeBuffer(byte[] buff) { return Array.ConvertAll(buff, b => (byte)(b - 1)); }
+        }
+
+        class Twice : IBuffProcessor
+        {
+            public byte[] EncodeBuffer(byte[] buff, ref uint len) { return Array.ConvertAll(buff, b => (byte)(b * 2)); }
+            public byte[] DecodeBuffer(byte[] buff) { return Array.ConvertAll(buff, b => (byte)(b / 2)); }
+        }
+
+        [Fact]
+        public void BufferProcessorsAreUndoneInTheReverseOrder()
+        {
+            var processor = new BuffProcessor();
+            processor.AddProcessor(new AddOne());
+            processor.AddProcessor(new Twice());
+            uint len = 3;
+            byte[] sent = processor.EncodeBuffer(new byte[] { 1, 2, 3 }, ref len);
+            Assert.Equal(new byte[] { 1, 2, 3 }, processor.DecodeBuffer(sent));
         }
 
         class HitComp : LogicGameObjComp

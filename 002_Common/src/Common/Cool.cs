@@ -431,7 +431,7 @@ namespace Cool
             if (buff == null)
                 return null;
 
-            for (int i = m_aProtocolBuffProcessor.Count - 1; i >= 0; i--)
+            for (int i = 0; i < m_aProtocolBuffProcessor.Count; i++)
             {
                 IBuffProcessor processor = m_aProtocolBuffProcessor[i];
                 buff = processor.DecodeBuffer(buff);

@@ -35,8 +35,9 @@ namespace Cool
 
         public int GetProtocolID(Type protocolType)
         {
-            int nProtocolID = -1;
-            m_ProtoToID.TryGetValue(protocolType, out nProtocolID);
+            int nProtocolID;
+            if (!m_ProtoToID.TryGetValue(protocolType, out nProtocolID))
+                nProtocolID = -1;
 
             return nProtocolID;
         }
@@ -73,7 +74,7 @@ namespace Cool
                         }
 
                         // 生成delegate
-                        TProtocolHandler handler = (TProtocolHandler)(Object)Delegate.CreateDelegate(typeof(TProtocolHandler), a);
+                        TProtocolHandler handler = (TProtocolHandler)(Object)Delegate.CreateDelegate(typeof(TProtocolHandler), a, false);
 
                         if (handler == null)
                         {
@@ -84,7 +85,7 @@ namespace Cool
                         if (handlers.ContainsKey((int)attr.ID))
                         {
                             Global.Log.Error("同一个协议ID被关联了多个处理函数, {0}", attr.ID);
-                            return;
+                            continue;
                         }
 
                         handlers.Add((int)attr.ID, handler);

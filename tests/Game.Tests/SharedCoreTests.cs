@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.Compression;
 using System.Text;
 using Cool;
 using Cool.Share;
@@ -87,6 +89,32 @@ namespace Game.Tests
             uint len = 3;
             byte[] sent = processor.EncodeBuffer(new byte[] { 1, 2, 3 }, ref len);
             Assert.Equal(new byte[] { 1, 2, 3 }, processor.DecodeBuffer(sent));
+        }
+
+        [Fact]
+        public void AFileLogWritesItsCachedLinesWhenClosed()
+        {
+            string path = Path.GetTempFileName();
+            var log = new FileLog();
+            log.Init(path);
+            log.OutPut("hello", Cool.LogType.Log);
+            log.Close();
+            Assert.Equal("hello", File.ReadAllText(path).Trim());
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void AZipUnpacksFilesInFoldersItDoesNotList()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string zip = Path.Combine(dir, "a.zip");
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(archive.CreateEntry("sub/a.txt").Open()))
+                writer.Write("text");
+            Cool.Util.UncompressZip(zip, Path.Combine(dir, "out"));
+            Assert.Equal("text", File.ReadAllText(Path.Combine(dir, "out", "sub", "a.txt")));
+            Directory.Delete(dir, true);
         }
 
         class HitComp : LogicGameObjComp

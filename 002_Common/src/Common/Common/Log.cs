@@ -38,7 +38,7 @@ namespace Cool
                 if (args != null)
                 {
                     foreach (var v in args)
-                        sz += (" [" + v.ToString() + "]");
+                        sz += (" [" + v + "]");
                 }
                 else
                 {

@@ -260,7 +260,7 @@ namespace Cool
         /// <returns>the content of zip file. </returns>
         public static string UncompressZipUTF8(string path)
         {
-            using (FileStream fs = new FileStream(path, FileMode.Open))
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 using (ZipInputStream s = new ZipInputStream(fs))
                 {
@@ -301,7 +301,7 @@ namespace Cool
         /// <param name="localDir">local directory</param>
         public static void UncompressZip(string path, string localDir)
         {
-            using (FileStream fs = new FileStream(path, FileMode.Open))
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 using (ZipInputStream s = new ZipInputStream(fs))
                 {
@@ -313,7 +313,9 @@ namespace Cool
                     {
                         if (theEntry.IsFile)
                         {
-                            using (FileStream streamWriter = File.Create(GetEntryPath(localDir, theEntry.Name)))
+                            string entryPath = GetEntryPath(localDir, theEntry.Name);
+                            Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
+                            using (FileStream streamWriter = File.Create(entryPath))
                             {
                                 while (true)
                                 {
@@ -354,7 +356,7 @@ namespace Cool
         /// <returns>the content of .gz file. </returns>
         public static string UncompressGzipUTF8(string path)
         {
-            using (FileStream fs = new FileStream(path, FileMode.Open))
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 using (System.IO.Compression.GZipStream streamZip = new System.IO.Compression.GZipStream(fs, System.IO.Compression.CompressionMode.Decompress))
                 {

@@ -54,6 +54,7 @@ namespace Cool
         {
             if (writer_ != null)
             {
+                Flush();
                 writer_.Close();
             }
         }

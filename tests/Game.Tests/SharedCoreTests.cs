@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -115,6 +116,22 @@ namespace Game.Tests
             Cool.Util.UncompressZip(zip, Path.Combine(dir, "out"));
             Assert.Equal("text", File.ReadAllText(Path.Combine(dir, "out", "sub", "a.txt")));
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ASkillInUseStaysInUseWhenAnotherIsDeleted()
+        {
+            Engine.Start();
+            var skills = new SkillComponent();
+            var configs = new List<config.skill.SkillConfig>();
+            foreach (var o in config.TableConfigs.getTableConf<config.skill.SkillConfig>())
+                configs.Add(o.Value as config.skill.SkillConfig);
+            var used = skills.AddSkill<SkillBase>(configs[0]);
+            skills.AddSkill<SkillBase>(configs[1]);
+
+            used.OnChangeStatus(config.skill.SkillStatus.ST_FIRE);
+            skills.DelSkill(configs[1].getIntUid());
+            Assert.Same(used, skills.CurUsingSkill);
         }
 
         class HitComp : LogicGameObjComp

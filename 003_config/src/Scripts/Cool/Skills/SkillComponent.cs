@@ -119,6 +119,7 @@ namespace Cool
                 {
                     mSkills[i].Remove = true;
                     DeInitSkill(mSkills[i]);
+                    mSkills.RemoveAt(i);
                     mAvaliableSkillCount--;
                     break;
                 }
@@ -143,7 +144,8 @@ namespace Cool
                 case global::config.skill.SkillStatus.ST_RELOAD_END:
                 case global::config.skill.SkillStatus.ST_UNRELOAD:
                     {
-                        CurUsingSkillID = -1;
+                        if (CurUsingSkillID == SkillID)
+                            CurUsingSkillID = -1;
                         break;
                     }
                 default:

@@ -180,6 +180,14 @@ namespace Game.Tests
             Assert.Equal(10f, at.pos.z, 3);
             Assert.Equal(1f, at.dir.x, 3);
             Assert.Equal(0f, at.dir.z, 3);
+
+            // raised 30 degrees, the shot still goes along +x and climbs
+            confirm.load(new config.DataLine(Encoding.UTF8.GetBytes("1 @ " + F(0) + F(1.5f) + F(0.5f) + "1 0 30 - \n"), 0));
+            at = LocationTrans.GetLocationInfo(confirm, new Cool.CoolMath.Vector3(10, 0, 10),
+                new Cool.CoolMath.Vector3(1, 0, 0), Cool.CoolMath.Vector3.zero);
+            Assert.Equal(0.866f, at.dir.x, 3);
+            Assert.Equal(0.5f, at.dir.y, 3);
+            Assert.Equal(0f, at.dir.z, 3);
         }
     }
 }

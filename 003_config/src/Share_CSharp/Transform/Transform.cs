@@ -74,8 +74,10 @@ namespace Cool
 
 
             dir.Normalize();
-            dir = dir.RotateY(0,0,confirmPosDir.offsetAngles);
+            deltaRot = CoolMath.Vector3.forward.AngleSigned(dir);
+            dir = dir.RotateY(0, 0, -deltaRot);
             dir = dir.RotateX(0, 0, -confirmPosDir.elevationAngle);
+            dir = dir.RotateY(0, 0, deltaRot + confirmPosDir.offsetAngles);
 
         }
 

@@ -118,6 +118,31 @@ namespace Game.Tests
             Directory.Delete(dir, true);
         }
 
+        class Listener
+        {
+            public object dispatcher;
+            public int calls;
+            void OnPing()
+            {
+                calls++;
+                dispatcher.GetType().GetMethod("RemoveEventListener").Invoke(dispatcher, new object[] { this });
+            }
+        }
+
+        [Fact]
+        public void AListenerMayLeaveWhileAnEventIsDispatched()
+        {
+            Type type = typeof(FileLog).Assembly.GetType("Cool.EventDispatcher");
+            object dispatcher = Activator.CreateInstance(type);
+            var first = new Listener { dispatcher = dispatcher };
+            var second = new Listener { dispatcher = dispatcher };
+            type.GetMethod("AddEventListener").Invoke(dispatcher, new object[] { first });
+            type.GetMethod("AddEventListener").Invoke(dispatcher, new object[] { second });
+            type.GetMethod("DispatchEvent", new[] { typeof(string), typeof(object[]) }).Invoke(dispatcher, new object[] { "OnPing", null });
+            Assert.Equal(1, first.calls);
+            Assert.Equal(1, second.calls);
+        }
+
         [Fact]
         public void ASkillInUseStaysInUseWhenAnotherIsDeleted()
         {

@@ -15,6 +15,8 @@ namespace Cool
             FieldInfo delfi = srcObj.GetType().GetField(szDelegate);
             Delegate del = delfi.GetValue(srcObj) as Delegate;
             Delegate handler = Delegate.CreateDelegate(delfi.FieldType, desObj, szHandler);
+            if (FindDelegate(del, handler) != 0)
+                return;
             Delegate newdel = Delegate.Combine(del, handler);
             delfi.SetValue(srcObj, newdel);
         }

@@ -71,12 +71,13 @@ namespace Cool
                 subscribers = new List<WeakReference>(subscribers);
                 foreach (WeakReference wh in subscribers)
                 {
+                    object target = wh.Target;
                     //如果源等于目标或目标已经呗释放掉了，那就不订阅响应
-                    if (wh.Target == sender || !wh.IsAlive)
+                    if (target == sender || target == null)
                         continue;
 
                     //从指定类型获取到指定的函数
-                    MethodInfo mi = wh.Target.GetType().GetMethod(szMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    MethodInfo mi = target.GetType().GetMethod(szMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
                     if (mi == null)
                         continue;
@@ -84,7 +85,7 @@ namespace Cool
                     try
                     {
                         //调用函数
-                        mi.Invoke(wh.Target, args);
+                        mi.Invoke(target, args);
                     }
                     catch (Exception ex )
                     {
@@ -110,12 +111,13 @@ namespace Cool
                 subscribers = new List<WeakReference>(subscribers);
                 foreach (WeakReference wh in subscribers)
                 {
+					object target = wh.Target;
 					//如果源等于目标或目标已经呗释放掉了，那就不订阅响应
-					if (wh.Target == sender || !wh.IsAlive)
+					if (target == sender || target == null)
 						continue;
 
 					//从指定类型获取到指定的函数
-					MethodInfo mi = wh.Target.GetType().GetMethod(szMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					MethodInfo mi = target.GetType().GetMethod(szMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
                     if (mi == null)
                         continue;
@@ -124,7 +126,7 @@ namespace Cool
 					try
                     {
                         //调用函数
-                        result = mi.Invoke(wh.Target, args);
+                        result = mi.Invoke(target, args);
                     }
                     catch (Exception ex)
                     {

@@ -34,7 +34,7 @@ namespace Cool
 
         public bool CurrIsState(int nStateID)
         {
-            return CurrState.nStateID == nStateID;
+            return CurrState != null && CurrState.nStateID == nStateID;
         }
 
         public void ChangeState<T>() where T: StateBase

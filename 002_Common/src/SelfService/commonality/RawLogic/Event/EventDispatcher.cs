@@ -29,7 +29,7 @@ namespace Cool
 
         public void DispatchEvent(string funName, params object[] parameters)
         {
-            foreach (object obj in m_List)
+            foreach (object obj in m_List.ToArray())
             {
                 try
                 {

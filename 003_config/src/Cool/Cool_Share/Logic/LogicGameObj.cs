@@ -74,9 +74,9 @@ namespace Cool
                 Vector3 old = m_FaceForward;
                 m_FaceForward = value;
                 m_FaceForward.Normalize();
-                if (old != value && OnFaceForwardChanged != null)
+                if (old != m_FaceForward && OnFaceForwardChanged != null)
                 {
-                    OnFaceForwardChanged(old, value);
+                    OnFaceForwardChanged(old, m_FaceForward);
                 }
             }
         }
@@ -92,9 +92,9 @@ namespace Cool
                 Vector3 old = m_Forward;
                 m_Forward = value;
                 m_Forward.Normalize();
-                if (old != value && OnForwardChanged != null)
+                if (old != m_Forward && OnForwardChanged != null)
                 {
-                    OnForwardChanged(old, value);
+                    OnForwardChanged(old, m_Forward);
                 }
             }
         }
@@ -207,7 +207,8 @@ namespace Cool
             msg.position = this.Position.ToCoolVector3();
             msg.forward = this.Forward.ToCoolVector3();
             msg.faceForward = this.FaceForward.ToCoolVector3();
-            this.m_Scene.Broadcast(this, msg, true, true);
+            if (this.m_Scene != null)
+                this.m_Scene.Broadcast(this, msg, true, true);
         }
 		
 		public override String ToString()

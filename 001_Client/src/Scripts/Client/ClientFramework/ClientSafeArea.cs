@@ -93,7 +93,7 @@ namespace Cool
                 }
             }
 
-            WhiteCircle whiteCircle = m_goSafeArea.GetComponentInChildren<WhiteCircle>();
+            WhiteCircle whiteCircle = m_goSafeArea.GetComponentInChildren<WhiteCircle>(true);
             BlueCircle blueCircle = m_goSafeArea.GetComponentInChildren<BlueCircle>();
 
             blueCircle.Reset(blueRadius, blueCenter.ToUVector3XZ(), currConfig.blueShrinkTime);
@@ -126,7 +126,7 @@ namespace Cool
         {
             if (m_goSafeArea != null)
             {
-                var white = m_goSafeArea.GetComponentInChildren<WhiteCircle>();
+                var white = m_goSafeArea.GetComponentInChildren<WhiteCircle>(true);
                 white.gameObject.SetActive(false);
             }
         }

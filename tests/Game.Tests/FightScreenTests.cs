@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Cool;
+using Cool.ESNetProcess;
+using Cool.Share.Define;
+using Cool.Share.Protocol;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What the fight's screens show of the server's messages, and the debug panel, driven in the game's own objects.
+    /// </summary>
+    [Collection("Engine")]
+    public class FightScreenTests
+    {
+        [Fact]
+        public void ASafeAreaMessageAfterTheAreaFinishedStillPlacesTheHiddenWhiteCircle()
+        {
+            Engine.Start();
+            ClientSafeArea safeArea = Main.Inst.ClientWorld.SafeArea;
+            safeArea.Load();
+            var white = Object.FindObjectOfType<WhiteCircle>();
+            try
+            {
+                // the last area, its shrinking long begun, and finished: the white circle hides
+                int last = config.Decoder.getIntUid("SAF00004");
+                int start = ClientTimeMgr.GetANSITime() - 1000;
+                safeArea.Receive(new F2C_SafeAreaData { whiteCenter = new CoolVector2 { X = 40, Y = 60 }, blueCenter = new CoolVector2 { X = 50, Y = 50 },
+                    blueRadius = 10, currSafeAreaConfigID = last, isLastArea = true, startTime = start, isFinished = true });
+                Assert.False(white.gameObject.activeSelf);
+
+                // the server says it again (as to a fighter who comes back): the circle moves there and stays hidden
+                safeArea.Receive(new F2C_SafeAreaData { whiteCenter = new CoolVector2 { X = 45, Y = 55 }, blueCenter = new CoolVector2 { X = 50, Y = 50 },
+                    blueRadius = 10, currSafeAreaConfigID = last, isLastArea = true, startTime = start, isFinished = true });
+                Assert.Equal(new Vector3(45, 0, 55), white.Center);
+                Assert.False(white.gameObject.activeSelf);
+            }
+            finally
+            {
+                safeArea.OnFightSceneShutdown();
+            }
+        }
+    }
+}

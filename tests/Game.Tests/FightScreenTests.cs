@@ -42,5 +42,33 @@ namespace Game.Tests
                 safeArea.OnFightSceneShutdown();
             }
         }
+
+        [Fact]
+        public void WalkMessagesWithNoFightSceneOrForAnUnknownObjectAreLeft()
+        {
+            Engine.Start();
+            var handlers = new Dictionary<int, ProtocolDispatcherBase<ServerSession>.ProtocolHandler>();
+            ProtocolSettings.GetAllProtocolHandlers("Game", "Cool.PlayerProtocolHandlers", handlers);
+            var stop = new C2F_StopMove { uObjID = 77 };
+            var moves = new C2F_MovePosList { uObjID = 77 };
+
+            // at the login screen no scene is current
+            Assert.Null(Helper.CurrScene);
+            handlers[(int)ProtoID.C2F_StopMove](null, stop);
+            handlers[(int)ProtoID.C2F_MovePosList](null, moves);
+
+            // in a fight, an object that has left it or never came
+            SceneMgr sceneMgr = Main.Inst.ClientWorld.SceneMgr;
+            sceneMgr.CurrScene = new FightScene();
+            try
+            {
+                handlers[(int)ProtoID.C2F_StopMove](null, stop);
+                handlers[(int)ProtoID.C2F_MovePosList](null, moves);
+            }
+            finally
+            {
+                sceneMgr.CurrScene = null;
+            }
+        }
     }
 }

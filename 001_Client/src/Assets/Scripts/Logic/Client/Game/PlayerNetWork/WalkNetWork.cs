@@ -12,7 +12,15 @@ namespace Cool.PlayerProtocolHandlers
         static void Handler_StopMove(INetSession session, object _msg)
         {
             C2F_StopMove msg = (C2F_StopMove)_msg;
+            if (Helper.CurrFightScene == null)
+            {
+                return;
+            }
             var fighter = Helper.CurrScene.LogicGameObjMgr.GetLogicGameObj<LogicGameObj>(msg.uObjID);
+            if (fighter == null)
+            {
+                return;
+            }
             var walk = fighter.GetComp<WalkComp>();
             if (walk != null)
             {
@@ -48,7 +56,15 @@ namespace Cool.PlayerProtocolHandlers
         static void Handler_MovePosList(INetSession session, object _msg)
         {
             C2F_MovePosList msg = (C2F_MovePosList)_msg;
+            if (Helper.CurrFightScene == null)
+            {
+                return;
+            }
             var fighter = Helper.CurrScene.LogicGameObjMgr.GetLogicGameObj<LogicGameObj>(msg.uObjID);
+            if (fighter == null)
+            {
+                return;
+            }
             var walk = fighter.GetComp<WalkComp>();
             if (walk != null)
             {

@@ -70,5 +70,50 @@ namespace Game.Tests
                 sceneMgr.CurrScene = null;
             }
         }
+
+        [Fact]
+        public void TheDebugPanelListsASceneObjectThatItHidAndShowsItAgain()
+        {
+            Engine.Start();
+            var root = new GameObject("GameObject");
+            new GameObject("ItemSpawn").transform.SetParent(root.transform, false);
+            var mainScene = new GameObject("Main Scene_New");
+            mainScene.transform.SetParent(root.transform, false);
+            new GameObject("Diban").transform.SetParent(mainScene.transform, false);
+            new GameObject("Terrain").transform.SetParent(mainScene.transform, false);
+            var debug = Main.Inst.CommonUI.GetUI<UIDebug>();
+            try
+            {
+                debug.Show();
+                var list = debug.FindChild<Toggle>("Toggle_GameObjectsShowHide");
+                list.isOn = true;
+                Row(debug, "宝箱").isOn = false;
+                Assert.False(root.transform.Find("ItemSpawn").gameObject.activeSelf);
+
+                // the list again: the hidden one is listed as hidden, and its row shows it
+                list.isOn = false;
+                Engine.Run(0);
+                list.isOn = true;
+                Toggle spawn = Row(debug, "宝箱");
+                Assert.False(spawn.isOn);
+                spawn.isOn = true;
+                Assert.True(root.transform.Find("ItemSpawn").gameObject.activeSelf);
+            }
+            finally
+            {
+                debug.FindChild<Toggle>("Toggle_GameObjectsShowHide").isOn = false;
+                debug.Hide();
+                Object.Destroy(root);
+                Engine.Run(0);
+            }
+        }
+
+        static Toggle Row(UIDebug debug, string name)
+        {
+            foreach (Text text in debug.FindChild<ScrollRect>("Scroll View").content.GetComponentsInChildren<Text>())
+                if (text.text == name)
+                    return text.GetComponentInParent<Toggle>();
+            return null;
+        }
     }
 }

@@ -19,6 +19,7 @@ namespace Cool
         SimpIDGenInt m_IDGen;
         Dictionary<string, string> m_AllGameObjectPath;
         List<GameObject> m_AllGameObjectsShowHide;
+        Dictionary<string, GameObject> m_AllGameObjectsFound;
 
         public UIDebug()
         {
@@ -32,6 +33,7 @@ namespace Cool
                 {"地表","/GameObject/Main Scene_New/Terrain"}
             };
             m_AllGameObjectsShowHide = new List<GameObject>();
+            m_AllGameObjectsFound = new Dictionary<string, GameObject>();
         }
 
         public override void OnInit()
@@ -59,6 +61,10 @@ namespace Cool
                         GameObject item = (GameObject)GameObject.Instantiate(m_Template);
                         m_AllGameObjectsShowHide.Add(item);
                         GameObject goSceneObject = GameObject.Find(path);
+                        //隐藏了的对象Find不到，用之前找到的
+                        if (goSceneObject == null)
+                            m_AllGameObjectsFound.TryGetValue(path, out goSceneObject);
+                        m_AllGameObjectsFound[path] = goSceneObject;
                         item.SetActive(true);
                         item.GetComponent<Toggle>().onValueChanged.AddListener((bool bActived2) => 
                         {

@@ -418,7 +418,7 @@ namespace Cool
 
         public override void Shutdown()
         {
-            foreach (KeyValuePair<uint, GfxMapItem> kv in mItems)
+            foreach (KeyValuePair<uint, GfxMapItem> kv in new Dictionary<uint, GfxMapItem>(mItems))
             {
                 if (kv.Value.Scene == null)
                     continue;

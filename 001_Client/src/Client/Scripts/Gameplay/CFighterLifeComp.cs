@@ -22,7 +22,7 @@ namespace Cool
 
             if (master.IsSelf)
             {
-                Global.Log.Debug("self dead, game state {0}", this.GetWorld<ClientWorld>().GameProcedure.gameFSM.CurrState, this.GetWorld<ClientWorld>().GameProcedure.gameFSM.CurrState.SubFSM.CurrState);
+                Global.Log.Debug("self dead, game state {0}, sub state {1}", this.GetWorld<ClientWorld>().GameProcedure.gameFSM.CurrState, this.GetWorld<ClientWorld>().GameProcedure.gameFSM.CurrState.SubFSM.CurrState);
 
                 var dataProfiler = Helper.LocalFighter.GetComp<ClientDataProfiler>();
                 IntervalEvent intervalEvent = new IntervalEvent(GlobalGameData.Inst.DelayShowFightResultSecond,EventBase.LoopType.PLAY_ONCE);

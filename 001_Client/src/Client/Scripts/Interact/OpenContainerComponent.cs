@@ -53,7 +53,7 @@ namespace Cool
                     vStart.y = 0.2f;
                     dV.Normalize();
 
-                    bool bVisible = Main.Inst.ClientWorld.BlackFog.CheckPositionVisible(vStart);
+                    bool bVisible = Main.Inst.ClientWorld.BlackFog.CheckPositionVisible(container.Position.ToUVector3());
                     if (bVisible == false)
                     {
                         return;

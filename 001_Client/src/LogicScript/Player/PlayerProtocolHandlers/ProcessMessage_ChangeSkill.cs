@@ -55,7 +55,7 @@ namespace Cool.PlayerProtocolHandlers
                 if (cSkill == null)
                 {
                     Global.Log.Error("Handle_SyncReconnectChangeBuff failed, skill == null");
-                    return;
+                    continue;
                 }
                 cSkill.UsageCount = skill.usageCount;
                 cSkill.RemainCDTime = (float)skill.RemainCDTime;

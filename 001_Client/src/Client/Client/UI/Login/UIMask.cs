@@ -104,7 +104,7 @@ namespace Cool
                         isRealHide = true;
                         Hide();
                     }
-                    else if (e_TextInfo < (E_TextInfo)i)
+                    else if (e_TextInfo < (E_TextInfo)i || TextInfos[(int)e_TextInfo].enable)
                     {
                         m_Text.text = TextInfos[i].text;
                         Show((E_TextInfo)i);

@@ -276,6 +276,7 @@ namespace Cool
             singleHeroGo.name = string.Format("{0}_{1}", HeroKeyWord, mHeroContents.Count);
             mHeroContents.Add(heroContent);
 
+            singleHeroGo.GetComponent<Button>().onClick.RemoveAllListeners();
             singleHeroGo.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 if (this.bIsMatch)

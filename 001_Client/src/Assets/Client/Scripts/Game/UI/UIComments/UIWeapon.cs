@@ -272,6 +272,7 @@ namespace Cool
                     if (skill != null)
                     {
                         SetAmmo(skill);
+                        _RefreshStatus();
                     }
                 }
 
@@ -379,6 +380,7 @@ namespace Cool
 
                 // 读取弹药
                 SetAmmo(skill);
+                _RefreshStatus();
             }
         }
 

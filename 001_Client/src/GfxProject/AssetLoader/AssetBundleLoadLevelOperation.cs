@@ -86,6 +86,10 @@ namespace Cool
         private void OnLoadFinished()
         {   
             m_Request = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(m_LevelName, m_IsAdditive ? LoadSceneMode.Additive : LoadSceneMode.Single);
+            if (m_Request == null)
+            {
+                m_DownloadingError = "Failed to load level " + m_LevelName;
+            }
         }
       
 

@@ -126,6 +126,7 @@ namespace Cool
                 else
                 {
                     Global.Log.Error("Wrong resType :{0}", resType);
+                    return null;
                 }
 
                 string pathKey = s_pathBuilder.ToString();
@@ -497,7 +498,6 @@ namespace Cool
                 }
                 return;
             }
-            mAssetBundleMap.Clear();
             Object obj = IsResourceExistInManager(resType, bundleName, resName);
             if (obj)
             {
@@ -541,6 +541,10 @@ namespace Cool
                 }
                 Global.Log.WriteLine("Find res over time" + resName);
                 m_dicObjects.Remove(key);
+                if (mAssetBundleMap.ContainsKey(resType) && mAssetBundleMap[resType].ContainsKey(bundleName))
+                {
+                    mAssetBundleMap[resType][bundleName].Remove(resName);
+                }
             }
             return null;
         }
@@ -713,6 +717,7 @@ namespace Cool
 
             }
             mSharedBundle.Clear();
+            mAssetBundleMap.Clear();
             //manage memory
             if (eType == LOADTYPE.LT_ASSETBUNDLE)
             {

@@ -99,7 +99,7 @@ namespace Cool
                 }
             }
 
-            mTotalLoadCount = mWaitingList.Count;
+            mTotalLoadCount = mWaitingList.Count + mWaitingShareList.Count;
             if (mTotalLoadCount > 0)
             {
                 mIsLoading = true;
@@ -246,6 +246,7 @@ namespace Cool
 
                         if (ResourceManager.Instance.IsAssetBundleExistInManager(info.info.resType, info.info.bundleName))
                         {
+                            downloadWWW.Dispose();
                             return;
                         }
 
@@ -256,7 +257,7 @@ namespace Cool
                             bundleInfo.bundle = downloadWWW.assetBundle;
                             totalReadCount += ProcessAssetBundle(bundleInfo, true);
 
-                            if (bundleInfo.resNames != null && bundleInfo.resNames.Count > 0)
+                            if (bundleInfo.bundle != null && bundleInfo.resNames != null && bundleInfo.resNames.Count > 0)
                             {
                                 if (bundleInfo.shareBundle)
                                 {

@@ -66,5 +66,42 @@ namespace Game.Tests
                 shared.ClearShareBundle("ui", "commonui");
             }
         }
+
+        [Fact]
+        public void SoundObjectsGoBackToThePoolOnce()
+        {
+            Engine.Start();
+            PoolManager pool = PoolManager.Instance();
+            AudioManager audio = AudioManager.Instance;
+            try
+            {
+                // a music object whose clip is missing goes back to the pool
+                pool.Reserve("Audio", "bgm_lobby", PoolManager.eRES_TYPE.RES_AUDIO, 1);
+                var music = (GameObject)pool.GetResObj("Audio", "bgm_lobby", PoolManager.eRES_TYPE.RES_AUDIO);
+                music.GetComponent<AudioSource>().clip = null;
+                pool.PushBack("Audio", "bgm_lobby", PoolManager.eRES_TYPE.RES_AUDIO, music);
+                Assert.Null(audio.Play("ADO00003", null, true));
+                Assert.Same(music, pool.GetResObj("Audio", "bgm_lobby", PoolManager.eRES_TYPE.RES_AUDIO));
+                pool.PushBack("Audio", "bgm_lobby", PoolManager.eRES_TYPE.RES_AUDIO, music);
+
+                // a sound stopped before its end goes back once: the next sound plays to its own end
+                pool.Reserve("Audio", "sfx_hit", PoolManager.eRES_TYPE.RES_AUDIO, 1);
+                GameObject first = audio.Play("ADO00016", null, true);
+                Engine.Run(0.5f);
+                audio.Stop(first);
+                Assert.False(first.activeSelf);
+                GameObject second = audio.Play("ADO00016", null, true);
+                Engine.Run(0.6f);
+                Assert.True(second.activeSelf);
+                Engine.Run(0.5f);
+                Assert.False(first.activeSelf);
+                Assert.False(second != null && second.activeSelf);
+            }
+            finally
+            {
+                pool.CleanReserve("Audio", "bgm_lobby", PoolManager.eRES_TYPE.RES_AUDIO);
+                pool.CleanReserve("Audio", "sfx_hit", PoolManager.eRES_TYPE.RES_AUDIO);
+            }
+        }
     }
 }

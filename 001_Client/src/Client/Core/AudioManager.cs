@@ -125,6 +125,14 @@ namespace Cool
         {
             if (audioObj != null)
             {
+                AudioSource audioSrc = audioObj.GetComponent<AudioSource>();
+                if (audioSrc != null && !audioSrc.loop)
+                {
+                    // 不循环的音效只停下声音, 播放结束时由PlayClipEnd和PlayClipEndDestroy计数并回收
+                    audioObj.SetActive(false);
+                    return;
+                }
+
                 if (AudioDictionary.ContainsKey(audioObj.name))
                 {
                     AudioDictionary[audioObj.name]--;
@@ -226,6 +234,7 @@ namespace Cool
             if (audioSrc.clip == null)
             {
                 Global.Log.Error("PlayBGMAudioClip failed, clip is null :{0}.prefab", audioGo.name);
+                PoolManager.Instance().PushBack("Audio", audioGo.name, PoolManager.eRES_TYPE.RES_AUDIO, audioGo);
                 return null;
             }
 
@@ -278,7 +287,7 @@ namespace Cool
             }
             else
             {
-                AudioDictionary.Add(audioName, 1);
+                AudioDictionary.Add(audioName, 0);
                 GameObject audioGo = GetResAudioClip(audioName);
                 if (audioGo != null)
                 {
@@ -310,6 +319,7 @@ namespace Cool
             if (audioSrc.clip == null)
             {
                 Global.Log.Error("PlayBGMAudioClip failed, clip is null :{0}.prefab", audioGo.name);
+                PoolManager.Instance().PushBack("Audio", audioGo.name, PoolManager.eRES_TYPE.RES_AUDIO, audioGo);
                 return null;
             }
 

@@ -156,7 +156,7 @@ namespace Cool
                 Main.Inst.ClientWorld.EffectComp.CreateEffect(Config.skillUseParticleInfo.effectName, pos, Owner.FaceForward.ToUVector3(), Owner, true);
             }
 
-            if (Config != null && Config.skillUseAudioConfig != null)
+            if (Config != null && Config.skillUseAudioConfig != null && Owner != null)
             {
                 AudioManager.Instance.Play(Config.skillUseAudioConfig, Owner.ViewComp.gameObject, true);
             }
@@ -177,7 +177,7 @@ namespace Cool
 
         protected override void OnBreak()
         {
-            if (Owner.IsSelf && IsUsing)
+            if (Owner != null && Owner.IsSelf && IsUsing)
             {
                 Helper.UIPrompt.SetTip("TSX00017");
             }
@@ -488,9 +488,12 @@ namespace Cool
             aLocaltionInfos[1].dir = GameUtil.EulerAnglesToDirVector(newFoward).ToCoolMathVector3();
             aLocaltionInfos[1].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
 
-            UnityEngine.Vector3 newFoward1 = rawFoward + new UnityEngine.Vector3(0, oneDirection, 0);
-            aLocaltionInfos[2].dir = GameUtil.EulerAnglesToDirVector(newFoward1).ToCoolMathVector3();
-            aLocaltionInfos[2].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
+            if (aLocaltionInfos.Length > 2)
+            {
+                UnityEngine.Vector3 newFoward1 = rawFoward + new UnityEngine.Vector3(0, oneDirection, 0);
+                aLocaltionInfos[2].dir = GameUtil.EulerAnglesToDirVector(newFoward1).ToCoolMathVector3();
+                aLocaltionInfos[2].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
+            }
 
             for (int i = 3; i < aLocaltionInfos.Length; i++)
             {

@@ -538,7 +538,7 @@ public static object DeepCopy(object obj)
 	else
 	{
 		retval = Activator.CreateInstance(objType);
-		System.Reflection.MemberInfo[] members = obj.GetType().GetMembers();
+		System.Reflection.MemberInfo[] members = obj.GetType().GetMembers(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
 		foreach (var member in members)
 		{
 			if (member.MemberType == System.Reflection.MemberTypes.Field)
@@ -558,7 +558,7 @@ public static object DeepCopy(object obj)
 			{
 				System.Reflection.PropertyInfo property = ((System.Reflection.PropertyInfo)member);
 				System.Reflection.MethodInfo mi = property.GetSetMethod(false);
-				if (mi != null)
+				if (mi != null && property.GetIndexParameters().Length == 0)
 				{
 					object ov = property.GetValue(obj,null);
 					if (ov is System.ICloneable)

@@ -80,5 +80,21 @@ namespace Game.Tests
                 });
             }
         }
+
+        [Fact]
+        public void AHitBySkillWithNoHitParticleStillLowersHp()
+        {
+            Engine.Start();
+            var fist = config.TableConfigs.getConfById<config.skill.SkillConfig>("JJN00009");
+            var target = NewFighter(2, 10, 10, 0, 1);
+            // a punch whose table row names no hit particle takes 10 hp
+            var hit = new ProtoSourceInfo { type = E_ProtoSourceType.Skill, RoleUID = 1, configUID = fist.getIntUid() };
+            WithConfField(fist, "_hitParticle", null, () =>
+            {
+                target.GfxPropertyComp.SetProperty(config.property.PropertyType.CurHp, config.property.PropertyValueType.CurValueBase, 100, null);
+                target.GfxPropertyComp.SetProperty(config.property.PropertyType.CurHp, config.property.PropertyValueType.CurValueBase, 90, hit);
+            });
+            Assert.Equal(90, target.GfxPropertyComp.GetPropertyCurValue(config.property.PropertyType.CurHp));
+        }
     }
 }

@@ -120,9 +120,12 @@ namespace Cool
                         {
                             ParticleConfig parCfg = conf.hitParticle;
 
-                            GameObject go = Owner.ViewComp.GetLocator(parCfg.attachNode);
-                            Main.Inst.ClientWorld.EffectComp.CreateEffect(parCfg.effectName, parCfg.bUpdateRotation,
-                                go, Owner, true, -1);
+                            if (parCfg != null)
+                            {
+                                GameObject go = Owner.ViewComp.GetLocator(parCfg.attachNode);
+                                Main.Inst.ClientWorld.EffectComp.CreateEffect(parCfg.effectName, parCfg.bUpdateRotation,
+                                    go, Owner, true, -1);
+                            }
 
                             Fighter f = CSourceInfo.GetFighter(psInfo);
                             if (f != null && f.IsSelf)

@@ -142,12 +142,13 @@ namespace Cool
             }
         }
 
-        public void GetCollectByRect(Vector2 pos, float width, float height, List<Fighter> result, FilterDelegate filter = null)
+        public void GetCollectByRect(Vector2 pos, Vector2 dir, float width, float height, List<Fighter> result, FilterDelegate filter = null)
         {
             if (result == null) return;
 
             float halfWidth = width / 2;
             float halfHeight = height / 2;
+            dir.Normalize();
 
             float dtMinX = pos.x - halfWidth;
             float dtMinY = pos.y - halfHeight;
@@ -161,7 +162,9 @@ namespace Cool
                 if (fighter == null || fighter.dead)
                     continue;
 
-                Vector2 fighterXZVec = fighter.WalkComp.Position.xz();
+                //转到矩形的朝向：宽沿x，长沿y
+                Vector2 offset = fighter.WalkComp.Position.xz() - pos;
+                Vector2 fighterXZVec = pos + new Vector2(dir.y * offset.x - dir.x * offset.y, dir.x * offset.x + dir.y * offset.y);
                 if (fighterXZVec.x < dtMinX) continue;
                 if (fighterXZVec.x > dtMaxX) continue;
                 if (fighterXZVec.y < dtMinY) continue;
@@ -243,7 +246,7 @@ namespace Cool
                     }
                 case config.collision.RegionShapeType.RECTANGLE:
                     {
-                        GetCollectByRect(searchPos, searchConfig.regionInfo.rectangleWidth, searchConfig.regionInfo.rectangleLength, aResult, filter);
+                        GetCollectByRect(searchPos, searchMoveDir, searchConfig.regionInfo.rectangleWidth, searchConfig.regionInfo.rectangleLength, aResult, filter);
                         break;
                     }
                 case config.collision.RegionShapeType.SECTOR:

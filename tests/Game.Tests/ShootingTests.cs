@@ -126,5 +126,19 @@ namespace Game.Tests
                 scene.LogicGameObjMgr.Clear();
             }
         }
+
+        [Fact]
+        public void SegmentsIntersectOnlyWhereBothOfThemPass()
+        {
+            // a sloped segment and a vertical one, in either order, that cross at (1, 1)
+            Vector2 a = new Vector2(0, 0), b = new Vector2(2, 2), up = new Vector2(1, -1), down = new Vector2(1, 3);
+            Assert.True(GameUtil.SegmentIntersect(a, b, up, down));
+            Assert.True(GameUtil.SegmentIntersect(up, down, a, b));
+            // a vertical segment that ends below the sloped one
+            Assert.False(GameUtil.SegmentIntersect(a, b, up, new Vector2(1, 0.5f)));
+            // two sloped segments whose lines cross at (1, 1), past the end of the second one
+            Assert.True(GameUtil.SegmentIntersect(a, b, new Vector2(0, 2), new Vector2(2, 0)));
+            Assert.False(GameUtil.SegmentIntersect(a, b, new Vector2(0, 2), new Vector2(0.5f, 1.5f)));
+        }
     }
 }

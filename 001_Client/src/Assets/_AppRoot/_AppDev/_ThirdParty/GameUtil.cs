@@ -200,7 +200,8 @@ public static bool SegmentIntersect(Vector2 l0Start, Vector2 l0End, Vector2 l1St
 			float x0 = l1Start.x;
 			//解斜式方程y=kx+b的标准形式
 			float y0 = (l0Start.x - x0) * -A + l0Start.y;
-			return false;
+			v.Set(x0, y0);
+			break;
 		}
 		case 2:
 		{
@@ -224,8 +225,10 @@ public static bool SegmentIntersect(Vector2 l0Start, Vector2 l0End, Vector2 l1St
 		}
 	}
 
-	//判断这个相交点在不在线段上
-	return v.x > Mathf.Min(l0Start.x, l0End.x) && v.x < Mathf.Max(l0Start.x, l0End.x);
+	//判断这个相交点在不在两条线段上（竖直的线段看y）
+	bool onL0 = (state & 1) != 0 ? v.x > Mathf.Min(l0Start.x, l0End.x) && v.x < Mathf.Max(l0Start.x, l0End.x) : v.y > Mathf.Min(l0Start.y, l0End.y) && v.y < Mathf.Max(l0Start.y, l0End.y);
+	bool onL1 = (state & 2) != 0 ? v.x > Mathf.Min(l1Start.x, l1End.x) && v.x < Mathf.Max(l1Start.x, l1End.x) : v.y > Mathf.Min(l1Start.y, l1End.y) && v.y < Mathf.Max(l1Start.y, l1End.y);
+	return onL0 && onL1;
 }
 
 public static Rect GetWorldRect(this RectTransform rt)

@@ -354,7 +354,7 @@ namespace Cool
             float k = (activeItem.Config.shootAngleSearchAfterTouch - activeItem.Config.BurstAngleSearchMax) / (activeItem.Config.skillConfig.range - activeItem.Config.BurstDistanceSearchMin);
             float b = activeItem.Config.BurstAngleSearchMax - k * activeItem.Config.BurstDistanceSearchMin;
             float value = k * distance + b;
-            if (value > activeItem.Config.BurstAngleSearchMax || value <= activeItem.Config.shootAngleSearchAfterTouch)
+            if (value > activeItem.Config.BurstAngleSearchMax || value < activeItem.Config.shootAngleSearchAfterTouch)
             {
                 UnityEngine.Debug.LogErrorFormat("检查下配表，连射搜索最大值最小值配错了！");
                 value = activeItem.Config.shootAngleSearchAfterTouch;

@@ -231,7 +231,7 @@ namespace Cool
                 else if (Valid2Burst())
                 {
                     CSkill activeSkill = fighter.SkillComp.activeSkill;
-                    SkillConfig activeConfig = fighter.SkillComp.activeSkill.Config;
+                    SkillConfig activeConfig = activeSkill != null ? activeSkill.Config : null;
                     CSkill.FailCode burstFailCode = CSkill.FailCode.NONE;
                     bool canFire = activeSkill != null && activeSkill.CanFireSkill(ref burstFailCode);
                     if (activeConfig != null)

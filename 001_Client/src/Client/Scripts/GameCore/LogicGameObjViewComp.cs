@@ -58,6 +58,11 @@ namespace Cool
                         m_bForwardIsDirty = false;
                         m_GameObject.transform.forward = m_Forward;
                     }
+
+                    if (m_bIsVisible == false)
+                    {
+                        SetViewVisible(false);
+                    }
                 }
             }
         }
@@ -199,6 +204,11 @@ namespace Cool
         public virtual void SetViewVisible(bool bIsVisible)
         {
             m_bIsVisible = bIsVisible;
+
+            if (gameObject == null)
+            {
+                return;
+            }
 
             Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>(true);
             foreach (Renderer renderer in renderers)

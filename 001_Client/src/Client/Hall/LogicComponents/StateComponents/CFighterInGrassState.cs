@@ -51,6 +51,8 @@ namespace Cool
 
         public override void OnDisable()
         {
+            m_MaterialComp.RevertMaterials();
+            m_ViewComp.SetViewVisible(true);
         }
 
         #region message

@@ -1,6 +1,7 @@
 using UnityEngine;
 using static Define;
 using System.Collections.Generic;
+using System.Linq;
 using config;
 namespace Cool
 {
@@ -50,6 +51,11 @@ namespace Cool
             if (m_CollisionInfos.Count == 0)
             {
                 player.GetComp<CFighterVisionComponent>().SetPlayerInPlace(EnvType.Default, -1);
+            }
+            else
+            {
+                EnvInfo envInfo = m_CollisionInfos.Values.Last();
+                player.GetComp<CFighterVisionComponent>().SetPlayerInPlace(envInfo.InEnvType, envInfo.nEnvInstanceID);
             }
         }
     }

@@ -588,6 +588,8 @@ namespace Cool
         /// </summary>
         private void UpdateWalkAnimation()
         {
+            if (animStateConfig == null)
+                return;
             if (player.WalkComp.bIsMoving)
             {
                 if (player.StateComp.CanMove())
@@ -691,7 +693,7 @@ namespace Cool
                 if (bNeedAdd)
                 {
                     mRawAnimEventRecordDict[animationParam.animName].Add(animEventParam);
-                    _AddAnimEvent(animationParam.animName, animEventParam, animationParam.speed);
+                    _AddAnimEvent(animationParam.animName, animEventParam);
                 }
             }
         }
@@ -725,7 +727,7 @@ namespace Cool
                 mMixingRecordList.Add(animationParam.animName);
             }
         }
-        private void _AddAnimEvent(string animName, AnimationEventParam animationEventParam, float speedScale)
+        private void _AddAnimEvent(string animName, AnimationEventParam animationEventParam)
         {
             if (!valid)
                 return;
@@ -737,7 +739,7 @@ namespace Cool
 
                 var animationEvent = new AnimationEvent();
                 animationEvent.functionName = "DoAnimParticleEvent";
-                animationEvent.time = animationEventParam.eventTime / speedScale;
+                animationEvent.time = animationEventParam.eventTime;
                 var animParticleEvent = ScriptableObject.CreateInstance<AnimParticleEvent>();
                 animParticleEvent.Init(player.ObjID, animationEventParam.particleConfig.effectName, animationEventParam.particleConfig.bUpdateRotation, parent, animationEventParam.particleConfig.lastTime);
                 animationEvent.objectReferenceParameter = animParticleEvent;
@@ -752,14 +754,18 @@ namespace Cool
             {
                 var animationEvent = new AnimationEvent();
                 animationEvent.functionName = animationEventParam.functionName;
-                animationEvent.time = animationEventParam.eventTime / speedScale;
-                animation.GetClip(animName).AddEvent(animationEvent);
+                animationEvent.time = animationEventParam.eventTime;
+                var clip = animation.GetClip(animName);
+                if (!Array.Exists(clip.events, item => item.functionName == animationEvent.functionName && item.time == animationEvent.time))
+                {
+                    clip.AddEvent(animationEvent);
+                }
             }
             if (animationEventParam.audioConfig != null)
             {
                 var animationEvent = new AnimationEvent();
                 animationEvent.functionName = "DoAnimAudioEvent";
-                animationEvent.time = animationEventParam.eventTime / speedScale;
+                animationEvent.time = animationEventParam.eventTime;
                 var animAudioEvent = ScriptableObject.CreateInstance<AnimAudioEvent>();
                 animAudioEvent.Init(player.ObjID, animationEventParam.audioConfig, player.ViewComp.gameObject, player.IsSelf);
                 animationEvent.objectReferenceParameter = animAudioEvent;

@@ -484,7 +484,7 @@ namespace Cool
                 if (dist2Block < 0)
                     dist2Block = 0;
                 moveDist -= dist2Block;
-                if (System.Math.Abs(moveDist - CLOSE_TO_BLOCK_SPACE) > float.Epsilon)
+                if (moveDist - CLOSE_TO_BLOCK_SPACE > float.Epsilon)
                 {
                     //沿着碰撞平面圆角移动个moveDist - CLOSE_TO_BLOCK_SPACE
                     //向量法线(z, -x)

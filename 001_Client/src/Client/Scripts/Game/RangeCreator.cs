@@ -50,6 +50,7 @@ public class RangeCreator : MonoBehaviour {
             if (checkDiff(radius, startAngleDegree, angleDegree, angleDegreePrecision, radiusPrecision)) {
                 Mesh nowMesh = Create(radius, startAngleDegree, angleDegree, meshCenter);
                 if (nowMesh != null) {
+                    Destroy(cacheMesh);
                     cacheMesh = nowMesh;
                     this.radius = radius;
                     this.startAngleDegree = startAngleDegree;

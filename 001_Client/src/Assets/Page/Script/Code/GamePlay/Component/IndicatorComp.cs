@@ -215,6 +215,7 @@ namespace Cool
         public override void Shutdown()
         {
             base.Shutdown();
+            Owner.LifeComp.DeadEvent -= OnDeadClean;
             DoClean();
         }
 
@@ -222,7 +223,7 @@ namespace Cool
         {
             if (gravityIndicator != null)
             {
-                GameObject.Destroy(gravityIndicator);
+                GameObject.Destroy(gravityIndicator.gameObject);
                 gravityIndicator = null;
             }
 
@@ -320,7 +321,7 @@ namespace Cool
 
         void BreathRangeSectorSkill(int nElapseMS)
         {
-            if (Owner == null || Owner.SkillComp == null || Owner.EquiptComp == null || !Owner.IsActiveFirearm)
+            if (rangeSectorSkill == null || Owner == null || Owner.SkillComp == null || Owner.EquiptComp == null || !Owner.IsActiveFirearm)
                 return;
 
             CSkill skill = Owner.SkillComp.activeSkill;

@@ -66,6 +66,7 @@ public class GravityIndicator : MonoBehaviour
     bool mStarted = false;
     MeshFilter meshFilter = null;
     MeshRenderer meshRenderer = null;
+    Mesh mMesh = null;
     public float range=2f;
 
     public bool Started
@@ -197,7 +198,9 @@ public class GravityIndicator : MonoBehaviour
 
     Mesh Create(float radius, UnityEngine.Vector3 meshCenter)
     {
+        Destroy(mMesh);
         Mesh mesh = new Mesh();
+        mMesh = mesh;
 
 
         UnityEngine.Vector3[] vertices = new UnityEngine.Vector3[4];

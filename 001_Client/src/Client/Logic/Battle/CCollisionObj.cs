@@ -178,7 +178,7 @@ namespace Cool
                 //销毁音效
             if (AudioManager.Instance != null && Config.destroyAudio != null)
             {
-                AudioManager.Instance.Play(Config.destroyAudio.getUid(), collisionEffect.go, true);
+                AudioManager.Instance.Play(Config.destroyAudio.getUid(), collisionEffect != null ? collisionEffect.go : null, true);
             }
 
             //命中效果

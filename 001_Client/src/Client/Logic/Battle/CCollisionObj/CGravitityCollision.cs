@@ -232,6 +232,7 @@ namespace Cool
 
             if (Main.Inst.Player != null && 
                 Main.Inst.Player.Fighter != null && 
+                SrcInfo.player != null && 
                 SrcInfo.player.ObjID == Main.Inst.Player.Fighter.ObjID)
             {
                 mIsLocal = true;
@@ -247,7 +248,7 @@ namespace Cool
                 this.OnRemove(_collisionInfo);
                 return;
             }
-            if (_collisionInfo.isHit)
+            if (_collisionInfo.isHit && Config.hitBiologicalEffect != null)
             {
                 Helper.EffectComp.CreateEffect(Config.hitBiologicalEffect.effectName, position, Vector3.up, null, false);
             }
@@ -278,7 +279,7 @@ namespace Cool
                 //销毁音效
             if (AudioManager.Instance != null && Config.destroyAudio != null)
             {
-                AudioManager.Instance.Play(Config.destroyAudio.getUid(), collisionEffect.go, true);
+                AudioManager.Instance.Play(Config.destroyAudio.getUid(), collisionEffect != null ? collisionEffect.go : null, true);
             }
 
             //命中效果

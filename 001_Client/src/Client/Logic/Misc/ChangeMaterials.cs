@@ -20,7 +20,7 @@ public class ChangeMaterials : MonoBehaviour
 
     void Awake()
     {
-        if(renderersNeedChangeMat == null || renderersNeedChangeMat.Length == 0)
+        if(!useSelfRenderer && (renderersNeedChangeMat == null || renderersNeedChangeMat.Length == 0))
         {
             renderers = gameObject.GetComponentsInChildren<Renderer>();
         }
@@ -75,6 +75,12 @@ public class ChangeMaterials : MonoBehaviour
             m_OriginalMaterials.Remove(r);
             foreach(var item in m_OtherMaterials)
             {
+                List<Material> otherList;
+                if (item.Value.TryGetValue(r, out otherList))
+                {
+                    for (int i = 0; i < otherList.Count; ++i)
+                        Destroy(otherList[i]);
+                }
                 item.Value.Remove(r);
             }
         }
@@ -125,7 +131,7 @@ public class ChangeMaterials : MonoBehaviour
     public void AddNewMaterials(int id, Material newMaterial)
     {
         Dictionary<Renderer, List<Material>> rm = new Dictionary<Renderer, List<Material>>();
-        foreach (var r in renderers)
+        foreach (var r in m_OriginalMaterials.Keys)
         {
             List<Material> rList = new List<Material>();
             rm.Add(r, rList);

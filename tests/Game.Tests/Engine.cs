@@ -26,7 +26,7 @@ namespace Game.Tests
                 new GameObject("Main").AddComponent<Cool.Main>();
                 Run(1);
             }
-            else if (config.TableConfigs.getConfById<config.scene.Scene>("SCE00002") == null)
+            else if (config.TableConfigs.getTableConf<config.scene.Scene>().Count == 0)
             {
                 // another test loaded tables of its own
                 typeof(Cool.Main).GetMethod("LoadConfigTables", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Cool.Main.Inst, null);

@@ -184,7 +184,8 @@ namespace Game.Tests
             Assert.Equal(1, comp.entered);
         }
     
-        static string F(float f)
+        /// <summary>A float as the config tables write it: the decimal int32 of its bits.</summary>
+        internal static string F(float f)
         {
             return BitConverter.SingleToInt32Bits(f) + " ";
         }

@@ -97,19 +97,15 @@ namespace Game.Tests
             Assert.Equal(90, target.GfxPropertyComp.GetPropertyCurValue(config.property.PropertyType.CurHp));
         }
 
-        static string F(float f)
-        {
-            return BitConverter.SingleToInt32Bits(f) + " ";
-        }
-
         [Fact]
         public void ARectangleSearchLiesAlongTheCastersFacing()
         {
             Engine.Start();
             // a rectangle 6 m long and 2 m wide whose centre is 3 m ahead of the caster
             var search = new config.search.SearchConfig();
-            search.load(new config.DataLine(Encoding.UTF8.GetBytes("4 rect 0 @ 2 " + F(0) + F(6) + F(2) + F(0) + "0 @ 1 @ "
-                + F(0) + F(0) + F(3) + "1 0 0 - \n"), 0));
+            search.load(new config.DataLine(Encoding.UTF8.GetBytes("4 rect 0 @ 2 " + SharedCoreTests.F(0) + SharedCoreTests.F(6)
+                + SharedCoreTests.F(2) + SharedCoreTests.F(0) + "0 @ 1 @ " + SharedCoreTests.F(0) + SharedCoreTests.F(0)
+                + SharedCoreTests.F(3) + "1 0 0 - \n"), 0));
             var scene = new FightScene();
             // the caster faces +x (and then +x+z): one fighter stands 5.5 m ahead, one 2.5 m to its side
             foreach (float[] face in new[] { new[] { 1f, 0f }, new[] { 0.7071f, 0.7071f } })

@@ -135,7 +135,7 @@ namespace Cool
         public bool IsActiveMelee { get { return this.SkillComp != null && SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_melee : false; } }
         public bool IsActiveFirearm { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_Fire : false; } }
 
-        public bool IsActiveGenerade { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_Generade : false; } }
+        public bool IsActiveGrenade { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_Generade : false; } }
 
         public bool IsSelf { get; set; }
 

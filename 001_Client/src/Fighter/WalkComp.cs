@@ -245,11 +245,11 @@ namespace Cool
         {
             if (IsSelf)            
             {
-                SimularWalkForSelf(nElapseMS);
+                SimulateWalkForSelf(nElapseMS);
             }
             else 
             {
-                SimularWalkForOther(nElapseMS);
+                SimulateWalkForOther(nElapseMS);
             }
 
             LerpPos();
@@ -265,7 +265,7 @@ namespace Cool
 
         public const float CLOSE_TO_BLOCK_SPACE = 0.1f;
 
-        void SimularWalkForSelf(int nElapseMS)
+        void SimulateWalkForSelf(int nElapseMS)
         {
             //simular is too complex, recalulate way every second
             if (bIsMoving)
@@ -313,7 +313,7 @@ namespace Cool
 
                 }
 
-                SimularWalkForOther(nElapseMS);	              
+                SimulateWalkForOther(nElapseMS);	              
             }				
         }
 
@@ -325,7 +325,7 @@ namespace Cool
             }
         }
 
-        void SimularWalkForOther(int nElapseMS)
+        void SimulateWalkForOther(int nElapseMS)
         {
             if (m_bIsMoving)
             {
@@ -593,7 +593,7 @@ namespace Cool
         }
 
         //注意同基于离散的移动模拟，模拟结果有误差
-        public void SimularMove(C2F_FighterMove moveMsg)
+        public void SimulateMove(C2F_FighterMove moveMsg)
         {
             Global.Log.Assert(Master == Helper.LocalFighter);
 

@@ -21,7 +21,7 @@ namespace Cool
                     dir = Owner.WalkComp.FaceForward.ToCoolVector2XZ(),
                     fMoveSpeed = Owner.WalkComp.MoveSpeed
                 };
-                Owner.WalkComp.SimularMove(move);
+                Owner.WalkComp.SimulateMove(move);
             }
             catch (Exception e)
             {

@@ -90,7 +90,7 @@ namespace Cool
 					cmd.bIsMoving = isMoving;
 					cmd.dir = dir.ToCoolVector2();
 					cmd.fMoveSpeed = Helper.LocalFighter.WalkComp.MoveSpeed;
-					Helper.LocalFighter.WalkComp.SimularMove(cmd);
+					Helper.LocalFighter.WalkComp.SimulateMove(cmd);
 				}
 			}
 		}
@@ -102,7 +102,7 @@ namespace Cool
 			cmd.bIsMoving = m_bLastSendIsMoving;
 			cmd.dir = m_LastSendXY.ToCoolVector2();
 			cmd.fMoveSpeed = Helper.LocalFighter.WalkComp.MoveSpeed;
-			Helper.LocalFighter.WalkComp.SimularMove(cmd);
+			Helper.LocalFighter.WalkComp.SimulateMove(cmd);
 		}
 
 

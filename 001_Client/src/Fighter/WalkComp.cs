@@ -477,7 +477,7 @@ namespace Cool
                 }
                 
 
-                var firstPos = AjustForTooCloseBlock(navMeshHitInfo.position, dir);
+                var firstPos = AdjustForTooCloseBlock(navMeshHitInfo.position, dir);
                 m_aWayPoints.Add(firstPos);
 
                 var dist2Block = navMeshHitInfo.distance - CLOSE_TO_BLOCK_SPACE;
@@ -502,22 +502,22 @@ namespace Cool
                     bIsHit = UnityEngine.AI.NavMesh.Raycast(from, to, out navMeshHitInfo, NavMesh.AllAreas);
                     if (bIsHit)
                     {
-                        firstPos = AjustForTooCloseBlock(navMeshHitInfo.position, dir);
+                        firstPos = AdjustForTooCloseBlock(navMeshHitInfo.position, dir);
                         m_aWayPoints.Add(firstPos);
                     }
                     else
                     {
-                        m_aWayPoints.Add(AjustForTooCloseBlock(to, dir));
+                        m_aWayPoints.Add(AdjustForTooCloseBlock(to, dir));
                     }
                 }
             }
             else
             {
-                m_aWayPoints.Add(AjustForTooCloseBlock(to, dir));
+                m_aWayPoints.Add(AdjustForTooCloseBlock(to, dir));
             }
         }
 
-        Vector2 AjustForTooCloseBlock(Vector3 p, Vector3 dir)
+        Vector2 AdjustForTooCloseBlock(Vector3 p, Vector3 dir)
         {
             p -= dir * CLOSE_TO_BLOCK_SPACE;
             return new Vector2(p.x, p.z);            

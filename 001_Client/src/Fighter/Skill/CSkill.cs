@@ -305,7 +305,7 @@ namespace Cool
             return false;
         }
 
-        public float GetCollisonMaxDist()
+        public float GetCollisionMaxDist()
         {
             Global.Log.Assert(Config != null && Config.skillFunctionParams[0] != null);
             var collisionSetConfig = Config.skillFunctionParams[0].functionConfig.collisionSetConfig;

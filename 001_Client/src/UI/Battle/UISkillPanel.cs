@@ -484,11 +484,11 @@ namespace Cool
                 {
                     if (used_equipt.item.Config.getUid().CompareTo("AIC00007") == 0)
                     {
-                        indicator_distance = (int)(1.0f * skill.GetCollisonMaxDist() * 1000.0f);
+                        indicator_distance = (int)(1.0f * skill.GetCollisionMaxDist() * 1000.0f);
                     }
                     else if (used_equipt.item.Config.getUid().CompareTo("AIC00008") == 0)
                     {
-                        indicator_distance = (int)(0.01f * skill.GetCollisonMaxDist() * 1000.0f);
+                        indicator_distance = (int)(0.01f * skill.GetCollisionMaxDist() * 1000.0f);
                     }
                 }
             }

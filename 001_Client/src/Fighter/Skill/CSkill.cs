@@ -291,10 +291,10 @@ namespace Cool
         {
             if(UsageCount < MaxUsageCount)
             {
-                int itemids = GetSupplyItemIntID();
-                if (itemids != -1  && Owner != null)
+                int itemID = GetSupplyItemIntID();
+                if (itemID != -1  && Owner != null)
                 {
-                    int c = Owner.InventoryComp.GetItemCount(itemids);
+                    int c = Owner.InventoryComp.GetItemCount(itemID);
                     if (c > 0)
                     {
                         return true;
@@ -314,11 +314,11 @@ namespace Cool
             return collisionConfig.maxMoveDistance;
         }
 
-        public List<CollisionInfo> GetShootCollisionInfos(float ajustDeg)
+        public List<CollisionInfo> GetShootCollisionInfos(float adjustDeg)
         {
-            var psInfos = new List<CollisionInfo>();
+            var collisionInfos = new List<CollisionInfo>();
             if (!IsShootGunSkill && Config.skillMainType != config.skill.SkillMainType.THROW)
-                return psInfos;
+                return collisionInfos;
 
             var collisionSetConfig = Config.skillFunctionParams[0].functionConfig.collisionSetConfig;
 
@@ -329,7 +329,7 @@ namespace Cool
 
             CoolMath.Vector3 initPos = Owner.WalkComp.Position.ToCoolMathVector3();
 
-            var initFowardCool = Owner.WalkComp.IsArriveLocalFaceForward ? Owner.WalkComp.FaceForward.ToCoolMathVector3() : Owner.WalkComp.LocalFaceForward.ToCoolMathVector3();
+            var initForwardCool = Owner.WalkComp.IsArriveLocalFaceForward ? Owner.WalkComp.FaceForward.ToCoolMathVector3() : Owner.WalkComp.LocalFaceForward.ToCoolMathVector3();
 
             var initUp = UnityEngine.Vector3.zero.ToCoolMathVector3();
             if (Config.skillMainType == config.skill.SkillMainType.THROW)
@@ -341,14 +341,14 @@ namespace Cool
                 info.dir = ShareTypeExtension.ToCoolVector3(messageInfo.dir);
                 info.pos = ShareTypeExtension.ToCoolVector3(messageInfo.pos);
                 info.psInfo = SrcInfo.next;
-                psInfos.Add(info);
-                return psInfos;
+                collisionInfos.Add(info);
+                return collisionInfos;
             }
 
             //子弹初始位置和朝向
             LocationTrans[] allLocationsInfo = new LocationTrans[num];
 
-            allLocationsInfo[0] = LocationTrans.GetLocationInfo(collisionConfig.confirmPosDir, initPos, initFowardCool, initUp);
+            allLocationsInfo[0] = LocationTrans.GetLocationInfo(collisionConfig.confirmPosDir, initPos, initForwardCool, initUp);
 
             for (int i = 1; i < num; i++)
             {
@@ -366,29 +366,29 @@ namespace Cool
 
                 default:
 
-                    UnityEngine.Vector3 initFowardEuler = GameUtil.DirVectorToEulerAngles(allLocationsInfo[0].dir.ToUVector3());
+                    UnityEngine.Vector3 initForwardEuler = GameUtil.DirVectorToEulerAngles(allLocationsInfo[0].dir.ToUVector3());
 
-                    initFowardEuler.y += ajustDeg;
-                    allLocationsInfo[0].dir = GameUtil.EulerAnglesToDirVector(initFowardEuler).ToCoolMathVector3();
+                    initForwardEuler.y += adjustDeg;
+                    allLocationsInfo[0].dir = GameUtil.EulerAnglesToDirVector(initForwardEuler).ToCoolMathVector3();
                     break;
             }
 
             foreach (LocationTrans locationInfo in allLocationsInfo)
             {
-                var psInfo = GetOneBulletShootTarget(locationInfo.pos.ToUVector3(), locationInfo.dir.ToUVector3(), collisionConfig);
-                psInfos.Add(psInfo);
+                var collisionInfo = GetOneBulletShootTarget(locationInfo.pos.ToUVector3(), locationInfo.dir.ToUVector3(), collisionConfig);
+                collisionInfos.Add(collisionInfo);
             }
 
-            return psInfos;
+            return collisionInfos;
         }
 
         private CollisionInfo GetOneBulletShootTarget(UnityEngine.Vector3 initPos, UnityEngine.Vector3 initDir, config.collision.CollisionConfig collisionConfig)
         {
-            CollisionInfo psInfo = new CollisionInfo();
-            int layer = LayerMask.GetMask("BlockEnv", "ClientPlayer");
+            CollisionInfo collisionInfo = new CollisionInfo();
+            int layerMask = LayerMask.GetMask("BlockEnv", "ClientPlayer");
             bool isHit = false;
             RaycastHit hit = new RaycastHit();
-            var allHit = Physics.RaycastAll(initPos, initDir, collisionConfig.maxMoveDistance, layer);
+            var allHit = Physics.RaycastAll(initPos, initDir, collisionConfig.maxMoveDistance, layerMask);
             if (allHit != null)
             {
                 Array.Sort(allHit, (a, b) =>
@@ -459,50 +459,50 @@ namespace Cool
                 if(objInfo != null && objInfo.objType == ObjType.Player)
                 {
                     var fighter = objInfo.obj as Fighter;
-                    psInfo.uTargetID = fighter.PlayerUID;
+                    collisionInfo.uTargetID = fighter.PlayerUID;
                     var offset = hit.point - fighter.WalkComp.Position;
-                    psInfo.hitPosOffsetWithTarget = ProtoMsgHelper.NewCoolVector3(offset.x, offset.y, offset.z);
+                    collisionInfo.hitPosOffsetWithTarget = ProtoMsgHelper.NewCoolVector3(offset.x, offset.y, offset.z);
                 }
-                psInfo.hitPos = ProtoMsgHelper.NewCoolVector3(hit.point.x, hit.point.y, hit.point.z);
-                psInfo.dist = hit.distance;
+                collisionInfo.hitPos = ProtoMsgHelper.NewCoolVector3(hit.point.x, hit.point.y, hit.point.z);
+                collisionInfo.dist = hit.distance;
             }
 
-            psInfo.pos = ProtoMsgHelper.NewCoolVector3(initPos.x, initPos.y, initPos.z);
-            psInfo.dir = ProtoMsgHelper.NewCoolVector3(initDir.normalized.x, initDir.normalized.y, initDir.normalized.z);
-            psInfo.eStatus = E_CollisionInfo.COMMON;
-            psInfo.isHit = isHit;
-            psInfo.psInfo = SrcInfo.next;
+            collisionInfo.pos = ProtoMsgHelper.NewCoolVector3(initPos.x, initPos.y, initPos.z);
+            collisionInfo.dir = ProtoMsgHelper.NewCoolVector3(initDir.normalized.x, initDir.normalized.y, initDir.normalized.z);
+            collisionInfo.eStatus = E_CollisionInfo.COMMON;
+            collisionInfo.isHit = isHit;
+            collisionInfo.psInfo = SrcInfo.next;
 
-            return psInfo;
+            return collisionInfo;
         }
 
-        private void ChangeToSectorBarrage(LocationTrans[] aLocaltionInfos, float height)
+        private void ChangeToSectorBarrage(LocationTrans[] aLocationInfos, float height)
         {
             float hAngleRange = Owner.shootAngleRange;
             float oneDirection = hAngleRange / 2;
             float oneMove = height / 2;
 
-            UnityEngine.Vector3 rawFoward = GameUtil.DirVectorToEulerAngles(aLocaltionInfos[1].dir.ToUVector3());
+            UnityEngine.Vector3 rawForward = GameUtil.DirVectorToEulerAngles(aLocationInfos[1].dir.ToUVector3());
 
-            UnityEngine.Vector3 newFoward = rawFoward + new UnityEngine.Vector3(0, -oneDirection, 0);
-            aLocaltionInfos[1].dir = GameUtil.EulerAnglesToDirVector(newFoward).ToCoolMathVector3();
-            aLocaltionInfos[1].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
+            UnityEngine.Vector3 newForward = rawForward + new UnityEngine.Vector3(0, -oneDirection, 0);
+            aLocationInfos[1].dir = GameUtil.EulerAnglesToDirVector(newForward).ToCoolMathVector3();
+            aLocationInfos[1].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
 
-            if (aLocaltionInfos.Length > 2)
+            if (aLocationInfos.Length > 2)
             {
-                UnityEngine.Vector3 newFoward1 = rawFoward + new UnityEngine.Vector3(0, oneDirection, 0);
-                aLocaltionInfos[2].dir = GameUtil.EulerAnglesToDirVector(newFoward1).ToCoolMathVector3();
-                aLocaltionInfos[2].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
+                UnityEngine.Vector3 newForward1 = rawForward + new UnityEngine.Vector3(0, oneDirection, 0);
+                aLocationInfos[2].dir = GameUtil.EulerAnglesToDirVector(newForward1).ToCoolMathVector3();
+                aLocationInfos[2].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
             }
 
-            for (int i = 3; i < aLocaltionInfos.Length; i++)
+            for (int i = 3; i < aLocationInfos.Length; i++)
             {
                 float randDir = UnityEngine.Random.Range(-oneDirection, oneDirection);
 
-                UnityEngine.Vector3 newFoward2 = rawFoward + new UnityEngine.Vector3(0, randDir, 0);
+                UnityEngine.Vector3 newForward2 = rawForward + new UnityEngine.Vector3(0, randDir, 0);
 
-                aLocaltionInfos[i].dir = GameUtil.EulerAnglesToDirVector(newFoward2).ToCoolMathVector3();
-                aLocaltionInfos[i].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
+                aLocationInfos[i].dir = GameUtil.EulerAnglesToDirVector(newForward2).ToCoolMathVector3();
+                aLocationInfos[i].pos.y += UnityEngine.Random.Range(-oneMove, oneMove);
             }
         }
 
@@ -521,9 +521,9 @@ namespace Cool
 
                 var collisionConfig = collisionSetConfig.collisionConfig;
                 CoolMath.Vector3 initPos = Owner.WalkComp.Position.ToCoolMathVector3();
-                CoolMath.Vector3 initFoward = Owner.WalkComp.FaceForward.ToCoolMathVector3();
+                CoolMath.Vector3 initForward = Owner.WalkComp.FaceForward.ToCoolMathVector3();
                 CoolMath.Vector3 initUp = UnityEngine.Vector3.zero.ToCoolMathVector3();
-                var locationInfo = LocationTrans.GetLocationInfo(collisionConfig.confirmPosDir, initPos, initFoward, initUp);
+                var locationInfo = LocationTrans.GetLocationInfo(collisionConfig.confirmPosDir, initPos, initForward, initUp);
                 return locationInfo.valid ? locationInfo.pos.ToUVector3() : pos;
             }
 

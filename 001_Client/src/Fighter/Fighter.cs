@@ -211,13 +211,13 @@ namespace Cool
 
         void InitGameObject()
         {
-            GameObject porb = PoolManager.Instance().GetResObj(Config.clientPlayerPrefabPath, Config.clientPlayerPrefabPath, PoolManager.eRES_TYPE.RES_ACTOR) as GameObject;
-            porb.name = "other player";
+            GameObject playerObj = PoolManager.Instance().GetResObj(Config.clientPlayerPrefabPath, Config.clientPlayerPrefabPath, PoolManager.eRES_TYPE.RES_ACTOR) as GameObject;
+            playerObj.name = "other player";
             if (IsSelf)
-                porb.name = "local player";
-            ViewComp.gameObject = porb;
-            porb.ChangeTagsRecursively("Player");
-            porb.ChangeLayersRecursively("ClientPlayer");
+                playerObj.name = "local player";
+            ViewComp.gameObject = playerObj;
+            playerObj.ChangeTagsRecursively("Player");
+            playerObj.ChangeLayersRecursively("ClientPlayer");
 
 
             //为actor加上ObjInfo信息

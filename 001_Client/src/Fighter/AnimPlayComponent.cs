@@ -109,8 +109,8 @@ namespace Cool
                         }
                         else if (param.objectReferenceParameter is AnimParticleEvent)
                         {
-                            var animaudio = param.objectReferenceParameter as AnimParticleEvent;
-                            bNeedRemove = animaudio.id == player.ObjID;
+                            var animParticle = param.objectReferenceParameter as AnimParticleEvent;
+                            bNeedRemove = animParticle.id == player.ObjID;
                         }
                         if (!bNeedRemove)
                         {

@@ -106,7 +106,7 @@ namespace Cool
 
         public void OnDamageInfo(int value, uint srcPlayerId, bool bDamage)
         {
-            bool result = (srcPlayerId == Main.Inst.Player.Fighter.ObjID);
+            bool bFromSelf = (srcPlayerId == Main.Inst.Player.Fighter.ObjID);
             bool selfHurted = mFighter.IsSelf;
                     
             bool bShow = false;
@@ -127,7 +127,7 @@ namespace Cool
                     bShow = true;
                 }
             }
-            else if(result)
+            else if(bFromSelf)
             {
                bShow = true;
             }
@@ -213,7 +213,7 @@ namespace Cool
                 if (mPropertyInfoTbl.ContainsKey(propType))
                 {
                     string tipConfigID = mPropertyInfoTbl[propType];
-                    config.property.PropertyUpdateValue updata = eqItem.Config.propInfo[i].propertyUpdateValue;
+                    config.property.PropertyUpdateValue updateValue = eqItem.Config.propInfo[i].propertyUpdateValue;
                     config.property.PropertyValueType valueType = eqItem.Config.propInfo[i].propertyPair.propertyValueType;
 
                     config.tip.CommonTip cfg = config.TableConfigs.getConfById<config.tip.CommonTip>(tipConfigID);
@@ -221,7 +221,7 @@ namespace Cool
                         continue;
 
                     string sign = "NOP";
-                    switch (updata.sign)
+                    switch (updateValue.sign)
                     {
                         case config.common.OperatorType.ADD:
                             sign = isEquipt ? "+" : "-";
@@ -234,11 +234,11 @@ namespace Cool
                     int value = 0;
                     if (IsRateProperty(propType) || valueType == config.property.PropertyValueType.ABSOLUTE_RATIO || valueType == config.property.PropertyValueType.RATIO || valueType == config.property.PropertyValueType.RATIO_2)
                     {
-                         value = (int)(updata.propertyValue * 100.0f);
+                         value = (int)(updateValue.propertyValue * 100.0f);
                     }
                     else
                     {
-                          value = (int)(updata.propertyValue);
+                          value = (int)(updateValue.propertyValue);
                     }
 
                     string info = Util.Format(cfg.tip, sign, value);

@@ -120,10 +120,10 @@ namespace Cool
             var renderers = m_ViewComp.gameObject.GetComponentsInChildren<UnityEngine.Renderer>();
             foreach (var renderer in renderers)
             {
-                var materail = renderer.material;
-                if (materail != null)
+                var material = renderer.material;
+                if (material != null)
                 {
-                    materail.SetFloat("_Fade", transparent);
+                    material.SetFloat("_Fade", transparent);
                 }
             }
         }

@@ -103,7 +103,7 @@ namespace Cool
                 m_States.Add(stateIntUID, state);
             }
 
-            bool bNewActive = false;
+            bool bNewInactive = false;
             // 判断是否和其他state产生优先级冲突，并根据配置确定是否覆盖旧state
             foreach (var item in m_States)
             {
@@ -113,7 +113,7 @@ namespace Cool
                     // 和其他同名state生效时间交叉，但是优先级小于已存在state
                     if (item.Value.Priority > state.Priority)
                     {
-                        bNewActive = true; //新state不激活
+                        bNewInactive = true; //新state不激活
                     }
                     // 和其他同名state生效时间交叉，但是优先级大于已存在state
                     else if (item.Value.Priority < state.Priority)
@@ -128,7 +128,7 @@ namespace Cool
                 }
             }
             state.Start();
-            state.IsEnabled = !bNewActive;
+            state.IsEnabled = !bNewInactive;
         }
 
         protected override void OnStateCreate(ObjStateBase state)

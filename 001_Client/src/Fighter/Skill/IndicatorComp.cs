@@ -255,7 +255,7 @@ namespace Cool
             }
         }
 
-        void OnDeadClean(LogicGameObj t, ProtoSourceInfo s)
+        void OnDeadClean(LogicGameObj obj, ProtoSourceInfo sourceInfo)
         {
             DoClean();
         }

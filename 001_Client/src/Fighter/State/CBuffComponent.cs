@@ -36,7 +36,7 @@ namespace Cool
             return buff;
         }
 
-        private void OnDeadClean(LogicGameObj arg1, ProtoSourceInfo arg2)
+        private void OnDeadClean(LogicGameObj obj, ProtoSourceInfo sourceInfo)
         {
             for (int i = mBuffList.Count - 1; i >= 0; i--)
             {

@@ -171,12 +171,12 @@ namespace Cool
                 {
                     if (value)
                     {
-                        Fighter mFighter = GetMaster<Fighter>();
+                        Fighter fighter = GetMaster<Fighter>();
 
-                        if (mFighter != null && mFighter.EquiptComp.atkType == AttackType.GRENADE)
+                        if (fighter != null && fighter.EquiptComp.atkType == AttackType.GRENADE)
                         {
 
-                            EquiptItem item = mFighter.EquiptComp.Get(4);
+                            EquiptItem item = fighter.EquiptComp.Get(4);
                             if (item.Empty)
                                 return;
                             Indicator.skillConfig = item.item.Config.skillConfig;

@@ -114,7 +114,7 @@ public class GravityIndicator : MonoBehaviour
         UnityEngine.Vector3 p = dir;
         p.y = gravityNow;
 
-        float spd = flyTime / mControlPointCount;
+        float timeStep = flyTime / mControlPointCount;
 
         bool hitTarget = false;
         UVector3 hitPos = UVector3.zero;
@@ -123,7 +123,7 @@ public class GravityIndicator : MonoBehaviour
 
         for (int i = 0; i <= mControlPointCount; ++i)
         {
-            float t = i * spd;
+            float t = i * timeStep;
             UnityEngine.Vector3 controlPoint = UnityEngine.Vector3.zero;
             controlPoint.x = p.x * speed * t;
             controlPoint.z = p.z * speed * t;

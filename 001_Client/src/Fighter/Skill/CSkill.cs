@@ -540,8 +540,7 @@ namespace Cool
                 
             }
             var worldTrans = Owner.ViewComp.gameObject.transform;
-            var pos = Owner.Position.ToUVector3() + (worldTrans.TransformVector(relativePos) / worldTrans.localScale.x);
-            return pos;
+            return Owner.Position.ToUVector3() + (worldTrans.TransformVector(relativePos) / worldTrans.localScale.x);
         }
         
     }

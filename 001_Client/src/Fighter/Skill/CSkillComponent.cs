@@ -20,8 +20,7 @@ namespace Cool
                 }
 
                 var activeSkillID = Owner.EquiptComp.activeItem.Config.skillConfig.getIntUid();
-                var activeSkill = GetSkill<CSkill>(activeSkillID);
-                return activeSkill;
+                return GetSkill<CSkill>(activeSkillID);
             }
         }
 

@@ -26,7 +26,7 @@ namespace Cool
         {
             config.buff.BuffConfig config = TableConfigs.getConfById<config.buff.BuffConfig>(configUID);
             CBuff buff = AddBuff<CBuff>(config);
-            buff.SrcInfo = new CSourceInfo((Cool.Share.Protocol.ProtoSourceInfo)psInfo, E_ProtoSourceType.PST_FBUFF, (config as IdConf).getIntUid());
+            buff.SrcInfo = new CSourceInfo(psInfo, E_ProtoSourceType.PST_FBUFF, config.getIntUid());
             buff.Init(LogicGO, configUID, buffID);
 
             mBuffList.Add(buff);

@@ -51,14 +51,14 @@ namespace Cool
 
             //创建属性字典
             Dictionary<PropertyValueType, float> propDic = new Dictionary<PropertyValueType, float>();
-            for (int j = 1; j < 12; j++)
+            for (int j = 1; j < (int)PropertyValueType.EPVT_NUM; j++)
             {
                 if (!Enum.IsDefined(typeof(PropertyValueType), j)) continue;
 
                 propDic.Add((PropertyValueType)j, 0);
             }
 
-            for (int i = 0; i < 21; i++)
+            for (int i = 0; i < (int)PropertyType.EPT_NUM; i++)
             {
                 if (!Enum.IsDefined(typeof(PropertyType), i)) continue;
 

@@ -176,7 +176,7 @@ namespace Cool
                         if (fighter != null && fighter.EquiptComp.atkType == AttackType.GRENADE)
                         {
 
-                            EquiptItem item = fighter.EquiptComp.Get(4);
+                            EquiptItem item = fighter.EquiptComp.Get((int)config.item.EquiptType.E_BOMB);
                             if (item.Empty)
                                 return;
                             Indicator.skillConfig = item.item.Config.skillConfig;

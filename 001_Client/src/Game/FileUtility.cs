@@ -18,7 +18,7 @@ namespace Cool
             return bUrl ? "file://" + Application.streamingAssetsPath : Application.streamingAssetsPath;
         }
 
-        public static bool GetFileExistInPersistantDataPath(string subPath)
+        public static bool GetFileExistInPersistentDataPath(string subPath)
         {
             return File.Exists(Path.Combine(GetPersistentDataPath(false), subPath));
         }
@@ -28,12 +28,12 @@ namespace Cool
             return File.Exists(Path.Combine(GetStreamingAssetsPath(false), subPath));
         }
 
-        public static string ReadFileTextFromPersistantDataPath(string subPath)
+        public static string ReadFileTextFromPersistentDataPath(string subPath)
         {
             return File.ReadAllText(Path.Combine(GetPersistentDataPath(false), subPath));
         }
 
-        public static void WriteFileTextFromPersistantDataPath(string subPath, string text)
+        public static void WriteFileTextToPersistentDataPath(string subPath, string text)
         {
             string path = Path.Combine(GetPersistentDataPath(false), subPath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -50,7 +50,7 @@ namespace Cool
         /// </summary>
         public static string GetAssetsPath(string subPath)
         {
-            return GetFileExistInPersistantDataPath(subPath) ? Path.Combine(GetPersistentDataPath(false), subPath)
+            return GetFileExistInPersistentDataPath(subPath) ? Path.Combine(GetPersistentDataPath(false), subPath)
                 : Path.Combine(GetStreamingAssetsPath(false), subPath);
         }
 

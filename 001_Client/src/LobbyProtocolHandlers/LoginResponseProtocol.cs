@@ -31,7 +31,7 @@ namespace Cool.LobbyProtocolHandlers
 
 
                     #region 记录登录信息
-                    string json = FileUtility.ReadFileTextFromPersistantDataPath("login.json");
+                    string json = FileUtility.ReadFileTextFromPersistentDataPath("login.json");
 
                     var accounts = JsonHelper.FromJson<AccountInfo>(json);
 
@@ -65,7 +65,7 @@ namespace Cool.LobbyProtocolHandlers
 
                     json = JsonHelper.ToJson(accounts, true);
 
-                    FileUtility.WriteFileTextFromPersistantDataPath("login.json", json);
+                    FileUtility.WriteFileTextToPersistentDataPath("login.json", json);
                     #endregion
 
 

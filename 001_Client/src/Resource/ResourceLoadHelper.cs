@@ -120,7 +120,7 @@ namespace Cool
                 subpath = string.Format("{0}.asset", tmpInfo.resType);
             }
 
-            if (FileUtility.GetFileExistInPersistantDataPath(subpath))
+            if (FileUtility.GetFileExistInPersistentDataPath(subpath))
             {
                 downloadURL = string.Format("{0}/{1}", FileUtility.GetPersistentDataPath(true), subpath);
             }
@@ -352,7 +352,7 @@ namespace Cool
 
             //先检查下载路径
             string downloadURL = string.Empty;
-            if (FileUtility.GetFileExistInPersistantDataPath(subpath))
+            if (FileUtility.GetFileExistInPersistentDataPath(subpath))
             {
                 downloadURL = FileUtility.GetPersistentDataPath(true) + "/" + subpath;
             }

@@ -66,9 +66,9 @@ namespace Cool
         protected override void OnShow()
         {
             base.OnShow();
-            if (FileUtility.GetFileExistInPersistantDataPath(accountInfoName))
+            if (FileUtility.GetFileExistInPersistentDataPath(accountInfoName))
             {
-                string str = FileUtility.ReadFileTextFromPersistantDataPath(accountInfoName);
+                string str = FileUtility.ReadFileTextFromPersistentDataPath(accountInfoName);
                 accountSaveInfos = JsonHelper.FromJson<AccountInfo>(str);
                 if (accountSaveInfos.Count > 0)
                 {
@@ -79,7 +79,7 @@ namespace Cool
             else
             {
                 string str = JsonHelper.ToJson(accountSaveInfos, prettyPrint: true);
-                FileUtility.WriteFileTextFromPersistantDataPath(accountInfoName, str);
+                FileUtility.WriteFileTextToPersistentDataPath(accountInfoName, str);
             }
         }
 

@@ -317,7 +317,7 @@ namespace Cool
             {
                 if (atkd == null || atkd.dead)
                     continue;
-                var dis = GameUtil.DistanceSqure(r, atkd.WalkComp.ServerPosition);
+                var dis = GameUtil.DistanceSquare(r, atkd.WalkComp.ServerPosition);
                 if (targetInRange == null)
                     targetInRange = atkd;
 
@@ -462,7 +462,7 @@ namespace Cool
                     float minDis = -1;
                     foreach (var atkd in attackLst)
                     {
-                        float dis = GameUtil.DistanceSqure(r, atkd.WalkComp.ServerPosition);
+                        float dis = GameUtil.DistanceSquare(r, atkd.WalkComp.ServerPosition);
 
                         //计算向量
                         Cool.CoolMath.Vector3 dir = atkd.Position - this.Position;

@@ -711,7 +711,7 @@ public static bool FloatIsZero(float v)
 	return Math.Abs(v) <= 1e-6;
 }
 
-public static float DistanceSqure(this Vector2 selfPos, Vector2 otherPos)
+public static float DistanceSquare(this Vector2 selfPos, Vector2 otherPos)
 {
 	return (selfPos.x - otherPos.x) * (selfPos.x - otherPos.x) + (selfPos.y - otherPos.y) * (selfPos.y - otherPos.y);
 }

@@ -135,7 +135,7 @@ namespace Cool
                 Fighter fighter = (Fighter)kv.Value;
                 if (fighter == null || fighter.dead)
                     continue;
-                float distSqure = GameUtil.DistanceSqure(pos, fighter.WalkComp.Position.xz());
+                float distSqure = GameUtil.DistanceSquare(pos, fighter.WalkComp.Position.xz());
                 if (distSqure > radiusSqure) continue;
                 if (filter != null && !filter(fighter)) continue;
                 result.Add(fighter);
@@ -192,7 +192,7 @@ namespace Cool
                 fighterXZVec = fighter.WalkComp.Position.xz();
 
                 //分段判断
-                float distSqureCenterCheckObj = GameUtil.DistanceSqure(pos, fighterXZVec);
+                float distSqureCenterCheckObj = GameUtil.DistanceSquare(pos, fighterXZVec);
                 if (distSqureCenterCheckObj < 0 || distSqureCenterCheckObj > radiusSqure) continue;
 
                 //判定简化二维计算
@@ -271,7 +271,7 @@ namespace Cool
                             {
                                 closetFighter = fighter;
                             }
-                            float distSqure = GameUtil.DistanceSqure(searchPos, fighter.WalkComp.Position.xz());
+                            float distSqure = GameUtil.DistanceSquare(searchPos, fighter.WalkComp.Position.xz());
                             if (distSqure < minDistQuare)
                             {
                                 minDistQuare = distSqure;

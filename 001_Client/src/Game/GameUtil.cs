@@ -734,8 +734,8 @@ public class RayCastResult{
    public bool castZ { get { return this.castCoord == 2;}}
 }
 
-public static Vector3 EulerAnglesToDirVector(Vector3 eurlerAngles){
-    Quaternion q = Quaternion.Euler(eurlerAngles);
+public static Vector3 EulerAnglesToDirVector(Vector3 eulerAngles){
+    Quaternion q = Quaternion.Euler(eulerAngles);
     Vector3 v = q * Vector3.forward;
     v.Normalize();
     return v;

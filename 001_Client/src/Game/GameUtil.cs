@@ -97,9 +97,9 @@ where T:class
 {
 	int len = reader.ReadInt32();
 	byte[] bytes = reader.ReadBytes(len);
-	BinaryFormatter s_BinaryFormatter = new BinaryFormatter();
-	MemoryStream s_MS = new MemoryStream(bytes);
-	T result = s_BinaryFormatter.Deserialize(s_MS) as T;
+	BinaryFormatter formatter = new BinaryFormatter();
+	MemoryStream stream = new MemoryStream(bytes);
+	T result = formatter.Deserialize(stream) as T;
 	return result;
 }
 
@@ -133,18 +133,18 @@ public static void WriteRect(this BinaryWriter writer, Rect rect)
 public static byte[] SerializeToBinary<T>(T o)
 where T:class
 {
-	BinaryFormatter s_BinaryFormatter = new BinaryFormatter();
-	MemoryStream s_MS = new MemoryStream();
-	s_BinaryFormatter.Serialize(s_MS, o);
-	return s_MS.ToArray();
+	BinaryFormatter formatter = new BinaryFormatter();
+	MemoryStream stream = new MemoryStream();
+	formatter.Serialize(stream, o);
+	return stream.ToArray();
 }
 
 public static T DeserializeFromBinary<T>(byte[] bytes)
 where T:class
 {
-	BinaryFormatter s_BinaryFormatter = new BinaryFormatter();
-	MemoryStream s_MS = new MemoryStream(bytes);
-	T result = s_BinaryFormatter.Deserialize(s_MS) as T;
+	BinaryFormatter formatter = new BinaryFormatter();
+	MemoryStream stream = new MemoryStream(bytes);
+	T result = formatter.Deserialize(stream) as T;
 	return result;
 }
 

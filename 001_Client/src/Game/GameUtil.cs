@@ -99,8 +99,7 @@ where T:class
 	byte[] bytes = reader.ReadBytes(len);
 	BinaryFormatter formatter = new BinaryFormatter();
 	MemoryStream stream = new MemoryStream(bytes);
-	T result = formatter.Deserialize(stream) as T;
-	return result;
+	return formatter.Deserialize(stream) as T;
 }
 
 public static void WriteColor32(this BinaryWriter writer, Color32 color)
@@ -144,8 +143,7 @@ where T:class
 {
 	BinaryFormatter formatter = new BinaryFormatter();
 	MemoryStream stream = new MemoryStream(bytes);
-	T result = formatter.Deserialize(stream) as T;
-	return result;
+	return formatter.Deserialize(stream) as T;
 }
 
 public static Vector2 GetVector2ForRadian(float radian)
@@ -743,8 +741,7 @@ public static Vector3 EulerAnglesToDirVector(Vector3 eulerAngles){
 
 public static Vector3 DirVectorToEulerAngles(Vector3 dir){
     Quaternion q = Quaternion.LookRotation(dir);
-    Vector3 v = q.eulerAngles;
-    return v;
+    return q.eulerAngles;
 }
 
 public static T FindCompInChildren<T>(GameObject o, string szChildName) where T:Component{

@@ -50,18 +50,18 @@ namespace Cool
             {
                 return;
             }
-            bool tlast = m_bInView;
+            bool bLastInView = m_bInView;
 
             m_bInView = Cool.Unity.Util.IsInView(Helper.MainCamera, LogicGO.Position.ToUVector3());
 
             if (m_bInView)
             {
-                Fighter obj = Helper.LocalFighter;
+                Fighter localFighter = Helper.LocalFighter;
 
-                Vector3 dir = (m_Obj.Position - obj.Position).ToUVector3();
+                Vector3 dir = (m_Obj.Position - localFighter.Position).ToUVector3();
                 RaycastHit hit;
 
-                if (Physics.Raycast(new Ray(obj.Position.ToUVector3() + Vector3.up, dir), out hit, dir.magnitude, m_mask))
+                if (Physics.Raycast(new Ray(localFighter.Position.ToUVector3() + Vector3.up, dir), out hit, dir.magnitude, m_mask))
                 {
                     if (hit.transform != m_ViewComp.gameObject.transform)
                     {
@@ -70,7 +70,7 @@ namespace Cool
                 }
             }
 
-            if (m_bInView != tlast)
+            if (m_bInView != bLastInView)
             {
                 if (m_bInView != true)
                 {

@@ -58,8 +58,8 @@ namespace Cool
        
         public override void Breath(int nElapseMS)
         {
-            Fighter m = Main.Inst.Player.Fighter;
-            if (m == null)
+            Fighter fighter = Main.Inst.Player.Fighter;
+            if (fighter == null)
                 return;
             float deltaTime = 0.001f * nElapseMS;
             if (onDrag)
@@ -68,7 +68,7 @@ namespace Cool
             }
             else
             {
-                bool m_bIsMoving = m.WalkComp.bIsMoving;
+                bool bIsMoving = fighter.WalkComp.bIsMoving;
                 bool inBounds = CheckInBounds(center);
                 if (onQuickBack)
                 {
@@ -100,9 +100,9 @@ namespace Cool
                 }
             }
 
-            cameraRig.position = m.WalkComp.Position + center;
+            cameraRig.position = fighter.WalkComp.Position + center;
 
-            m.HUDComp.UpdateHPBar();
+            fighter.HUDComp.UpdateHPBar();
         }
 
         #region 新增方法

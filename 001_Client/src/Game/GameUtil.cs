@@ -97,10 +97,9 @@ where T:class
 {
 	int len = reader.ReadInt32();
 	byte[] bytes = reader.ReadBytes(len);
-	BinaryFormatter s_BinaryFormatter = new BinaryFormatter();
-	MemoryStream s_MS = new MemoryStream(bytes);
-	T result = s_BinaryFormatter.Deserialize(s_MS) as T;
-	return result;
+	BinaryFormatter formatter = new BinaryFormatter();
+	MemoryStream stream = new MemoryStream(bytes);
+	return formatter.Deserialize(stream) as T;
 }
 
 public static void WriteColor32(this BinaryWriter writer, Color32 color)
@@ -133,19 +132,18 @@ public static void WriteRect(this BinaryWriter writer, Rect rect)
 public static byte[] SerializeToBinary<T>(T o)
 where T:class
 {
-	BinaryFormatter s_BinaryFormatter = new BinaryFormatter();
-	MemoryStream s_MS = new MemoryStream();
-	s_BinaryFormatter.Serialize(s_MS, o);
-	return s_MS.ToArray();
+	BinaryFormatter formatter = new BinaryFormatter();
+	MemoryStream stream = new MemoryStream();
+	formatter.Serialize(stream, o);
+	return stream.ToArray();
 }
 
 public static T DeserializeFromBinary<T>(byte[] bytes)
 where T:class
 {
-	BinaryFormatter s_BinaryFormatter = new BinaryFormatter();
-	MemoryStream s_MS = new MemoryStream(bytes);
-	T result = s_BinaryFormatter.Deserialize(s_MS) as T;
-	return result;
+	BinaryFormatter formatter = new BinaryFormatter();
+	MemoryStream stream = new MemoryStream(bytes);
+	return formatter.Deserialize(stream) as T;
 }
 
 public static Vector2 GetVector2ForRadian(float radian)
@@ -711,7 +709,7 @@ public static bool FloatIsZero(float v)
 	return Math.Abs(v) <= 1e-6;
 }
 
-public static float DistanceSqure(this Vector2 selfPos, Vector2 otherPos)
+public static float DistanceSquare(this Vector2 selfPos, Vector2 otherPos)
 {
 	return (selfPos.x - otherPos.x) * (selfPos.x - otherPos.x) + (selfPos.y - otherPos.y) * (selfPos.y - otherPos.y);
 }
@@ -734,8 +732,8 @@ public class RayCastResult{
    public bool castZ { get { return this.castCoord == 2;}}
 }
 
-public static Vector3 EulerAnglesToDirVector(Vector3 eurlerAngles){
-    Quaternion q = Quaternion.Euler(eurlerAngles);
+public static Vector3 EulerAnglesToDirVector(Vector3 eulerAngles){
+    Quaternion q = Quaternion.Euler(eulerAngles);
     Vector3 v = q * Vector3.forward;
     v.Normalize();
     return v;
@@ -743,8 +741,7 @@ public static Vector3 EulerAnglesToDirVector(Vector3 eurlerAngles){
 
 public static Vector3 DirVectorToEulerAngles(Vector3 dir){
     Quaternion q = Quaternion.LookRotation(dir);
-    Vector3 v = q.eulerAngles;
-    return v;
+    return q.eulerAngles;
 }
 
 public static T FindCompInChildren<T>(GameObject o, string szChildName) where T:Component{

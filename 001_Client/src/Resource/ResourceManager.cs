@@ -117,11 +117,11 @@ namespace Cool
                 }
                 else if(resType.CompareTo("Texture")==0)
                 {
-                    return LoadObjFromResoures<Texture2D>(resType, bundleName, resName);
+                    return LoadObjFromResources<Texture2D>(resType, bundleName, resName);
                 }
                 else if (resType.CompareTo("Atlas") == 0)
                 {
-                    return LoadObjFromResoures<Sprite>(resType, bundleName, resName);
+                    return LoadObjFromResources<Sprite>(resType, bundleName, resName);
                 }
                 else
                 {
@@ -317,7 +317,7 @@ namespace Cool
              ResourceLoadHelper.Instance.StartLoad(m_dictAsynLoad);
         }
 
-        T LoadObjFromResoures<T>(string resType, string bundleName, string resName)where T:Object
+        T LoadObjFromResources<T>(string resType, string bundleName, string resName)where T:Object
         {
             T objRet = IsResourceExistInManager(resType, bundleName, resName) as T;
             if (objRet != null)

@@ -14,7 +14,7 @@ namespace Cool.LobbyProtocolHandlers
 
             if (Helper.IsLobby == true)
             {
-                Main.Inst.NetWork.ConnectFightSever(msg.battleServerIP, (int)msg.battleServerPort);
+                Main.Inst.NetWork.ConnectFightServer(msg.battleServerIP, (int)msg.battleServerPort);
                 Main.Inst.Player.MatchSuccessMsg = msg;
 
                 AudioManager.Instance.PlaySoundMatchSuccess();

@@ -181,7 +181,7 @@ namespace Cool
         /// <summary>
         /// 匹配成功后连接战斗服，连上即进入战斗状态
         /// </summary>
-        public void ConnectFightSever(string ip, int port)
+        public void ConnectFightServer(string ip, int port)
         {
             m_Fight.Connect(ip, port, () => Main.Inst.ClientWorld.GameProcedure.gameFSM.ChangeState<GameState_Fight>());
         }

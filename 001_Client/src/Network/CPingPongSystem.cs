@@ -6,10 +6,10 @@ namespace Cool
 {
     class CPingPongSystem
     {
-        bool m_bIsAJustTimeOK = false;
+        bool m_bIsAdjustTimeOK = false;
         GameTimer m_Timer = new GameTimer(5, true);
 
-        public bool bIsAjustTimeOK { get { return m_bIsAJustTimeOK; } set { m_bIsAJustTimeOK = value; } }
+        public bool bIsAdjustTimeOK { get { return m_bIsAdjustTimeOK; } set { m_bIsAdjustTimeOK = value; } }
 
         bool m_bIsPinging = false;
         GameTimer m_ChangeStateTimer = new GameTimer(2, false);
@@ -94,7 +94,7 @@ namespace Cool
             if (rtt < 200)
             {
                 ClientTimeMgr.SetServerTime(pong.ServerTimeUTC + rtt / 2);
-                m_bIsAJustTimeOK = true;
+                m_bIsAdjustTimeOK = true;
             }
             else
             {

@@ -30,7 +30,7 @@ namespace Cool
             base.Breath(nElapseMS);
 
 
-            if (CPingPongSystem.Inst.bIsAjustTimeOK && !m_bChangedScene)
+            if (CPingPongSystem.Inst.bIsAdjustTimeOK && !m_bChangedScene)
             {
                 m_bChangedScene = true;
                 try

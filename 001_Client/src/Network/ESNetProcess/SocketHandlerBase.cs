@@ -31,11 +31,11 @@ namespace Cool.ESNetProcess
         /// <summary>
         /// 收到数据包
         /// </summary>
-        public delegate void NewProtocolNotfiy();
+        public delegate void NewProtocolNotify();
         /// <summary>
         /// 新协议到达
         /// </summary>
-        public event NewProtocolNotfiy OnNewProtocolArrive;
+        public event NewProtocolNotify OnNewProtocolArrive;
 
         /// <summary>
         /// 添加协议处理过程

@@ -203,12 +203,12 @@ namespace Cool
             {
                 bool isDone = true;
 
-                int recluteLimit = 0;
+                int processedBundleCount = 0;
 
                 int totalReadCount = 0;
                 for (int i = mWaitingList.Count - 1; i >= 0; --i)
                 {
-                    if (recluteLimit >= 5)
+                    if (processedBundleCount >= 5)
                     {
                         mCurrentResourceLoadCount += totalReadCount;
                         return;
@@ -279,16 +279,16 @@ namespace Cool
                         downloadWWW.Dispose();
                         downloadWWW = null;
 
-                        ++recluteLimit;
+                        ++processedBundleCount;
                     }
                 }
 
                 mCurrentResourceLoadCount += totalReadCount;
-                recluteLimit = 0;
+                processedBundleCount = 0;
                 totalReadCount = 0;
                 for (int i = mWaitingShareList.Count - 1; i >= 0; --i)
                 {
-                    if (recluteLimit >= 5)
+                    if (processedBundleCount >= 5)
                     {
                         mCurrentResourceLoadCount += totalReadCount;
                         return;
@@ -316,7 +316,7 @@ namespace Cool
 
                         totalReadCount += ProcessAssetBundle(info, false);
 
-                        ++recluteLimit;
+                        ++processedBundleCount;
                     }
                 }
                 mCurrentResourceLoadCount += totalReadCount;

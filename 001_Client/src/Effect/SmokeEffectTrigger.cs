@@ -27,7 +27,7 @@ namespace Cool
             collider = gameObject.GetComponent<SphereCollider>();
             if (collider == null)
             {
-                collider = gameObject.AddComponent<SphereCollider>() as SphereCollider;
+                collider = gameObject.AddComponent<SphereCollider>();
             }
 
             collider.radius = radius;

@@ -124,8 +124,7 @@ namespace Cool
             {
                 float sceneProgress = mAsync.progress * 10f;	//决定Unity场景加载进度 总进度为0.1
                 float resourceProgress = ResourceLoadHelper.Instance.Progress * 90f;//异步加载进度 总进度为0.9
-                float progress = sceneProgress + resourceProgress;
-                return progress;
+                return sceneProgress + resourceProgress;
             }
             else
             {

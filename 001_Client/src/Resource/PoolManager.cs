@@ -175,8 +175,7 @@ namespace Cool
 
         protected string GenerateKey(string bundleName, string resName, eRES_TYPE resType)
         {
-            string key = string.Format("{0}:{1}/{2}", resType, bundleName, resName);
-            return key;
+            return string.Format("{0}:{1}/{2}", resType, bundleName, resName);
         }
 
         protected List<PoolItem> GenerateList(string bundleName, string resName, eRES_TYPE resType)

@@ -406,7 +406,7 @@ namespace Cool
             PickType curType = PickType.None;
             if (existCounter)
             {
-                curType = PickType.Contain;
+                curType = PickType.Container;
             }
             else if (existMapItem)
             {
@@ -417,7 +417,7 @@ namespace Cool
             {
                 switch (curType)
                 {
-                    case PickType.Contain:
+                    case PickType.Container:
                         mPickItemRoot.GetComponent<Image>().sprite = mContainerImage.sprite;
                         break;
                     case PickType.Item:
@@ -652,7 +652,7 @@ namespace Cool
         public enum PickType
         {
             None,
-            Contain,
+            Container,
             Item
         }
 

@@ -35,8 +35,8 @@ namespace Cool
                 UIFrameUI uiFrame = Main.Inst.BattleUI.GetUI<UIFrameUI>();
                 if (uiFrame != null && uiFrame.IsVisible() == true)
                 {
-                    uiFrame.ShowGuidBar();
-                    uiFrame.SetGuidBar(Config.affectTime, Config.name, Config.affectTime);
+                    uiFrame.ShowGuidingBar();
+                    uiFrame.SetGuidingBar(Config.affectTime, Config.name, Config.affectTime);
                 }
             }
         }
@@ -55,7 +55,7 @@ namespace Cool
                         durTime = Config.affectTime;
                     }
 
-                    uiFrame.SetGuidBar((int)durTime, Config.name, Config.affectTime);
+                    uiFrame.SetGuidingBar((int)durTime, Config.name, Config.affectTime);
                 }
             }
 
@@ -106,7 +106,7 @@ namespace Cool
                 UIFrameUI uiFrame = Main.Inst.BattleUI.GetUI<UIFrameUI>();
                 if (uiFrame != null && uiFrame.IsVisible() == true)
                 {
-                    uiFrame.HideGuidBar();
+                    uiFrame.HideGuidingBar();
                 }
             }
         }

@@ -481,17 +481,17 @@ namespace Cool
             }
         }
 
-        public void ShowGuidBar()
+        public void ShowGuidingBar()
         {
             mGuidingBarRoot.SetActive(true);
         }
 
-        public void HideGuidBar()
+        public void HideGuidingBar()
         {
             mGuidingBarRoot.SetActive(false);
         }
 
-        public void SetGuidBar(int durTime, string name, int time)
+        public void SetGuidingBar(int durTime, string name, int time)
         {
             if (mGuidingBarRoot != null && mGuidingBarRoot.activeInHierarchy)
             {

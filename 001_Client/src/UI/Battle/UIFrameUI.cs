@@ -400,11 +400,11 @@ namespace Cool
             var itemMgr = Main.Inst.ClientWorld.MapItemMgr;
             itemMgr.FindNearMapItem(nElapseMS);
 
-            bool existCounter = fighter.OpenContainerComp.bIsValid;
+            bool existContainer = fighter.OpenContainerComp.bIsValid;
             bool existMapItem = itemMgr.NearbyMapItems.Count > 0;
-            bool lastExist = existCounter || existMapItem;
+            bool curExist = existContainer || existMapItem;
             PickType curType = PickType.None;
-            if (existCounter)
+            if (existContainer)
             {
                 curType = PickType.Container;
             }
@@ -428,13 +428,13 @@ namespace Cool
             }
 
 
-            if (lastExist == mExistNearByItem)
+            if (curExist == mExistNearByItem)
             {
                 return;
             }
 
-            mExistNearByItem = lastExist;
-            mPickItemRoot.SetActive(lastExist);
+            mExistNearByItem = curExist;
+            mPickItemRoot.SetActive(curExist);
         }
 
 
@@ -616,9 +616,9 @@ namespace Cool
                 }
             }
 
-            C2F_GMCommond ChangedFightInfoToFight = new C2F_GMCommond();
-            ChangedFightInfoToFight.strCommond = cmd;
-            Main.Inst.NetWork.SendToFightServer(ChangedFightInfoToFight);
+            C2F_GMCommond gmCommand = new C2F_GMCommond();
+            gmCommand.strCommond = cmd;
+            Main.Inst.NetWork.SendToFightServer(gmCommand);
 
         }
         #endregion

@@ -72,7 +72,7 @@ namespace Cool
         
         private readonly string[] EquiptItemNameKeyWords = new string[]{"Weapon", "CoolWeapon", "Bomb" };
         private readonly string[] EquiptItemNamePathKeyWords = new string[]{"PrimaryWeapon/Weapon", "SecondaryWeapon/CoolWeapon", "SecondaryWeapon/Bomb" };
-        private readonly EquiptType[] Weaponypes = new EquiptType[]{EquiptType.EQ_PrimaryWeapon, EquiptType.EQ_SecondaryWeapon, EquiptType.EQ_ThirdWeapon };
+        private readonly EquiptType[] WeaponTypes = new EquiptType[]{EquiptType.EQ_PrimaryWeapon, EquiptType.EQ_SecondaryWeapon, EquiptType.EQ_ThirdWeapon };
         private readonly string[] ClothingItemNameKeyWords = new string[]{"Shoes","Armor","Head","Glove","Waiste","Trouse"};
         private readonly EquiptType[] ClothingTypes = new EquiptType[]{EquiptType.EQ_Shoes , EquiptType.EQ_Armor , EquiptType.EQ_Head, EquiptType.EQ_Glove, EquiptType.EQ_Waiste, EquiptType.EQ_Trouse };
         private readonly string[] EmbedItemNameKeyWords = new string[]{"Aim", "Charger", "FastCharger" };
@@ -136,7 +136,7 @@ namespace Cool
                 string itemName = string.Format("Equipt/{0}", EquiptItemNamePathKeyWords[index]);
                 Transform trans = go.transform.Find(itemName);
                 GameObject itemObj = trans.gameObject;
-                int slotKey = (int)Weaponypes[index];
+                int slotKey = (int)WeaponTypes[index];
                 mEquiptDesc[slotKey] = itemObj.GetComponentInChildren<Text>();
                 mEquiptIcon[slotKey] = trans.Find("icon").gameObject.GetComponent<Image>();
                 
@@ -266,7 +266,7 @@ namespace Cool
             {
                 if (ev.pointerDrag.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    _UnEquiptItem((int)Weaponypes[i], PutItemToWhere.Pit);
+                    _UnEquiptItem((int)WeaponTypes[i], PutItemToWhere.Pit);
                     return ;
                 }
             }
@@ -334,7 +334,7 @@ namespace Cool
             {
                 if (ev.pointerDrag.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    _UnEquiptItem((int)Weaponypes[i], PutItemToWhere.Inventory);
+                    _UnEquiptItem((int)WeaponTypes[i], PutItemToWhere.Inventory);
                     return ;
                 }
             }
@@ -746,9 +746,9 @@ namespace Cool
                     }
                 }
                 
-                for(int i=0; i<Weaponypes.Length; i++)
+                for(int i=0; i<WeaponTypes.Length; i++)
                 {
-                    if (Weaponypes[i] == dropItem.Config.equiptType)
+                    if (WeaponTypes[i] == dropItem.Config.equiptType)
                     {
                         string str = string.Format("Equipt/{0}", EquiptItemNamePathKeyWords[i]);
                         
@@ -836,7 +836,7 @@ namespace Cool
             {
                 if (ev.pointerDrag.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    int equiptSlot = (int)Weaponypes[i];
+                    int equiptSlot = (int)WeaponTypes[i];
                     EquiptItem item = fighter.EquiptComp.Get(equiptSlot);
                     if (item.Empty)
                     {
@@ -1104,7 +1104,7 @@ namespace Cool
             {
                 if (go.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    int equiptSlot = (int)Weaponypes[i];
+                    int equiptSlot = (int)WeaponTypes[i];
                     EquiptItem item = fighter.EquiptComp.Get(equiptSlot);
                     if (item.Empty)
                     {

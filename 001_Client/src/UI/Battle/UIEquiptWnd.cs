@@ -1269,23 +1269,23 @@ namespace Cool
         {
             if (mPoolItemContent.Count > 0)
             {
-                ItemContent gp = mPoolItemContent[mPoolItemContent.Count - 1]; 
+                ItemContent pooledContent = mPoolItemContent[mPoolItemContent.Count - 1]; 
                 
-                gp.root.transform.localPosition = this.localPosition;
-                gp.root.transform.localRotation = this.localRotation;
-                gp.root.transform.localScale = this.localScale;
+                pooledContent.root.transform.localPosition = this.localPosition;
+                pooledContent.root.transform.localRotation = this.localRotation;
+                pooledContent.root.transform.localScale = this.localScale;
                 
-                gp.root.SetActive(true);
-                gp.root.transform.SetParent(sector.transform, false);
+                pooledContent.root.SetActive(true);
+                pooledContent.root.transform.SetParent(sector.transform, false);
                 
-                EventTriggerListener.Get(gp.itemBtn).onBeginDrag = beginDrag;
-                EventTriggerListener.Get(gp.itemBtn).onEndDrag = endDrag;
-                EventTriggerListener.Get(gp.itemBtn).onDrag = drag;
-                EventTriggerListener.Get(gp.itemBtn).onClick = click;
-                EventTriggerListener.Get(gp.itemBtn).onDrop = drop;
+                EventTriggerListener.Get(pooledContent.itemBtn).onBeginDrag = beginDrag;
+                EventTriggerListener.Get(pooledContent.itemBtn).onEndDrag = endDrag;
+                EventTriggerListener.Get(pooledContent.itemBtn).onDrag = drag;
+                EventTriggerListener.Get(pooledContent.itemBtn).onClick = click;
+                EventTriggerListener.Get(pooledContent.itemBtn).onDrop = drop;
                 
                 mPoolItemContent.RemoveAt(mPoolItemContent.Count - 1);
-                return gp;
+                return pooledContent;
             }
             
             GameObject itemObj = PoolManager.Instance().GetResObj("BattleUI", "SingleItem", PoolManager.eRES_TYPE.RES_UI) as GameObject;
@@ -1444,7 +1444,7 @@ namespace Cool
             }
             
             GfxMapItem mapItem = Main.Inst.ClientWorld.MapItemMgr.NearbyMapItems[mapItemSlot];
-            uint mapIndex = mapItem.UniqueId;
+            uint mapItemUniqueId = mapItem.UniqueId;
             if (mapItem.Config.itemType == ItemType.Type_Equipt)
             {
                 int equiptSlot = (int)mapItem.Config.equiptType;
@@ -1472,7 +1472,7 @@ namespace Cool
                     
                     int slot = fighter.InventoryComp.SlotCount;
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = slot;
                     req.destination = PutItemToWhere.Inventory;
                     
@@ -1480,12 +1480,12 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("0 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Inventory, slot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Inventory, slot);
                 }
                 else if (slotType == PutItemToWhere.Equipment)
                 {
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = equiptSlot;
                     req.destination = PutItemToWhere.Equipment;
                     
@@ -1493,7 +1493,7 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("1 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Equipment, equiptSlot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Equipment, equiptSlot);
                 }
             }
             else if (mapItem.Config.itemType == ItemType.Type_Embed)
@@ -1517,7 +1517,7 @@ namespace Cool
                     
                     int slot = fighter.InventoryComp.SlotCount;
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = slot;
                     req.destination = PutItemToWhere.Inventory;
                     
@@ -1525,7 +1525,7 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("2 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Inventory, slot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Inventory, slot);
                 }
                 else if(slotType == PutItemToWhere.Equipment)
                 {
@@ -1535,7 +1535,7 @@ namespace Cool
                     }
                     
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = equiptSlot;
                     req.destination = PutItemToWhere.Equipment;
                     
@@ -1543,7 +1543,7 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("3 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Equipment, equiptSlot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Equipment, equiptSlot);
                 }
             }
             else if (mapItem.Config.itemType == ItemType.Type_Medical)
@@ -1562,7 +1562,7 @@ namespace Cool
 
                 int medicalSlot = (int)mapItem.Config.medicalType;
                 C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                req.mapItemUniqueId = mapIndex;
+                req.mapItemUniqueId = mapItemUniqueId;
                 req.slot = medicalSlot;
                 req.destination = PutItemToWhere.Inventory;
                 
@@ -1570,7 +1570,7 @@ namespace Cool
                 Main.Inst.NetWork.SendToFightServer(req);
                 
                 Debug.LogFormat("4 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                    mapItem.ConfigId, mapItem.Config.name, mapIndex, 2, medicalSlot);
+                    mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, 2, medicalSlot);
             }
             else if (mapItem.Config.itemType == ItemType.Type_Dissemble)
             {
@@ -1604,7 +1604,7 @@ namespace Cool
                 }
                 
                 C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                req.mapItemUniqueId = mapIndex;
+                req.mapItemUniqueId = mapItemUniqueId;
                 req.slot = canPickSlot;
                 req.destination = PutItemToWhere.Inventory;
                 
@@ -1612,7 +1612,7 @@ namespace Cool
                 Main.Inst.NetWork.SendToFightServer(req);
                 
                 Debug.LogFormat("5 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                    mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Inventory, canPickSlot);
+                    mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Inventory, canPickSlot);
             }
         }
         

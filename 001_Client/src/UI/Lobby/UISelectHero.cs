@@ -60,7 +60,7 @@ namespace Cool
         readonly char Splitter = '_';
         readonly string HeroKeyWord = "hero";
 
-        Color unSelecedColor = Color.green;
+        Color unSelectedColor = Color.green;
         Color normalColor = Color.white;
 
         Image mCheck;
@@ -135,10 +135,10 @@ namespace Cool
             EventTriggerListener.Get(this.mBtnEnterGame).onClick = OnClickEnterGame;
             EventTriggerListener.Get(this.mCloseMatchBtn.gameObject).onClick = OnClickClose;
 
-            unSelecedColor.r = 0x69 / (float)255;
-            unSelecedColor.g = 0x69 / (float)255;
-            unSelecedColor.b = 0x69 / (float)255;
-            unSelecedColor.a = 1.0f;
+            unSelectedColor.r = 0x69 / (float)255;
+            unSelectedColor.g = 0x69 / (float)255;
+            unSelectedColor.b = 0x69 / (float)255;
+            unSelectedColor.a = 1.0f;
 
             mCheck = FindChild<Image>("Check");
             Button yesBtn = UIBase.FindChild<Button>(mCheck.gameObject, "yes");
@@ -338,7 +338,7 @@ namespace Cool
                 {
                     if (i != heroIndex)
                     {
-                        mHeroContents[i].heroIcon.color = unSelecedColor;
+                        mHeroContents[i].heroIcon.color = unSelectedColor;
                     }
                     else
                     {

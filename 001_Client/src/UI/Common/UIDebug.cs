@@ -8,7 +8,7 @@ namespace Cool
     public class UIDebug : UIBase
     {
         Toggle m_ToggleMenuTree;
-        Toggle m_ToggelMenuShowHide;
+        Toggle m_ToggleMenuShowHide;
         GameObject m_GOTree;
         TreeViewControl m_TreeViewAllGO;
         TreeViewControl m_TreeViewAllRootGO;

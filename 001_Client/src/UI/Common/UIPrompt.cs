@@ -7,12 +7,12 @@ namespace Cool
     {
 
         GameTimer mTopTimer = new GameTimer(1f, true);
-        GameTimer mNoramlTimer = new GameTimer(1f, true);
+        GameTimer mNormalTimer = new GameTimer(1f, true);
         GameTimer mSystemTimer = new GameTimer(1f, true);
         GameTimer mPersonalTimer = new GameTimer(1f, true);
 
         Text mTopInfo;
-        Text mNoramlInfo;
+        Text mNormalInfo;
         Text mSystemInfo;
         Text mPersonalInfo;
 
@@ -29,7 +29,7 @@ namespace Cool
             mPersonal = go.transform.Find("personalInfo").gameObject;
 
             mTopInfo = mTop.GetComponentInChildren<UnityEngine.UI.Text>();
-            mNoramlInfo = mNormal.GetComponentInChildren<UnityEngine.UI.Text>();
+            mNormalInfo = mNormal.GetComponentInChildren<UnityEngine.UI.Text>();
             mSystemInfo = mSystem.GetComponentInChildren<UnityEngine.UI.Text>();
             mPersonalInfo = mPersonal.GetComponentInChildren<UnityEngine.UI.Text>();
         }
@@ -39,7 +39,7 @@ namespace Cool
             base.Breath(nElapseMS);
 
             _Refresh(mTopTimer, mTop);
-            _Refresh(mNoramlTimer, mNormal);
+            _Refresh(mNormalTimer, mNormal);
             _Refresh(mSystemTimer, mSystem);
             _Refresh(mPersonalTimer, mPersonal);
         }
@@ -68,10 +68,10 @@ namespace Cool
                 case config.tip.TipType.TIP_TYPE_DLG_MIDTOP:
                     // normalInfo
                     mNormal.SetActive(true);
-                    mNoramlInfo.text = tips;
-                    mNoramlTimer.bIsActive = true;
-                    mNoramlTimer.Set(conf.lastTime, true);
-                    mNoramlTimer.Reset();
+                    mNormalInfo.text = tips;
+                    mNormalTimer.bIsActive = true;
+                    mNormalTimer.Set(conf.lastTime, true);
+                    mNormalTimer.Reset();
                     break;
                 case config.tip.TipType.TIP_TYPE_DLG_BOTTOM:
                     // personalInfo
@@ -112,10 +112,10 @@ namespace Cool
             {
                 case config.tip.TipType.TIP_TYPE_DLG_MIDTOP:
                     mNormal.SetActive(true);
-                    mNoramlInfo.text = content;
-                    mNoramlTimer.bIsActive = true;
-                    mNoramlTimer.Set(time, true);
-                    mNoramlTimer.Reset();
+                    mNormalInfo.text = content;
+                    mNormalTimer.bIsActive = true;
+                    mNormalTimer.Set(time, true);
+                    mNormalTimer.Reset();
                     break;
                 case config.tip.TipType.TIP_TYPE_DLG_BOTTOM:
                     // personalInfo

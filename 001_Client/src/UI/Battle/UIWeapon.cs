@@ -345,10 +345,10 @@ namespace Cool
                 int itemNum = ftr.InventoryComp.GetItemCount(mEquipt.item.Config.skillConfig.supplyItem.getIntUid());
                 if(itemNum <= 0)
                 {
-                    UIPrompt uiPromt = Main.Inst.BattleUI.GetUI<UIPrompt>();
-                    if(uiPromt != null)
+                    UIPrompt uiPrompt = Main.Inst.BattleUI.GetUI<UIPrompt>();
+                    if(uiPrompt != null)
                     {
-                        uiPromt.SetTip("TSX00013");
+                        uiPrompt.SetTip("TSX00013");
                     }
                     return;
                 }
@@ -469,7 +469,7 @@ namespace Cool
         #endregion
 
         SideWeapon mCoolWeapon = new SideWeapon();
-        WeaponSlot mGeneradeWeapon = new WeaponSlot();
+        WeaponSlot mGrenadeWeapon = new WeaponSlot();
         PrimaryWeapon mPrimaryWeapon = new PrimaryWeapon();
 
         public override void OnInit()
@@ -477,14 +477,14 @@ namespace Cool
             base.OnInit();
             GameObject coolWeapon = go.transform.Find("CoolWeapon").gameObject;
             GameObject primaryWeapon = go.transform.Find("PrimaryWeapon").gameObject;
-            GameObject generadeWeapon = go.transform.Find("Generade").gameObject;
+            GameObject grenadeWeapon = go.transform.Find("Generade").gameObject;
             mCoolWeapon.Init(coolWeapon);
             mPrimaryWeapon.Init(primaryWeapon);
-            mGeneradeWeapon.Init(generadeWeapon);
+            mGrenadeWeapon.Init(grenadeWeapon);
 
             EventTriggerListener.Get(coolWeapon).onClick = OnClickAttackType;
             EventTriggerListener.Get(primaryWeapon).onClick = OnClickAttackType;
-            EventTriggerListener.Get(generadeWeapon).onClick = OnClickAttackType;
+            EventTriggerListener.Get(grenadeWeapon).onClick = OnClickAttackType;
         }
 
         protected override void OnShow()
@@ -509,18 +509,18 @@ namespace Cool
             if (attackType == AttackType.AtkType_Melee)
             {
                 mCoolWeapon.OnChangeStatus(WeaponState.ATTACK);
-                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
                 mPrimaryWeapon.OnChangeStatus(WeaponState.READY);
             }
             else if (attackType == AttackType.AtkType_Melee1)
             {
                 mCoolWeapon.OnChangeStatus(WeaponState.ATTACK_1);
-                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
                 mPrimaryWeapon.OnChangeStatus(WeaponState.READY);
             }
             else if (attackType == AttackType.AtkType_Projectile)
             {
-                mGeneradeWeapon.OnChangeStatus(WeaponState.ATTACK);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.ATTACK);
                 mCoolWeapon.OnChangeStatus(WeaponState.READY);
                 mPrimaryWeapon.OnChangeStatus(WeaponState.READY);
             }
@@ -528,7 +528,7 @@ namespace Cool
             {
                 mPrimaryWeapon.OnChangeStatus(WeaponState.ATTACK);
                 mCoolWeapon.OnChangeStatus(WeaponState.READY);
-                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
             }
         }
 
@@ -618,7 +618,7 @@ namespace Cool
             }
             else if (go.name.CompareTo("Generade") == 0)
             {
-                if (mGeneradeWeapon.CanChangeStatus && mGeneradeWeapon.status == WeaponState.READY)
+                if (mGrenadeWeapon.CanChangeStatus && mGrenadeWeapon.status == WeaponState.READY)
                 {
                     C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     msg.atkType = AttackType.AtkType_Projectile;
@@ -661,16 +661,16 @@ namespace Cool
                     break;
                 case EquiptType.EquiptType_Projectile:
                     {
-                        mGeneradeWeapon.SetEquipt(eqItem);
-                        if (mGeneradeWeapon.CanChangeStatus)
+                        mGrenadeWeapon.SetEquipt(eqItem);
+                        if (mGrenadeWeapon.CanChangeStatus)
                         {
                             if (attackType == AttackType.AtkType_Projectile)
                             {
-                                mGeneradeWeapon.OnChangeStatus(WeaponState.ATTACK);
+                                mGrenadeWeapon.OnChangeStatus(WeaponState.ATTACK);
                             }
                             else
                             {
-                                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
                             }
                         }
                         else
@@ -707,7 +707,7 @@ namespace Cool
             }
             else
             {
-                if (attackType == AttackType.AtkType_Projectile && mGeneradeWeapon.CanChangeStatus)
+                if (attackType == AttackType.AtkType_Projectile && mGrenadeWeapon.CanChangeStatus)
                 {
                     return;
                 }
@@ -729,18 +729,18 @@ namespace Cool
             if (comp.atkType == AttackType.AtkType_Melee)
             {
                 mCoolWeapon.OnChangeStatus(WeaponState.ATTACK);
-                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
                 mPrimaryWeapon.OnChangeStatus(WeaponState.READY);
             }
             else if (comp.atkType == AttackType.AtkType_Melee1)
             {
                 mCoolWeapon.OnChangeStatus(WeaponState.ATTACK_1);
-                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
                 mPrimaryWeapon.OnChangeStatus(WeaponState.READY);
             }
             else if (comp.atkType == AttackType.AtkType_Projectile)
             {
-                mGeneradeWeapon.OnChangeStatus(WeaponState.ATTACK);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.ATTACK);
                 mCoolWeapon.OnChangeStatus(WeaponState.READY);
                 mPrimaryWeapon.OnChangeStatus(WeaponState.READY);
             }
@@ -748,7 +748,7 @@ namespace Cool
             {
                 mPrimaryWeapon.OnChangeStatus(WeaponState.ATTACK);
                 mCoolWeapon.OnChangeStatus(WeaponState.READY);
-                mGeneradeWeapon.OnChangeStatus(WeaponState.READY);
+                mGrenadeWeapon.OnChangeStatus(WeaponState.READY);
             }
         }
 

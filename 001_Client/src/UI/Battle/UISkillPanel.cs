@@ -214,10 +214,10 @@ namespace Cool
 
                 if (equiptComp.atkType == AttackType.Indicator)
                 {
-                    if (!bPlayGeneradeAudio && AudioManager.Instance != null)
+                    if (!bPlayGrenadeAudio && AudioManager.Instance != null)
                     {
                         AudioManager.Instance.Play("ADO00026", fighter.ViewComp.gameObject, true);
-                        bPlayGeneradeAudio = true;
+                        bPlayGrenadeAudio = true;
                     }
                     if (distance <= touchMaxDistance)
                     {
@@ -305,9 +305,9 @@ namespace Cool
                 {
                     Vector3 targetDir = (AimTarget.Position - fighter.Position).ToUVector3();
                     float angle = GameUtil.Angle(targetDir, direction);
-                    Vector3 eular = GameUtil.DirVectorToEulerAngles(targetDir)
+                    Vector3 euler = GameUtil.DirVectorToEulerAngles(targetDir)
                                          + new Vector3(0, angle * fighter.GetAimAdjustAnglePercent(), 0);
-                    direction = GameUtil.EulerAnglesToDirVector(eular);
+                    direction = GameUtil.EulerAnglesToDirVector(euler);
                     direction.Normalize();
                     fighter.WalkComp.OnChangeFace2Server(true, direction);
                 }
@@ -377,7 +377,7 @@ namespace Cool
 			}
         }
 
-        bool bPlayGeneradeAudio = false;
+        bool bPlayGrenadeAudio = false;
         void OnAttackBtnUp(PointerEventData ev)
         {
             if (pressInfo.isPress && pressInfo.pointerId != ev.pointerId)
@@ -423,7 +423,7 @@ namespace Cool
         void ResetUI()
         {
             AimTarget = null;
-            bPlayGeneradeAudio = false;
+            bPlayGrenadeAudio = false;
             attackBg.anchoredPosition = initAttackTouchBtnPos;
             attackTouchSpot.anchoredPosition = initAttackTouchBtnPos;
             targetAttackBgPos = attackBg.position;
@@ -587,8 +587,8 @@ namespace Cool
 
             var uid = Decoder.getIntUid("JJN00003");
             var isSelfLifeRecovery = talentSkill.SkillID == uid;
-            var isAddHP = (fighter.hp >= fighter.maxhp);
-            if (isSelfLifeRecovery && isAddHP)
+            var isFullHp = (fighter.hp >= fighter.maxhp);
+            if (isSelfLifeRecovery && isFullHp)
             {
                 Helper.UIPrompt.SetTip("TSX00014");
                 return;

@@ -151,15 +151,15 @@ namespace Cool
         {
             if (mPoolMapItem.Count > 0)
             {
-                var avaibleItem = mPoolMapItem[mPoolMapItem.Count - 1];
-                avaibleItem.root.SetActive(true);
-                avaibleItem.root.transform.SetParent(mMapItem.transform, false);
+                var availableItem = mPoolMapItem[mPoolMapItem.Count - 1];
+                availableItem.root.SetActive(true);
+                availableItem.root.transform.SetParent(mMapItem.transform, false);
                 
-                avaibleItem.itemBtn.GetComponent<Button>().onClick.RemoveAllListeners();
-                avaibleItem.itemBtn.GetComponent<Button>().onClick.AddListener(()=> { click(avaibleItem.itemBtn.gameObject); });
+                availableItem.itemBtn.GetComponent<Button>().onClick.RemoveAllListeners();
+                availableItem.itemBtn.GetComponent<Button>().onClick.AddListener(()=> { click(availableItem.itemBtn.gameObject); });
                 mPoolMapItem.RemoveAt(mPoolMapItem.Count - 1);
 
-                return avaibleItem;
+                return availableItem;
             }
 
             GameObject member = PoolManager.Instance().GetResObj("BattleUI", "SingleItem", PoolManager.eRES_TYPE.RES_UI) as GameObject;
@@ -237,12 +237,12 @@ namespace Cool
             if (mapItemIndex < 0 || mapItemIndex >= mapItemMgr.NearbyMapItems.Count)
                 return;
 
-            GfxMapItem GfxMapItem = mapItemMgr.NearbyMapItems[mapItemIndex];
+            GfxMapItem mapItem = mapItemMgr.NearbyMapItems[mapItemIndex];
 
-            bool bPickSuccess = mapItemMgr.PickItem(GfxMapItem.UniqueId, false);
+            bool bPickSuccess = mapItemMgr.PickItem(mapItem.UniqueId, false);
             if (bPickSuccess)
             {
-                UIFrameUI.DoPickUpEffect(GfxMapItem.Config);
+                UIFrameUI.DoPickUpEffect(mapItem.Config);
             }
         }
 

@@ -35,8 +35,8 @@ namespace Cool
         public override void Breath(int nElapseMS)
         {
             Vector3 exPos = Camera.main.WorldToScreenPoint(mPos + 1.5f * Vector3.up);
-            Vector3 LocalPo = exPos / mMapObjectName.canvas.scaleFactor;
-            mContainerIcon.GetComponent<RectTransform>().anchoredPosition = LocalPo;
+            Vector3 localPos = exPos / mMapObjectName.canvas.scaleFactor;
+            mContainerIcon.GetComponent<RectTransform>().anchoredPosition = localPos;
             if (mContainer)
             {
                 Vector3 scrPos = Camera.main.WorldToScreenPoint(mPos);
@@ -44,7 +44,7 @@ namespace Cool
             }
             else
             {
-                mMapObjectName.GetComponent<RectTransform>().anchoredPosition = LocalPo;
+                mMapObjectName.GetComponent<RectTransform>().anchoredPosition = localPos;
             }
         }
     }

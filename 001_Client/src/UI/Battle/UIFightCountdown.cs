@@ -36,14 +36,14 @@ namespace Cool
             if (nCountdownSec < 0)
                 nCountdownSec = 0;
 
-            var strOldCountdown = nCountdownSec.ToString();
+            var strCountdown = nCountdownSec.ToString();
 
-            if (m_TextCountdown.text != strOldCountdown)
+            if (m_TextCountdown.text != strCountdown)
             {
                 AudioManager.Instance.Play("ADO00107", this.gameObject, false);
             }
 
-            m_TextCountdown.text = strOldCountdown;
+            m_TextCountdown.text = strCountdown;
              
         }
        

@@ -58,7 +58,7 @@ namespace Cool
                     foreach (var pairs in m_AllGameObjectPath)
                     {
                         string path = pairs.Value;                        
-                        GameObject item = (GameObject)GameObject.Instantiate(m_Template);
+                        GameObject item = GameObject.Instantiate(m_Template);
                         m_AllGameObjectsShowHide.Add(item);
                         GameObject goSceneObject = GameObject.Find(path);
                         //隐藏了的对象Find不到，用之前找到的

@@ -204,7 +204,7 @@ namespace Cool
             Dictionary<int, config.IdConf> players = config.TableConfigs.getTableConf<config.player.PlayerConfig>();
             foreach (KeyValuePair<int, config.IdConf> player in players)
             {
-                config.player.PlayerConfig conf = (config.IdConf)player.Value as config.player.PlayerConfig;
+                config.player.PlayerConfig conf = player.Value as config.player.PlayerConfig;
                 _AddHero(conf);
             }
 

@@ -46,9 +46,7 @@ namespace Cool
 		{
 			Quaternion q = Quaternion.Euler(0, Helper.MainCamera.transform.eulerAngles.y, 0);//获取摄像机视角的Y轴旋转，并得到四元数			
 			var v3 = q * (m_XY.AsVector3XZ());//将坐标系转换到以上经过Y轴旋转后的坐标系，若是站立不动或在此台阶上移动，角色的坐标系应该是经过此旋转后的坐标系
-			var value = v3.xz();
-
-			return value;
+			return v3.xz();
 
 		}
 

@@ -60,15 +60,15 @@ namespace Cool
 
         private GameObject mDropImage;
         
-        private Image[] mEquiptIcon = new Image[9]; 
-        private Text[] mEquiptDesc = new Text[9];
+        private Image[] mEquiptIcon = new Image[(int)EquiptType.E_MAX_NUM]; 
+        private Text[] mEquiptDesc = new Text[(int)EquiptType.E_MAX_NUM];
 
-        private Image[] mEmbedItemIcon = new Image[3];
-        private Text[] mEmbedItemDesc = new Text[3];
+        private Image[] mEmbedItemIcon = new Image[(int)EmbedEquiptType.EMBED_MAX_NUM];
+        private Text[] mEmbedItemDesc = new Text[(int)EmbedEquiptType.EMBED_MAX_NUM];
 
-        private Image[] mMedicalIcon = new Image[3];
-        private Text[] mMedicalDesc = new Text[3];
-        private Text[] mMedicalNum = new Text[3];
+        private Image[] mMedicalIcon = new Image[(int)MedicalType.E_MAX_NUM];
+        private Text[] mMedicalDesc = new Text[(int)MedicalType.E_MAX_NUM];
+        private Text[] mMedicalNum = new Text[(int)MedicalType.E_MAX_NUM];
         
         private readonly string[] EquiptItemNameKeyWords = new string[]{"Weapon", "CoolWeapon", "Bomb" };
         private readonly string[] EquiptItemNamePathKeyWords = new string[]{"PrimaryWeapon/Weapon", "SecondaryWeapon/CoolWeapon", "SecondaryWeapon/Bomb" };
@@ -1859,7 +1859,7 @@ namespace Cool
                 return;
             }
             
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < (int)EquiptType.E_MAX_NUM; i++)
             {
                 RefreshItem(i);
             }

@@ -251,7 +251,7 @@ namespace Cool
                 {
                     if (equiptComp.atkType == AttackType.Indicator)
                     {
-                        var used_equipt = equiptComp.Get(4);
+                        var used_equipt = equiptComp.Get((int)EquiptType.EquiptType_Projectile);
                         if (null != used_equipt && used_equipt.Empty)
                         {
                             if (used_equipt.item.Config.getUid().CompareTo("AIC00007") == 0)
@@ -479,7 +479,7 @@ namespace Cool
             }
             else if (skill.Config.skillMainType == SkillMainType.Hit)
             {
-                var used_equipt = fighter.EquiptComp.Get(4);
+                var used_equipt = fighter.EquiptComp.Get((int)EquiptType.EquiptType_Projectile);
                 if (null != used_equipt && !used_equipt.Empty)
                 {
                     if (used_equipt.item.Config.getUid().CompareTo("AIC00007") == 0)
@@ -507,7 +507,7 @@ namespace Cool
 						float r2 = UnityEngine.Random.Range(-angle_range, angle_range);
 						C2F_ChangeSkill msg_cs = new C2F_ChangeSkill();
 						msg_cs.uSkillIntID = skillID;
-						msg_cs.uSkillStatus = 2;
+						msg_cs.uSkillStatus = (uint)SkillStatus.ST_FIRE;
 						//normal
 						List<CollisionInfo> infos = skill.GetShootCollisionInfos(r);
 						msg_cs.collisionInfos.AddRange(infos);
@@ -527,7 +527,7 @@ namespace Cool
 					            //change skill
 					            C2F_ChangeSkill msg = new C2F_ChangeSkill();
 					            msg.uSkillIntID = skillID;
-					            msg.uSkillStatus = 2;
+					            msg.uSkillStatus = (uint)SkillStatus.ST_FIRE;
 					            //normal
 					            List<CollisionInfo> collisionInfos = skill.GetShootCollisionInfos(r);
 					            msg.collisionInfos.AddRange(collisionInfos);
@@ -552,7 +552,7 @@ namespace Cool
                             {
                                 C2F_ChangeSkill skillmsg = new C2F_ChangeSkill();
                                 skillmsg.uSkillIntID = skillID;
-                                skillmsg.uSkillStatus = 6;
+                                skillmsg.uSkillStatus = (uint)SkillStatus.ST_RELOAD;
                                 Main.Inst.NetWork.SendToFightServer(skillmsg);
                             }
                             else

@@ -498,11 +498,11 @@ namespace Cool
 
             var fighter = Main.Inst.Player.Fighter;
             var comp = fighter.EquiptComp;
-            var equip = comp.Get(2); // 主武器
+            var equip = comp.Get((int)EquiptType.EquiptType_Gun); // 主武器
             OnEquiptChange(EquiptType.EquiptType_Gun, equip, true);
-            equip = comp.Get(4); // 投爆道具
+            equip = comp.Get((int)EquiptType.EquiptType_Projectile); // 投爆道具
             OnEquiptChange(EquiptType.EquiptType_Projectile, equip, true);
-            equip = comp.Get(3); // 近战道具
+            equip = comp.Get((int)EquiptType.EquiptType_Melee); // 近战道具
             OnEquiptChange(EquiptType.EquiptType_Melee, equip, true);
 
             AttackType attackType = fighter.EquiptComp.atkType;

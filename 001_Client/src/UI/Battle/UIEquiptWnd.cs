@@ -11,7 +11,7 @@ namespace Cool
 {
     public class UIEquiptWnd : UIBase
     {
-        public enum DrageItemType
+        public enum DragItemType
         {
             None = 0,
             Equipt,
@@ -24,7 +24,7 @@ namespace Cool
         
         public class DragItemInfo
         {
-            public DrageItemType type = DrageItemType.None;
+            public DragItemType type = DragItemType.None;
             public int index = -1;
             public string objectName = string.Empty;
         }
@@ -60,19 +60,19 @@ namespace Cool
 
         private GameObject mDropImage;
         
-        private Image[] mEquiptIcon = new Image[9]; 
-        private Text[] mEquiptDesc = new Text[9];
+        private Image[] mEquiptIcon = new Image[(int)EquiptType.E_MAX_NUM]; 
+        private Text[] mEquiptDesc = new Text[(int)EquiptType.E_MAX_NUM];
 
-        private Image[] mEmbedItemIcon = new Image[3];
-        private Text[] mEmbedItemDesc = new Text[3];
+        private Image[] mEmbedItemIcon = new Image[(int)EmbedEquiptType.EMBED_MAX_NUM];
+        private Text[] mEmbedItemDesc = new Text[(int)EmbedEquiptType.EMBED_MAX_NUM];
 
-        private Image[] mMedicalIcon = new Image[3];
-        private Text[] mMedicalDesc = new Text[3];
-        private Text[] mMedicalNum = new Text[3];
+        private Image[] mMedicalIcon = new Image[(int)MedicalType.E_MAX_NUM];
+        private Text[] mMedicalDesc = new Text[(int)MedicalType.E_MAX_NUM];
+        private Text[] mMedicalNum = new Text[(int)MedicalType.E_MAX_NUM];
         
         private readonly string[] EquiptItemNameKeyWords = new string[]{"Weapon", "CoolWeapon", "Bomb" };
         private readonly string[] EquiptItemNamePathKeyWords = new string[]{"PrimaryWeapon/Weapon", "SecondaryWeapon/CoolWeapon", "SecondaryWeapon/Bomb" };
-        private readonly EquiptType[] Weaponypes = new EquiptType[]{EquiptType.EQ_PrimaryWeapon, EquiptType.EQ_SecondaryWeapon, EquiptType.EQ_ThirdWeapon };
+        private readonly EquiptType[] WeaponTypes = new EquiptType[]{EquiptType.EQ_PrimaryWeapon, EquiptType.EQ_SecondaryWeapon, EquiptType.EQ_ThirdWeapon };
         private readonly string[] ClothingItemNameKeyWords = new string[]{"Shoes","Armor","Head","Glove","Waiste","Trouse"};
         private readonly EquiptType[] ClothingTypes = new EquiptType[]{EquiptType.EQ_Shoes , EquiptType.EQ_Armor , EquiptType.EQ_Head, EquiptType.EQ_Glove, EquiptType.EQ_Waiste, EquiptType.EQ_Trouse };
         private readonly string[] EmbedItemNameKeyWords = new string[]{"Aim", "Charger", "FastCharger" };
@@ -136,7 +136,7 @@ namespace Cool
                 string itemName = string.Format("Equipt/{0}", EquiptItemNamePathKeyWords[index]);
                 Transform trans = go.transform.Find(itemName);
                 GameObject itemObj = trans.gameObject;
-                int slotKey = (int)Weaponypes[index];
+                int slotKey = (int)WeaponTypes[index];
                 mEquiptDesc[slotKey] = itemObj.GetComponentInChildren<Text>();
                 mEquiptIcon[slotKey] = trans.Find("icon").gameObject.GetComponent<Image>();
                 
@@ -266,7 +266,7 @@ namespace Cool
             {
                 if (ev.pointerDrag.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    _UnEquiptItem((int)Weaponypes[i], PutItemToWhere.Pit);
+                    _UnEquiptItem((int)WeaponTypes[i], PutItemToWhere.Pit);
                     return ;
                 }
             }
@@ -334,7 +334,7 @@ namespace Cool
             {
                 if (ev.pointerDrag.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    _UnEquiptItem((int)Weaponypes[i], PutItemToWhere.Inventory);
+                    _UnEquiptItem((int)WeaponTypes[i], PutItemToWhere.Inventory);
                     return ;
                 }
             }
@@ -482,7 +482,7 @@ namespace Cool
                 mDragRoot.SetActive(true);
                 mDragDesc.text = dragObj.item.Config.name;
                 mDragIcon.sprite = ResUtility.LoadItemIcon(dragObj.item.Config.iconName);
-                mDragInfo.type = DrageItemType.Inventory;
+                mDragInfo.type = DragItemType.Inventory;
                 mDragInfo.index = slotIndex;
                 
                 _SetDropImage(dragObj.item);
@@ -501,7 +501,7 @@ namespace Cool
         
         public void OnClickInventory(GameObject go)
         {
-            if (mDragInfo.type != DrageItemType.None)
+            if (mDragInfo.type != DragItemType.None)
             {
                 return;
             }
@@ -720,7 +720,7 @@ namespace Cool
                 mDragRoot.SetActive(true);
                 mDragDesc.text = dragObj.Config.name;
                 mDragIcon.sprite = ResUtility.LoadItemIcon(dragObj.Config.iconName);
-                mDragInfo.type = DrageItemType.Map;
+                mDragInfo.type = DragItemType.Map;
                 mDragInfo.index = mapSlotIndex;
                 
                 _SetDropImage(dragObj);
@@ -746,9 +746,9 @@ namespace Cool
                     }
                 }
                 
-                for(int i=0; i<Weaponypes.Length; i++)
+                for(int i=0; i<WeaponTypes.Length; i++)
                 {
-                    if (Weaponypes[i] == dropItem.Config.equiptType)
+                    if (WeaponTypes[i] == dropItem.Config.equiptType)
                     {
                         string str = string.Format("Equipt/{0}", EquiptItemNamePathKeyWords[i]);
                         
@@ -792,7 +792,7 @@ namespace Cool
         
         public void OnClickMapItem(GameObject go)
         {
-            if (mDragInfo.type != DrageItemType.None)
+            if (mDragInfo.type != DragItemType.None)
             {
                 return;
             }
@@ -830,13 +830,13 @@ namespace Cool
             }
             Item dragObj = null;
             int index = -1;
-            DrageItemType type = DrageItemType.None;
+            DragItemType type = DragItemType.None;
             
             for (int i = 0; i < EquiptItemNameKeyWords.Length; i++)
             {
                 if (ev.pointerDrag.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    int equiptSlot = (int)Weaponypes[i];
+                    int equiptSlot = (int)WeaponTypes[i];
                     EquiptItem item = fighter.EquiptComp.Get(equiptSlot);
                     if (item.Empty)
                     {
@@ -844,7 +844,7 @@ namespace Cool
                     }
                     dragObj = item.item;
                     index = equiptSlot;
-                    type = DrageItemType.Equipt;
+                    type = DragItemType.Equipt;
                     break;
                 }
             }
@@ -863,7 +863,7 @@ namespace Cool
                         }
                         dragObj = item.item;
                         index = equiptSlot;
-                        type = DrageItemType.Clothing;
+                        type = DragItemType.Clothing;
                         break;
                     }
                 }
@@ -888,7 +888,7 @@ namespace Cool
                             
                             index = i;
                             dragObj = embedItem;
-                            type = DrageItemType.Embed;
+                            type = DragItemType.Embed;
                         }
                         break;
                     }
@@ -956,7 +956,7 @@ namespace Cool
                 mDragRoot.SetActive(true);
                 mDragDesc.text = dragObj.Config.name;
                 mDragIcon.sprite = ResUtility.LoadItemIcon(dragObj.Config.iconName);
-                mDragInfo.type = DrageItemType.Medical;
+                mDragInfo.type = DragItemType.Medical;
                 mDragInfo.index = index;
             }
         }
@@ -1068,7 +1068,7 @@ namespace Cool
 
         public void OnClickEquiptItem(GameObject go)
         {
-            if (mDragInfo.type != DrageItemType.None)
+            if (mDragInfo.type != DragItemType.None)
             {
                 return;
             }
@@ -1104,7 +1104,7 @@ namespace Cool
             {
                 if (go.name.CompareTo(EquiptItemNameKeyWords[i]) == 0)
                 {
-                    int equiptSlot = (int)Weaponypes[i];
+                    int equiptSlot = (int)WeaponTypes[i];
                     EquiptItem item = fighter.EquiptComp.Get(equiptSlot);
                     if (item.Empty)
                     {
@@ -1140,7 +1140,7 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DrageItemType.Inventory)
+            if (mDragInfo.type == DragItemType.Inventory)
             {
                 _EndDrag();
             }
@@ -1161,7 +1161,7 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DrageItemType.Inventory && mDragInfo.index == itemSlot)
+            if (mDragInfo.type == DragItemType.Inventory && mDragInfo.index == itemSlot)
             {
                 _EndDrag();
             }
@@ -1179,7 +1179,7 @@ namespace Cool
             
             int mapSlotIndex = Main.Inst.ClientWorld.MapItemMgr.NearbyMapItems.Count - 1;
             
-            if (mDragInfo.type == DrageItemType.Map)
+            if (mDragInfo.type == DragItemType.Map)
             {
                 _AddItem(curItem, mapSlotIndex, MapItemKeyWord, mMapItemContent, mMapItem, OnDragBeginMapItem, OnEndDragMapItem, OnDragMapItem, OnDropMapItem, OnClickMapItem);
             }
@@ -1204,7 +1204,7 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DrageItemType.Map)
+            if (mDragInfo.type == DragItemType.Map)
             {
                 var itemContent = mMapItemContent[mapItemSlot];
                 _RefreshMapItem(curItem, itemContent, MapItemKeyWord, mapItemSlot);
@@ -1229,12 +1229,12 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DrageItemType.Map && mDragInfo.index == mapIndex)
+            if (mDragInfo.type == DragItemType.Map && mDragInfo.index == mapIndex)
             {
                 _EndDrag();
             }
             
-            if (mDragInfo.type == DrageItemType.Map)
+            if (mDragInfo.type == DragItemType.Map)
             {
                 GameObject go = mMapItemContent[mapIndex].root;
                 go.SetActive(false);
@@ -1258,7 +1258,7 @@ namespace Cool
         private void _EndDrag()
         {
             mDragRoot.SetActive(false);
-            mDragInfo.type = DrageItemType.None;
+            mDragInfo.type = DragItemType.None;
             mDragInfo.index = -1;
             mDropImage.SetActive(false);
         }
@@ -1269,23 +1269,23 @@ namespace Cool
         {
             if (mPoolItemContent.Count > 0)
             {
-                ItemContent gp = mPoolItemContent[mPoolItemContent.Count - 1]; 
+                ItemContent pooledContent = mPoolItemContent[mPoolItemContent.Count - 1]; 
                 
-                gp.root.transform.localPosition = this.localPosition;
-                gp.root.transform.localRotation = this.localRotation;
-                gp.root.transform.localScale = this.localScale;
+                pooledContent.root.transform.localPosition = this.localPosition;
+                pooledContent.root.transform.localRotation = this.localRotation;
+                pooledContent.root.transform.localScale = this.localScale;
                 
-                gp.root.SetActive(true);
-                gp.root.transform.SetParent(sector.transform, false);
+                pooledContent.root.SetActive(true);
+                pooledContent.root.transform.SetParent(sector.transform, false);
                 
-                EventTriggerListener.Get(gp.itemBtn).onBeginDrag = beginDrag;
-                EventTriggerListener.Get(gp.itemBtn).onEndDrag = endDrag;
-                EventTriggerListener.Get(gp.itemBtn).onDrag = drag;
-                EventTriggerListener.Get(gp.itemBtn).onClick = click;
-                EventTriggerListener.Get(gp.itemBtn).onDrop = drop;
+                EventTriggerListener.Get(pooledContent.itemBtn).onBeginDrag = beginDrag;
+                EventTriggerListener.Get(pooledContent.itemBtn).onEndDrag = endDrag;
+                EventTriggerListener.Get(pooledContent.itemBtn).onDrag = drag;
+                EventTriggerListener.Get(pooledContent.itemBtn).onClick = click;
+                EventTriggerListener.Get(pooledContent.itemBtn).onDrop = drop;
                 
                 mPoolItemContent.RemoveAt(mPoolItemContent.Count - 1);
-                return gp;
+                return pooledContent;
             }
             
             GameObject itemObj = PoolManager.Instance().GetResObj("BattleUI", "SingleItem", PoolManager.eRES_TYPE.RES_UI) as GameObject;
@@ -1444,7 +1444,7 @@ namespace Cool
             }
             
             GfxMapItem mapItem = Main.Inst.ClientWorld.MapItemMgr.NearbyMapItems[mapItemSlot];
-            uint mapIndex = mapItem.UniqueId;
+            uint mapItemUniqueId = mapItem.UniqueId;
             if (mapItem.Config.itemType == ItemType.Type_Equipt)
             {
                 int equiptSlot = (int)mapItem.Config.equiptType;
@@ -1472,7 +1472,7 @@ namespace Cool
                     
                     int slot = fighter.InventoryComp.SlotCount;
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = slot;
                     req.destination = PutItemToWhere.Inventory;
                     
@@ -1480,12 +1480,12 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("0 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Inventory, slot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Inventory, slot);
                 }
                 else if (slotType == PutItemToWhere.Equipment)
                 {
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = equiptSlot;
                     req.destination = PutItemToWhere.Equipment;
                     
@@ -1493,7 +1493,7 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("1 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Equipment, equiptSlot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Equipment, equiptSlot);
                 }
             }
             else if (mapItem.Config.itemType == ItemType.Type_Embed)
@@ -1517,7 +1517,7 @@ namespace Cool
                     
                     int slot = fighter.InventoryComp.SlotCount;
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = slot;
                     req.destination = PutItemToWhere.Inventory;
                     
@@ -1525,7 +1525,7 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("2 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Inventory, slot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Inventory, slot);
                 }
                 else if(slotType == PutItemToWhere.Equipment)
                 {
@@ -1535,7 +1535,7 @@ namespace Cool
                     }
                     
                     C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                    req.mapItemUniqueId = mapIndex;
+                    req.mapItemUniqueId = mapItemUniqueId;
                     req.slot = equiptSlot;
                     req.destination = PutItemToWhere.Equipment;
                     
@@ -1543,7 +1543,7 @@ namespace Cool
                     Main.Inst.NetWork.SendToFightServer(req);
                     
                     Debug.LogFormat("3 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                        mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Equipment, equiptSlot);
+                        mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Equipment, equiptSlot);
                 }
             }
             else if (mapItem.Config.itemType == ItemType.Type_Medical)
@@ -1562,7 +1562,7 @@ namespace Cool
 
                 int medicalSlot = (int)mapItem.Config.medicalType;
                 C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                req.mapItemUniqueId = mapIndex;
+                req.mapItemUniqueId = mapItemUniqueId;
                 req.slot = medicalSlot;
                 req.destination = PutItemToWhere.Inventory;
                 
@@ -1570,7 +1570,7 @@ namespace Cool
                 Main.Inst.NetWork.SendToFightServer(req);
                 
                 Debug.LogFormat("4 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                    mapItem.ConfigId, mapItem.Config.name, mapIndex, 2, medicalSlot);
+                    mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, 2, medicalSlot);
             }
             else if (mapItem.Config.itemType == ItemType.Type_Dissemble)
             {
@@ -1604,7 +1604,7 @@ namespace Cool
                 }
                 
                 C2F_PickUpMapItem req = new C2F_PickUpMapItem();
-                req.mapItemUniqueId = mapIndex;
+                req.mapItemUniqueId = mapItemUniqueId;
                 req.slot = canPickSlot;
                 req.destination = PutItemToWhere.Inventory;
                 
@@ -1612,7 +1612,7 @@ namespace Cool
                 Main.Inst.NetWork.SendToFightServer(req);
                 
                 Debug.LogFormat("5 --- _PickUpItem {0} name {1} mapIndex {2} part{3} slot{4}", 
-                    mapItem.ConfigId, mapItem.Config.name, mapIndex, (int)PutItemToWhere.Inventory, canPickSlot);
+                    mapItem.ConfigId, mapItem.Config.name, mapItemUniqueId, (int)PutItemToWhere.Inventory, canPickSlot);
             }
         }
         
@@ -1859,7 +1859,7 @@ namespace Cool
                 return;
             }
             
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < (int)EquiptType.E_MAX_NUM; i++)
             {
                 RefreshItem(i);
             }

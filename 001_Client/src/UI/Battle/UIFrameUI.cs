@@ -30,7 +30,7 @@ namespace Cool
         {
             for (int i = 0; i < 3; i++)
             {
-                mMedicalContent[i] = new MedicalItemConent();
+                mMedicalContent[i] = new MedicalItemContent();
             }
 
             mFrameUIRoot = go.transform;
@@ -400,13 +400,13 @@ namespace Cool
             var itemMgr = Main.Inst.ClientWorld.MapItemMgr;
             itemMgr.FindNearMapItem(nElapseMS);
 
-            bool existCounter = fighter.OpenContainerComp.bIsValid;
+            bool existContainer = fighter.OpenContainerComp.bIsValid;
             bool existMapItem = itemMgr.NearbyMapItems.Count > 0;
-            bool lastExist = existCounter || existMapItem;
+            bool curExist = existContainer || existMapItem;
             PickType curType = PickType.None;
-            if (existCounter)
+            if (existContainer)
             {
-                curType = PickType.Contain;
+                curType = PickType.Container;
             }
             else if (existMapItem)
             {
@@ -417,7 +417,7 @@ namespace Cool
             {
                 switch (curType)
                 {
-                    case PickType.Contain:
+                    case PickType.Container:
                         mPickItemRoot.GetComponent<Image>().sprite = mContainerImage.sprite;
                         break;
                     case PickType.Item:
@@ -428,13 +428,13 @@ namespace Cool
             }
 
 
-            if (lastExist == mExistNearByItem)
+            if (curExist == mExistNearByItem)
             {
                 return;
             }
 
-            mExistNearByItem = lastExist;
-            mPickItemRoot.SetActive(lastExist);
+            mExistNearByItem = curExist;
+            mPickItemRoot.SetActive(curExist);
         }
 
 
@@ -481,17 +481,17 @@ namespace Cool
             }
         }
 
-        public void ShowGuidBar()
+        public void ShowGuidingBar()
         {
             mGuidingBarRoot.SetActive(true);
         }
 
-        public void HideGuidBar()
+        public void HideGuidingBar()
         {
             mGuidingBarRoot.SetActive(false);
         }
 
-        public void SetGuidBar(int durTime, string name, int time)
+        public void SetGuidingBar(int durTime, string name, int time)
         {
             if (mGuidingBarRoot != null && mGuidingBarRoot.activeInHierarchy)
             {
@@ -616,9 +616,9 @@ namespace Cool
                 }
             }
 
-            C2F_GMCommond ChangedFightInfoToFight = new C2F_GMCommond();
-            ChangedFightInfoToFight.strCommond = cmd;
-            Main.Inst.NetWork.SendToFightServer(ChangedFightInfoToFight);
+            C2F_GMCommond gmCommand = new C2F_GMCommond();
+            gmCommand.strCommond = cmd;
+            Main.Inst.NetWork.SendToFightServer(gmCommand);
 
         }
         #endregion
@@ -639,7 +639,7 @@ namespace Cool
             AudioManager.Instance.Play(itemConfig.ppickupAudioConfig, Helper.LocalFighter.ViewComp.gameObject, true);
         }
 
-        public class MedicalItemConent
+        public class MedicalItemContent
         {
             public GameObject root;
             public GameObject content;
@@ -652,7 +652,7 @@ namespace Cool
         public enum PickType
         {
             None,
-            Contain,
+            Container,
             Item
         }
 
@@ -688,7 +688,7 @@ namespace Cool
         InputField mGMInputUI = null;
 
         bool mOpenedMedical = false;
-        MedicalItemConent[] mMedicalContent = new MedicalItemConent[3];
+        MedicalItemContent[] mMedicalContent = new MedicalItemContent[3];
 
         Image mContainerImage = null;
         Image mItemImage = null;

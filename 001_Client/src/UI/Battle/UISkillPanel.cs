@@ -214,10 +214,10 @@ namespace Cool
 
                 if (equiptComp.atkType == AttackType.Indicator)
                 {
-                    if (!bPlayGeneradeAudio && AudioManager.Instance != null)
+                    if (!bPlayGrenadeAudio && AudioManager.Instance != null)
                     {
                         AudioManager.Instance.Play("ADO00026", fighter.ViewComp.gameObject, true);
-                        bPlayGeneradeAudio = true;
+                        bPlayGrenadeAudio = true;
                     }
                     if (distance <= touchMaxDistance)
                     {
@@ -251,7 +251,7 @@ namespace Cool
                 {
                     if (equiptComp.atkType == AttackType.Indicator)
                     {
-                        var used_equipt = equiptComp.Get(4);
+                        var used_equipt = equiptComp.Get((int)EquiptType.EquiptType_Projectile);
                         if (null != used_equipt && used_equipt.Empty)
                         {
                             if (used_equipt.item.Config.getUid().CompareTo("AIC00007") == 0)
@@ -305,9 +305,9 @@ namespace Cool
                 {
                     Vector3 targetDir = (AimTarget.Position - fighter.Position).ToUVector3();
                     float angle = GameUtil.Angle(targetDir, direction);
-                    Vector3 eular = GameUtil.DirVectorToEulerAngles(targetDir)
+                    Vector3 euler = GameUtil.DirVectorToEulerAngles(targetDir)
                                          + new Vector3(0, angle * fighter.GetAimAdjustAnglePercent(), 0);
-                    direction = GameUtil.EulerAnglesToDirVector(eular);
+                    direction = GameUtil.EulerAnglesToDirVector(euler);
                     direction.Normalize();
                     fighter.WalkComp.OnChangeFace2Server(true, direction);
                 }
@@ -377,7 +377,7 @@ namespace Cool
 			}
         }
 
-        bool bPlayGeneradeAudio = false;
+        bool bPlayGrenadeAudio = false;
         void OnAttackBtnUp(PointerEventData ev)
         {
             if (pressInfo.isPress && pressInfo.pointerId != ev.pointerId)
@@ -423,7 +423,7 @@ namespace Cool
         void ResetUI()
         {
             AimTarget = null;
-            bPlayGeneradeAudio = false;
+            bPlayGrenadeAudio = false;
             attackBg.anchoredPosition = initAttackTouchBtnPos;
             attackTouchSpot.anchoredPosition = initAttackTouchBtnPos;
             targetAttackBgPos = attackBg.position;
@@ -479,7 +479,7 @@ namespace Cool
             }
             else if (skill.Config.skillMainType == SkillMainType.Hit)
             {
-                var used_equipt = fighter.EquiptComp.Get(4);
+                var used_equipt = fighter.EquiptComp.Get((int)EquiptType.EquiptType_Projectile);
                 if (null != used_equipt && !used_equipt.Empty)
                 {
                     if (used_equipt.item.Config.getUid().CompareTo("AIC00007") == 0)
@@ -507,7 +507,7 @@ namespace Cool
 						float r2 = UnityEngine.Random.Range(-angle_range, angle_range);
 						C2F_ChangeSkill msg_cs = new C2F_ChangeSkill();
 						msg_cs.uSkillIntID = skillID;
-						msg_cs.uSkillStatus = 2;
+						msg_cs.uSkillStatus = (uint)SkillStatus.ST_FIRE;
 						//normal
 						List<CollisionInfo> infos = skill.GetShootCollisionInfos(r);
 						msg_cs.collisionInfos.AddRange(infos);
@@ -527,7 +527,7 @@ namespace Cool
 					            //change skill
 					            C2F_ChangeSkill msg = new C2F_ChangeSkill();
 					            msg.uSkillIntID = skillID;
-					            msg.uSkillStatus = 2;
+					            msg.uSkillStatus = (uint)SkillStatus.ST_FIRE;
 					            //normal
 					            List<CollisionInfo> collisionInfos = skill.GetShootCollisionInfos(r);
 					            msg.collisionInfos.AddRange(collisionInfos);
@@ -552,7 +552,7 @@ namespace Cool
                             {
                                 C2F_ChangeSkill skillmsg = new C2F_ChangeSkill();
                                 skillmsg.uSkillIntID = skillID;
-                                skillmsg.uSkillStatus = 6;
+                                skillmsg.uSkillStatus = (uint)SkillStatus.ST_RELOAD;
                                 Main.Inst.NetWork.SendToFightServer(skillmsg);
                             }
                             else
@@ -587,8 +587,8 @@ namespace Cool
 
             var uid = Decoder.getIntUid("JJN00003");
             var isSelfLifeRecovery = talentSkill.SkillID == uid;
-            var isAddHP = (fighter.hp >= fighter.maxhp);
-            if (isSelfLifeRecovery && isAddHP)
+            var isFullHp = (fighter.hp >= fighter.maxhp);
+            if (isSelfLifeRecovery && isFullHp)
             {
                 Helper.UIPrompt.SetTip("TSX00014");
                 return;

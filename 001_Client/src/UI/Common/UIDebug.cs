@@ -8,7 +8,7 @@ namespace Cool
     public class UIDebug : UIBase
     {
         Toggle m_ToggleMenuTree;
-        Toggle m_ToggelMenuShowHide;
+        Toggle m_ToggleMenuShowHide;
         GameObject m_GOTree;
         TreeViewControl m_TreeViewAllGO;
         TreeViewControl m_TreeViewAllRootGO;
@@ -58,7 +58,7 @@ namespace Cool
                     foreach (var pairs in m_AllGameObjectPath)
                     {
                         string path = pairs.Value;                        
-                        GameObject item = (GameObject)GameObject.Instantiate(m_Template);
+                        GameObject item = GameObject.Instantiate(m_Template);
                         m_AllGameObjectsShowHide.Add(item);
                         GameObject goSceneObject = GameObject.Find(path);
                         //隐藏了的对象Find不到，用之前找到的

@@ -406,7 +406,7 @@ namespace Cool
             PickType curType = PickType.None;
             if (existContainer)
             {
-                curType = PickType.Container;
+                curType = PickType.Contain;
             }
             else if (existMapItem)
             {
@@ -417,7 +417,7 @@ namespace Cool
             {
                 switch (curType)
                 {
-                    case PickType.Container:
+                    case PickType.Contain:
                         mPickItemRoot.GetComponent<Image>().sprite = mContainerImage.sprite;
                         break;
                     case PickType.Item:
@@ -652,7 +652,7 @@ namespace Cool
         public enum PickType
         {
             None,
-            Container,
+            Contain,
             Item
         }
 

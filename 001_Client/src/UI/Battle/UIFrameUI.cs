@@ -636,7 +636,7 @@ namespace Cool
             //发送给战斗服
             Main.Inst.NetWork.SendToFightServer(change);
             if(itemConfig != null && Helper.LocalFighter.ViewComp != null)
-            AudioManager.Instance.Play(itemConfig.ppickupAudioConfig, Helper.LocalFighter.ViewComp.gameObject, true);
+            AudioManager.Instance.Play(itemConfig.pickupAudioConfig, Helper.LocalFighter.ViewComp.gameObject, true);
         }
 
         public class MedicalItemConent

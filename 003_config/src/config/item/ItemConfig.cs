@@ -149,7 +149,7 @@ namespace config.item
 		/// <summary>
 		/// 拾取音效配置
 		/// </summary>
-		private AudioConfig _ppickupAudioConfig;
+		private AudioConfig _pickupAudioConfig;
 
 		/// <summary>
 		/// 射击调整方向角度比例
@@ -449,11 +449,11 @@ namespace config.item
 		/// <summary>
 		/// 拾取音效配置
 		/// </summary>
-		public AudioConfig ppickupAudioConfig
+		public AudioConfig pickupAudioConfig
 		{
 			get
 			{
-				return _ppickupAudioConfig;
+				return _pickupAudioConfig;
 			}
 		}
 		/// <summary>
@@ -535,7 +535,7 @@ namespace config.item
 			_BurstDistanceSearchMin = Decoder.decodeFloat(dl);
 			_burden = Decoder.decodeInt(dl);
 			_catagory = (ItemCatagory)Decoder.decodeInt(dl);
-			_ppickupAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
+			_pickupAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
 			_ShootAimAdjustAnglePercent = Decoder.decodeFloat(dl);
 			_ShootAimSearchDistancet = Decoder.decodeFloat(dl);
 		}

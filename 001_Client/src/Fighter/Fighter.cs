@@ -398,7 +398,7 @@ namespace Cool
                         var r = WalkComp.ServerPosition;
                         //搜索距离
                         fightScene.GetCollectBySphere(r,
-                            activeItem.Config.ShootAimSearchDistancet, attackLst,
+                            activeItem.Config.ShootAimSearchDistance, attackLst,
                             entity => entity.eObjType == Share.Define.OBJ_TYPE.FIGHTER
                             && !entity.dead
                              && entity.ObjID != this.ObjID

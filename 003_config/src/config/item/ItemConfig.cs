@@ -159,7 +159,7 @@ namespace config.item
 		/// <summary>
 		/// 射击查找目标距离
 		/// </summary>
-		private float _ShootAimSearchDistancet;
+		private float _ShootAimSearchDistance;
 
 		/// <summary>
 		/// 物品修改玩家属性
@@ -469,11 +469,11 @@ namespace config.item
 		/// <summary>
 		/// 射击查找目标距离
 		/// </summary>
-		public float ShootAimSearchDistancet
+		public float ShootAimSearchDistance
 		{
 			get
 			{
-				return _ShootAimSearchDistancet;
+				return _ShootAimSearchDistance;
 			}
 		}
 		public ItemConfig()
@@ -537,7 +537,7 @@ namespace config.item
 			_catagory = (ItemCatagory)Decoder.decodeInt(dl);
 			_pickupAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
 			_ShootAimAdjustAnglePercent = Decoder.decodeFloat(dl);
-			_ShootAimSearchDistancet = Decoder.decodeFloat(dl);
+			_ShootAimSearchDistance = Decoder.decodeFloat(dl);
 		}
 	}
 }

@@ -131,7 +131,7 @@ namespace Cool
                             if (f != null && f.IsSelf)
                             {
 
-                                AudioManager.Instance.Play(conf.hiAudio, Owner.ViewComp.gameObject, true);
+                                AudioManager.Instance.Play(conf.hitAudio, Owner.ViewComp.gameObject, true);
                             }
                         }
                     }

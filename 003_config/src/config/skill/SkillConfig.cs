@@ -122,7 +122,7 @@ public class SkillConfig : IdConf
     /**
      * 击中音效
      */
-    private config.effect.AudioConfig _hiAudio;
+    private config.effect.AudioConfig _hitAudio;
         
     /**
      * 发动特效
@@ -225,9 +225,9 @@ public class SkillConfig : IdConf
     {
         get { return _hitParticle; }
     }
-    public config.effect.AudioConfig hiAudio 
+    public config.effect.AudioConfig hitAudio 
     {
-        get { return _hiAudio; }
+        get { return _hitAudio; }
     }
     public config.effect.ParticleConfig skillUseParticleInfo 
     {
@@ -308,7 +308,7 @@ public class SkillConfig : IdConf
         }
 		_shootNum = Decoder.decodeInt(dl);
         _hitParticle = TableConfigs.getConfById<config.effect.ParticleConfig>(Decoder.decodeString(dl));
-        _hiAudio = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
+        _hitAudio = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
 		_skillUseParticleInfo = TableConfigs.getConfById<config.effect.ParticleConfig>(Decoder.decodeString(dl));
         _skillUseAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
         

@@ -3,16 +3,16 @@ using System.Text;
 namespace config.item{
     public class DressConfig : IdConf {
 
-        private DressType _dreesType;
+        private DressType _dressType;
         private string _nodeName;
         private DressInfo _dressInfo;
 
         public DressConfig() {
         }
 
-        public DressType dreesType {
+        public DressType dressType {
             get {
-                return this._dreesType;
+                return this._dressType;
             }
         }
 
@@ -33,7 +33,7 @@ namespace config.item{
         }
 
         public override void load(DataLine dl) {
-            _dreesType = (DressType)Decoder.decodeInt(dl);
+            _dressType = (DressType)Decoder.decodeInt(dl);
             _nodeName = Decoder.decodeString(dl);
             if (Decoder.hasObject(dl)) {
                 _dressInfo = new DressInfo();

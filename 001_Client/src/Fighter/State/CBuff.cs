@@ -116,7 +116,7 @@ namespace Cool
 
         protected override void Execute()
         {
-            ParticleConfig particleConfig = Config.excuteParticle;
+            ParticleConfig particleConfig = Config.executeParticle;
             if (particleConfig != null)
             {
                 GameObject locator = Owner.ViewComp.GetLocator(particleConfig.attachNode);

@@ -87,7 +87,7 @@ namespace config
 			
 			 effect.ParticleConfig _createParticle;
 			
-			 effect.ParticleConfig _excuteParticle;
+			 effect.ParticleConfig _executeParticle;
 			
 			 effect.ParticleConfig _destroyParticle;
 			
@@ -138,7 +138,7 @@ namespace config
 			public BuffCleanCondition buffCleanCondition { get { return _buffCleanCondition; } }
 			public int buffMaxNum { get { return _buffMaxNum; } }
 			public effect.ParticleConfig createParticle { get { return _createParticle; } }
-			public effect.ParticleConfig excuteParticle { get { return _excuteParticle; } }
+			public effect.ParticleConfig executeParticle { get { return _executeParticle; } }
 			public effect.ParticleConfig destroyParticle { get { return _destroyParticle; } }
 			public bool needBuffBar { get { return _needBuffBar; } }
 			public int delayTime { get { return _delayTime; } }
@@ -180,7 +180,7 @@ namespace config
 				}
 				_buffMaxNum = Decoder.decodeInt(dl);
 				_createParticle = TableConfigs.getConfById<effect.ParticleConfig>(Decoder.decodeString(dl));
-				_excuteParticle = TableConfigs.getConfById<effect.ParticleConfig>(Decoder.decodeString(dl));
+				_executeParticle = TableConfigs.getConfById<effect.ParticleConfig>(Decoder.decodeString(dl));
 				_destroyParticle = TableConfigs.getConfById<effect.ParticleConfig>(Decoder.decodeString(dl));
 				_needBuffBar = Decoder.decodeBool(dl);
 				_delayTime = Decoder.decodeInt(dl);

@@ -77,7 +77,7 @@ namespace GameServer
         /// </summary>
         static KeyValuePair<int, int> Piece(config.itemSpawn.ItemSpawnPairConfig p)
         {
-            return new KeyValuePair<int, int>(p.item.getIntUid(), p.corSpawnItem == null ? Math.Max(1, p.corItemCountEachPeice) : 1);
+            return new KeyValuePair<int, int>(p.item.getIntUid(), p.corSpawnItem == null ? Math.Max(1, p.corItemCountEachPiece) : 1);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace GameServer
                     var piece = Piece(p);
                     SpawnItem(piece.Key, piece.Value, x, z);
                     if (p.corSpawnItem != null)
-                        SpawnItem(p.corSpawnItem.getIntUid(), p.corItemCountEachPeice, ClampX(x + 0.5f), z);
+                        SpawnItem(p.corSpawnItem.getIntUid(), p.corItemCountEachPiece, ClampX(x + 0.5f), z);
                 }
             }
             foreach (Fighter f in fighters)

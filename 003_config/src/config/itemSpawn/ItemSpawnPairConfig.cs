@@ -32,7 +32,7 @@ namespace config.itemSpawn
 		/// <summary>
 		/// 配套物品每一堆的个数
 		/// </summary>
-		private int _corItemCountEachPeice;
+		private int _corItemCountEachPiece;
 
 		/// <summary>
 		/// 引用
@@ -84,11 +84,11 @@ namespace config.itemSpawn
 		/// <summary>
 		/// 配套物品每一堆的个数
 		/// </summary>
-		public int corItemCountEachPeice
+		public int corItemCountEachPiece
 		{
 			get
 			{
-				return _corItemCountEachPeice;
+				return _corItemCountEachPiece;
 			}
 		}
 		public ItemSpawnPairConfig()
@@ -102,7 +102,7 @@ namespace config.itemSpawn
 			_times = Decoder.decodeFloat(dl);
 			_count = Decoder.decodeInt(dl);
 			_corSpawnItem = TableConfigs.getConfById<config.item.ItemConfig>(Decoder.decodeString(dl));
-			_corItemCountEachPeice = Decoder.decodeInt(dl);
+			_corItemCountEachPiece = Decoder.decodeInt(dl);
 		}
 	}
 }

@@ -991,11 +991,11 @@ namespace Cool
                     InventoryComp inventory = fighter.InventoryComp;
                     if (!inventory.CanPutToInventory(item.item.Config.catagory))
                     {
-                        if (item.item.Config.catagory == ItemCatagory.Main)
+                        if (item.item.Config.catagory == ItemCategory.Main)
                         {
                             Helper.UIPrompt.SetTip("TSX00051");
                         }
-                        else if (item.item.Config.catagory == ItemCatagory.Other)
+                        else if (item.item.Config.catagory == ItemCategory.Other)
                         {
                             Helper.UIPrompt.SetTip("TSX00050");
                         }
@@ -1452,11 +1452,11 @@ namespace Cool
                 {
                     if (!fighter.InventoryComp.CanPutToInventory(mapItem.Config.catagory))
                     {
-                        if (mapItem.item.Config.catagory == ItemCatagory.Main)
+                        if (mapItem.item.Config.catagory == ItemCategory.Main)
                         {
                             Helper.UIPrompt.SetTip("TSX00051");
                         }
-                        else if (mapItem.item.Config.catagory == ItemCatagory.Other)
+                        else if (mapItem.item.Config.catagory == ItemCategory.Other)
                         {
                             Helper.UIPrompt.SetTip("TSX00050");
                         }

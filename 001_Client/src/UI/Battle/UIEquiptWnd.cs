@@ -989,13 +989,13 @@ namespace Cool
                 if (slotType == PutItemToWhere.Inventory)
                 {
                     InventoryComp inventory = fighter.InventoryComp;
-                    if (!inventory.CanPutToInventory(item.item.Config.catagory))
+                    if (!inventory.CanPutToInventory(item.item.Config.category))
                     {
-                        if (item.item.Config.catagory == ItemCategory.Main)
+                        if (item.item.Config.category == ItemCategory.Main)
                         {
                             Helper.UIPrompt.SetTip("TSX00051");
                         }
-                        else if (item.item.Config.catagory == ItemCategory.Other)
+                        else if (item.item.Config.category == ItemCategory.Other)
                         {
                             Helper.UIPrompt.SetTip("TSX00050");
                         }
@@ -1330,7 +1330,7 @@ namespace Cool
                     InventoryComp inventory = Main.Inst.Player.Fighter.InventoryComp;
                     EquiptComp equiptComp = Main.Inst.Player.Fighter.EquiptComp;
 
-                    if (equiptComp.IsTagItem(item.Config.catagory))
+                    if (equiptComp.IsTagItem(item.Config.category))
                     {
                         if (equiptComp.IsExistEquipt(item.Config.equiptType, item.Config.getIntUid()))
                         {
@@ -1404,7 +1404,7 @@ namespace Cool
 
             if (slotType == PutItemToWhere.Inventory)
             {
-                if (!fighter.InventoryComp.CanPutToInventory(embed.Config.catagory))
+                if (!fighter.InventoryComp.CanPutToInventory(embed.Config.category))
                 {
                     return;
                 }
@@ -1450,13 +1450,13 @@ namespace Cool
                 int equiptSlot = (int)mapItem.Config.equiptType;
                 if (slotType == PutItemToWhere.Inventory)
                 {
-                    if (!fighter.InventoryComp.CanPutToInventory(mapItem.Config.catagory))
+                    if (!fighter.InventoryComp.CanPutToInventory(mapItem.Config.category))
                     {
-                        if (mapItem.item.Config.catagory == ItemCategory.Main)
+                        if (mapItem.item.Config.category == ItemCategory.Main)
                         {
                             Helper.UIPrompt.SetTip("TSX00051");
                         }
-                        else if (mapItem.item.Config.catagory == ItemCategory.Other)
+                        else if (mapItem.item.Config.category == ItemCategory.Other)
                         {
                             Helper.UIPrompt.SetTip("TSX00050");
                         }
@@ -1503,7 +1503,7 @@ namespace Cool
                 
                 if (slotType == PutItemToWhere.Inventory)
                 {
-                    if (!fighter.InventoryComp.CanPutToInventory(mapItem.Config.catagory))
+                    if (!fighter.InventoryComp.CanPutToInventory(mapItem.Config.category))
                     {
                         return;
                     }

@@ -202,7 +202,7 @@ namespace Cool
                     InventoryComp inventoryComp = Main.Inst.Player.Fighter.InventoryComp;
                     EquiptComp equiptComp = Main.Inst.Player.Fighter.EquiptComp;
 
-                    if (equiptComp.IsTagItem(item.Config.catagory) && equiptComp.IsExistEquipt(item.Config.equiptType, item.Config.getIntUid()))
+                    if (equiptComp.IsTagItem(item.Config.category) && equiptComp.IsExistEquipt(item.Config.equiptType, item.Config.getIntUid()))
                     {
                         itemInfo.itemTag.gameObject.SetActive(true);
                     }

@@ -260,7 +260,7 @@ namespace Cool
 
             switch (searchConfig.searchType)
             {
-                case config.search.SearchType.CLOSET:
+                case config.search.SearchType.CLOSEST:
                     {
                         float minDistQuare = 100000000000000f;
                         Fighter closetFighter = null;

@@ -10,6 +10,6 @@ namespace config.search
         ST_NONE = 0,
         ST_NEAREST_ENEMY = 1,
         // names the client uses
-        CLOSET = ST_NEAREST_ENEMY,
+        CLOSEST = ST_NEAREST_ENEMY,
     }
 }

@@ -107,8 +107,7 @@ namespace config
             {
                 System.Text.Encoding encoder = System.Text.Encoding.GetEncoding("iso-8859-1");
                 byte[] bytedata = encoder.GetBytes(ret);
-                string realStr = System.Text.Encoding.UTF8.GetString(bytedata);
-                return realStr;
+                return System.Text.Encoding.UTF8.GetString(bytedata);
             }
 
             

@@ -33,8 +33,7 @@ namespace config
             {
                 return null;
             }
-            IdConf pConf = pMap[iUid];
-            return pConf;
+            return pMap[iUid];
         }
 
         public static T getConfById<T>(string uid)

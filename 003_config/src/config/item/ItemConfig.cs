@@ -144,12 +144,12 @@ namespace config.item
 		/// <summary>
 		/// 道具类型分类
 		/// </summary>
-		private ItemCatagory _catagory;
+		private ItemCategory _category;
 
 		/// <summary>
 		/// 拾取音效配置
 		/// </summary>
-		private AudioConfig _ppickupAudioConfig;
+		private AudioConfig _pickupAudioConfig;
 
 		/// <summary>
 		/// 射击调整方向角度比例
@@ -159,7 +159,7 @@ namespace config.item
 		/// <summary>
 		/// 射击查找目标距离
 		/// </summary>
-		private float _ShootAimSearchDistancet;
+		private float _ShootAimSearchDistance;
 
 		/// <summary>
 		/// 物品修改玩家属性
@@ -439,21 +439,21 @@ namespace config.item
 		/// <summary>
 		/// 道具类型分类
 		/// </summary>
-		public ItemCatagory catagory
+		public ItemCategory category
 		{
 			get
 			{
-				return _catagory;
+				return _category;
 			}
 		}
 		/// <summary>
 		/// 拾取音效配置
 		/// </summary>
-		public AudioConfig ppickupAudioConfig
+		public AudioConfig pickupAudioConfig
 		{
 			get
 			{
-				return _ppickupAudioConfig;
+				return _pickupAudioConfig;
 			}
 		}
 		/// <summary>
@@ -469,11 +469,11 @@ namespace config.item
 		/// <summary>
 		/// 射击查找目标距离
 		/// </summary>
-		public float ShootAimSearchDistancet
+		public float ShootAimSearchDistance
 		{
 			get
 			{
-				return _ShootAimSearchDistancet;
+				return _ShootAimSearchDistance;
 			}
 		}
 		public ItemConfig()
@@ -534,10 +534,10 @@ namespace config.item
 			_BurstAngleSearchMax = Decoder.decodeFloat(dl);
 			_BurstDistanceSearchMin = Decoder.decodeFloat(dl);
 			_burden = Decoder.decodeInt(dl);
-			_catagory = (ItemCatagory)Decoder.decodeInt(dl);
-			_ppickupAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
+			_category = (ItemCategory)Decoder.decodeInt(dl);
+			_pickupAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
 			_ShootAimAdjustAnglePercent = Decoder.decodeFloat(dl);
-			_ShootAimSearchDistancet = Decoder.decodeFloat(dl);
+			_ShootAimSearchDistance = Decoder.decodeFloat(dl);
 		}
 	}
 }

@@ -260,7 +260,7 @@ namespace Cool
 
             switch (searchConfig.searchType)
             {
-                case config.search.SearchType.CLOSEST:
+                case config.search.SearchType.CLOSET:
                     {
                         float minDistQuare = 100000000000000f;
                         Fighter closetFighter = null;

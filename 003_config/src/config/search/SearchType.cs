@@ -10,6 +10,6 @@ namespace config.search
         ST_NONE = 0,
         ST_NEAREST_ENEMY = 1,
         // names the client uses
-        CLOSEST = ST_NEAREST_ENEMY,
+        CLOSET = ST_NEAREST_ENEMY,
     }
 }

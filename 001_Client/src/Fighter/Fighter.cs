@@ -132,10 +132,10 @@ namespace Cool
         public bool IsActiveShotgun { get { return this.EquiptComp != null && this.EquiptComp.activeItem != null ? this.EquiptComp.activeItem.Config.weaponType == WeaponType.shotgun : false; } }
         public bool IsActiveAssaultRifle { get { return this.EquiptComp != null && this.EquiptComp.activeItem != null ? this.EquiptComp.activeItem.Config.weaponType == WeaponType.AssaultRifle : false; } }
         public bool IsActiveMachineRifle { get { return this.EquiptComp != null && this.EquiptComp.activeItem != null ? this.EquiptComp.activeItem.Config.weaponType == WeaponType.MachineRifle : false; } }
-        public bool IsActiveMelee { get { return this.SkillComp != null && SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.active_melee : false; } }
-        public bool IsActiveFirearm { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.active_Fire : false; } }
+        public bool IsActiveMelee { get { return this.SkillComp != null && SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_melee : false; } }
+        public bool IsActiveFirearm { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_Fire : false; } }
 
-        public bool IsActiveGrenade { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.active_Grenade : false; } }
+        public bool IsActiveGrenade { get { return this.SkillComp != null && this.SkillComp.activeSkill != null ? this.SkillComp.activeSkill.Config.skillMainType == config.skill.SkillMainType.acttive_Generade : false; } }
 
         public bool IsSelf { get; set; }
 

@@ -16,13 +16,13 @@ namespace config.skill
         // names the client uses
         SPECIAL = EMT_TALENT,
         MELEE = EMT_MELEE,
-        active_melee = EMT_MELEE,
+        acttive_melee = EMT_MELEE,
         Normal = EMT_MELEE,
         GUN = EMT_FIREARM,
-        active_Fire = EMT_FIREARM,
+        acttive_Fire = EMT_FIREARM,
         Shot = EMT_FIREARM,
         THROW = EMT_THROWING,
-        active_Grenade = EMT_THROWING,
+        acttive_Generade = EMT_THROWING,
         Hit = EMT_THROWING,
         EXORCISM = EMT_THROWING,
     }

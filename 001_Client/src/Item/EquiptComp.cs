@@ -329,8 +329,8 @@ namespace Cool
 
         public bool IsTagItem(config.item.ItemCategory catagory) 
         {
-            if (catagory == config.item.ItemCategory.ItemCategory_Gun ||
-                catagory == config.item.ItemCategory.ItemCategory_Weapon) 
+            if (catagory == config.item.ItemCategory.ItemCatagory_Gun ||
+                catagory == config.item.ItemCategory.ItemCatagory_Weapon) 
             {
                 return true;
             }

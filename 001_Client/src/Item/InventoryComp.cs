@@ -69,7 +69,7 @@ namespace Cool
         // 是否可以拿到背包中
         public bool CanPutToInventory(config.item.ItemCategory cata)
         {
-            if (cata == global::config.item.ItemCategory.ItemCategory_Weapon || cata == global::config.item.ItemCategory.ItemCategory_Gun)
+            if (cata == global::config.item.ItemCategory.ItemCatagory_Weapon || cata == global::config.item.ItemCategory.ItemCatagory_Gun)
             {
                 return false;
             }

@@ -15,8 +15,8 @@ namespace config.item
 		IC_CONSUME = 5,
 		IC_MAX_NUM = 6,
 		// names the client uses
-		ItemCategory_Weapon = IC_WEAPON,
-		ItemCategory_Gun = IC_WEAPON,
+		ItemCatagory_Weapon = IC_WEAPON,
+		ItemCatagory_Gun = IC_WEAPON,
 		Main = IC_WEAPON,
 		Other = IC_WEAPON,
 		// client names with no catagory here: new values

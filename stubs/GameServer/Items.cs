@@ -154,7 +154,7 @@ namespace GameServer
         int AddToBag(Fighter f, int conf, int count)
         {
             ItemConfig c = Item(conf);
-            if (c == null || c.category == ItemCategory.IC_WEAPON)
+            if (c == null || c.category == ItemCatagory.IC_WEAPON)
                 return 0;
             int n = c.maxCarryNum > 0 ? Math.Min(count, Math.Max(0, c.maxCarryNum - BagCount(f, conf))) : count;
             int stack = c.isStackable ? Math.Max(1, c.maxNum) : 1, left = n;

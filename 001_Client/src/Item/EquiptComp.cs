@@ -327,10 +327,10 @@ namespace Cool
             return false;
         }
 
-        public bool IsTagItem(config.item.ItemCategory catagory) 
+        public bool IsTagItem(config.item.ItemCatagory catagory) 
         {
-            if (catagory == config.item.ItemCategory.ItemCatagory_Gun ||
-                catagory == config.item.ItemCategory.ItemCatagory_Weapon) 
+            if (catagory == config.item.ItemCatagory.ItemCatagory_Gun ||
+                catagory == config.item.ItemCatagory.ItemCatagory_Weapon) 
             {
                 return true;
             }

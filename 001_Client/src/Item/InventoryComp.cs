@@ -67,9 +67,9 @@ namespace Cool
         }
 
         // 是否可以拿到背包中
-        public bool CanPutToInventory(config.item.ItemCategory cata)
+        public bool CanPutToInventory(config.item.ItemCatagory cata)
         {
-            if (cata == global::config.item.ItemCategory.ItemCatagory_Weapon || cata == global::config.item.ItemCategory.ItemCatagory_Gun)
+            if (cata == global::config.item.ItemCatagory.ItemCatagory_Weapon || cata == global::config.item.ItemCatagory.ItemCatagory_Gun)
             {
                 return false;
             }

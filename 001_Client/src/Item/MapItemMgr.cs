@@ -475,7 +475,7 @@ namespace Cool
             if (mapItem.Config.itemType == config.item.ItemType.EQUIPMENT)
             {
                 var equipItem = equip.Get((int)mapItem.Config.equiptType);
-                if (!equipItem.Empty && equipItem.item.Config.category == config.item.ItemCategory.RUNE)
+                if (!equipItem.Empty && equipItem.item.Config.category == config.item.ItemCatagory.RUNE)
                 {
                     if (!inventory.CanBurden(mapItem.item.Config.burden))
                         return false;
@@ -483,7 +483,7 @@ namespace Cool
                 else
                 {
                     if (equipItem == null || equipItem.Empty ||
-                        (equipItem.item.Config.level < mapItem.Config.level || equipItem.item.Config.category == config.item.ItemCategory.BONUS))
+                        (equipItem.item.Config.level < mapItem.Config.level || equipItem.item.Config.category == config.item.ItemCatagory.BONUS))
                         return true;
                         
                     return false;
@@ -585,7 +585,7 @@ namespace Cool
             if (mapItem.Config.itemType == config.item.ItemType.EQUIPMENT)
             {
                 var equipItem = equip.Get((int)mapItem.Config.equiptType);
-                if (!equipItem.Empty && equipItem.item.Config.category == config.item.ItemCategory.RUNE)
+                if (!equipItem.Empty && equipItem.item.Config.category == config.item.ItemCatagory.RUNE)
                 {
                     if (!inventory.CanBurden(mapItem.item.Config.burden))
                     {
@@ -606,7 +606,7 @@ namespace Cool
 
                         Debug.LogFormat("0 --- PickItem {0} name {1} mapIndex {2} part{3} slot{4}", mapItem.Config.getIntUid(), mapItem.Config.name, mapItemId, 1, (int)mapItem.Config.equiptType);
                     }
-                    else if (equipItem.item.Config.level < mapItem.Config.level || equipItem.item.Config.category == config.item.ItemCategory.BONUS)
+                    else if (equipItem.item.Config.level < mapItem.Config.level || equipItem.item.Config.category == config.item.ItemCatagory.BONUS)
                     {
                         msg.slot = (int)mapItem.Config.equiptType;
                         msg.destination = PutItemToWhere.EQIIPMENT;

@@ -991,11 +991,11 @@ namespace Cool
                     InventoryComp inventory = fighter.InventoryComp;
                     if (!inventory.CanPutToInventory(item.item.Config.category))
                     {
-                        if (item.item.Config.category == ItemCategory.Main)
+                        if (item.item.Config.category == ItemCatagory.Main)
                         {
                             Helper.UIPrompt.SetTip("TSX00051");
                         }
-                        else if (item.item.Config.category == ItemCategory.Other)
+                        else if (item.item.Config.category == ItemCatagory.Other)
                         {
                             Helper.UIPrompt.SetTip("TSX00050");
                         }
@@ -1452,11 +1452,11 @@ namespace Cool
                 {
                     if (!fighter.InventoryComp.CanPutToInventory(mapItem.Config.category))
                     {
-                        if (mapItem.item.Config.category == ItemCategory.Main)
+                        if (mapItem.item.Config.category == ItemCatagory.Main)
                         {
                             Helper.UIPrompt.SetTip("TSX00051");
                         }
-                        else if (mapItem.item.Config.category == ItemCategory.Other)
+                        else if (mapItem.item.Config.category == ItemCatagory.Other)
                         {
                             Helper.UIPrompt.SetTip("TSX00050");
                         }

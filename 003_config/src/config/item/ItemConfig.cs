@@ -144,7 +144,7 @@ namespace config.item
 		/// <summary>
 		/// 道具类型分类
 		/// </summary>
-		private ItemCategory _category;
+		private ItemCatagory _category;
 
 		/// <summary>
 		/// 拾取音效配置
@@ -439,7 +439,7 @@ namespace config.item
 		/// <summary>
 		/// 道具类型分类
 		/// </summary>
-		public ItemCategory category
+		public ItemCatagory category
 		{
 			get
 			{
@@ -534,7 +534,7 @@ namespace config.item
 			_BurstAngleSearchMax = Decoder.decodeFloat(dl);
 			_BurstDistanceSearchMin = Decoder.decodeFloat(dl);
 			_burden = Decoder.decodeInt(dl);
-			_category = (ItemCategory)Decoder.decodeInt(dl);
+			_category = (ItemCatagory)Decoder.decodeInt(dl);
 			_pickupAudioConfig = TableConfigs.getConfById<config.effect.AudioConfig>(Decoder.decodeString(dl));
 			_ShootAimAdjustAnglePercent = Decoder.decodeFloat(dl);
 			_ShootAimSearchDistance = Decoder.decodeFloat(dl);

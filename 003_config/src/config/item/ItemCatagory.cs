@@ -4,7 +4,7 @@ using ProtoBuf.Meta;
 
 namespace config.item
 {
-	public enum ItemCategory
+	public enum ItemCatagory
 	{
 		IC_NONE = -1,
 		IC_MEDICAL = 0,

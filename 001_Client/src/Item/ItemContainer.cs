@@ -131,7 +131,7 @@ namespace Cool
             if (!this.isPackage)
             {
                 // 物料
-                ItemContianerMgr icm = Scene.GetComp<ItemContianerMgr>();
+                ItemContainerMgr icm = Scene.GetComp<ItemContainerMgr>();
                 try
                 {
                     GameObject game = icm.ItemSpawnRooNode.transform.GetChild(this.area).GetChild(this.areaIndex).gameObject;

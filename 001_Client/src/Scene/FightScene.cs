@@ -15,7 +15,7 @@ namespace Cool
 {
     public class FightScene : CSceneBase
     {
-        public ItemContianerMgr ItemContianerMgr { get; private set; }
+        public ItemContainerMgr ItemContainerMgr { get; private set; }
         public CMapDataComp MapDataComp { get; private set; }
         public GridMgr GridMgr { get; private set; }
 
@@ -23,7 +23,7 @@ namespace Cool
 
         public FightScene()
         {
-            ItemContianerMgr = AddComp(new ItemContianerMgr(), true);
+            ItemContainerMgr = AddComp(new ItemContainerMgr(), true);
             MapDataComp = AddComp(new CMapDataComp());
 
             GridMgr = new GridMgr();
@@ -75,7 +75,7 @@ namespace Cool
             World.GetComp<ClientSafeArea>().Load();
             World.GetComp<SmokeScreenEffect>().Load();
 
-            ItemContianerMgr.OnSceneActive();
+            ItemContainerMgr.OnSceneActive();
 
             //有些组件不能在Init中处理。必须在这里管理
             m_ClientWorld.BlackFog.OnSceneActive();

@@ -5,13 +5,13 @@ using UnityEngine;
 
 namespace Cool
 {
-    public class ItemContianerMgr : CompBase
+    public class ItemContainerMgr : CompBase
     {
         public GameObject ItemSpawnRooNode { get; set; }
 
         CSceneBase m_Scene = null;
 
-        public ItemContianerMgr()
+        public ItemContainerMgr()
         {
 
         }

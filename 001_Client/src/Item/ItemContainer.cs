@@ -134,7 +134,7 @@ namespace Cool
                 ItemContainerMgr icm = Scene.GetComp<ItemContainerMgr>();
                 try
                 {
-                    GameObject game = icm.ItemSpawnRooNode.transform.GetChild(this.area).GetChild(this.areaIndex).gameObject;
+                    GameObject game = icm.ItemSpawnRootNode.transform.GetChild(this.area).GetChild(this.areaIndex).gameObject;
                     if (game)
                     {
                         ViewComp.gameObject = game;

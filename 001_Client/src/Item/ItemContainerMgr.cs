@@ -7,7 +7,7 @@ namespace Cool
 {
     public class ItemContainerMgr : CompBase
     {
-        public GameObject ItemSpawnRooNode { get; set; }
+        public GameObject ItemSpawnRootNode { get; set; }
 
         CSceneBase m_Scene = null;
 
@@ -20,7 +20,7 @@ namespace Cool
         {
             m_Scene = base.GetMaster<CSceneBase>();
 
-            ItemSpawnRooNode = GameObject.Find("GameObject/ItemSpawn");
+            ItemSpawnRootNode = GameObject.Find("GameObject/ItemSpawn");
 
             m_Scene.Foreach<ItemContainer>(OBJ_TYPE.RockContainer, (ic) =>
              {

@@ -8,7 +8,7 @@ namespace Cool
     public class CCollisionObjMgr:CollisionObjMgr
     {
         // 记录服务器同步而来的碰撞物体
-        Dictionary <uint,CCollisionObj> mServerCollisons = new Dictionary<uint, CCollisionObj>();
+        Dictionary <uint,CCollisionObj> mServerCollisions = new Dictionary<uint, CCollisionObj>();
         List<uint>  mServerRemoveCache = new List<uint>();
 
         public CCollisionObjMgr()
@@ -42,7 +42,7 @@ namespace Cool
         {
             CSourceInfo src = new CSourceInfo(info.psInfo, E_ProtoSourceType.COLL, (int)info.uConfigUID);
             CCollisionObj obj = null;
-            if (!mServerCollisons.ContainsKey(info.uObjID))
+            if (!mServerCollisions.ContainsKey(info.uObjID))
             {
                 if (info.psInfo.type == E_ProtoSourceType.SKILL && src.skillConfig.skillMainType == SkillMainType.EXORCISM)
                 {
@@ -52,7 +52,7 @@ namespace Cool
                 {
                     obj = new CCollisionObj();
                 }
-                mServerCollisons.Add(info.uObjID, obj);
+                mServerCollisions.Add(info.uObjID, obj);
                 obj.SrcInfo = src;
                 obj.OnCreate(info);
                 obj.OnRemoveCallBack += RemoveReserverCollisonObjectCallBack;
@@ -64,18 +64,18 @@ namespace Cool
         //移除服务器同步过来的物体
         public void RemoveServerCollisionObj(CollisionInfo info)
         {
-            if (mServerCollisons.ContainsKey(info.uObjID))
+            if (mServerCollisions.ContainsKey(info.uObjID))
             {
-                CCollisionObj obj = (CCollisionObj) mServerCollisons[info.uObjID];
+                CCollisionObj obj = (CCollisionObj) mServerCollisions[info.uObjID];
                 obj.OnRemove(info);
             }
         }
         //移除服务器同步过来的物体
         private void RemoveReserverCollisonObjectCallBack(CollisionInfo info)
         {
-            if (mServerCollisons.ContainsKey(info.uObjID))
+            if (mServerCollisions.ContainsKey(info.uObjID))
             {
-                CCollisionObj obj = (CCollisionObj) mServerCollisons[info.uObjID];
+                CCollisionObj obj = (CCollisionObj) mServerCollisions[info.uObjID];
                 obj.OnRemoveCallBack -= RemoveReserverCollisonObjectCallBack;
                 mServerRemoveCache.Add(info.uObjID);
             }
@@ -87,9 +87,9 @@ namespace Cool
 
         public void HitServerCollisonObj(CollisionInfo info)
         {
-            if (mServerCollisons.ContainsKey(info.uObjID))
+            if (mServerCollisions.ContainsKey(info.uObjID))
             {
-                CCollisionObj obj = (CCollisionObj)mServerCollisons[info.uObjID];
+                CCollisionObj obj = (CCollisionObj)mServerCollisions[info.uObjID];
                 obj.OnHit(info);
             }
         }
@@ -126,7 +126,7 @@ namespace Cool
             base.Shutdown();
 
             //将下面的东西一个个destroy
-            foreach (KeyValuePair<uint, CCollisionObj> kv in mServerCollisons)
+            foreach (KeyValuePair<uint, CCollisionObj> kv in mServerCollisions)
             {
                 if (kv.Value != null)
                 {
@@ -140,10 +140,10 @@ namespace Cool
             base.Breath(nElapseMS);
             for (int i = 0; i < mServerRemoveCache.Count; i++)
             {
-                mServerCollisons.Remove(mServerRemoveCache[i]);
+                mServerCollisions.Remove(mServerRemoveCache[i]);
             }
             mServerRemoveCache.Clear();
-            foreach (KeyValuePair<uint, CCollisionObj> kv in mServerCollisons)
+            foreach (KeyValuePair<uint, CCollisionObj> kv in mServerCollisions)
             {
                 if (kv.Value != null)
                 {

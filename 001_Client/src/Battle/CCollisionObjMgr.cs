@@ -85,7 +85,7 @@ namespace Cool
             }
         }
 
-        public void HitServerCollisonObj(CollisionInfo info)
+        public void HitServerCollisionObj(CollisionInfo info)
         {
             if (mServerCollisions.ContainsKey(info.uObjID))
             {
@@ -110,7 +110,7 @@ namespace Cool
                     break;
                 case E_CollisionInfo.HIT:
                 {
-                    HitServerCollisonObj(collisionInfo);
+                    HitServerCollisionObj(collisionInfo);
                 }
                     break;
                 default:

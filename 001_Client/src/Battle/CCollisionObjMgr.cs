@@ -55,7 +55,7 @@ namespace Cool
                 mServerCollisions.Add(info.uObjID, obj);
                 obj.SrcInfo = src;
                 obj.OnCreate(info);
-                obj.OnRemoveCallBack += RemoveReserverCollisonObjectCallBack;
+                obj.OnRemoveCallBack += RemoveServerCollisionObjCallBack;
             }
 
             return obj;
@@ -71,12 +71,12 @@ namespace Cool
             }
         }
         //移除服务器同步过来的物体
-        private void RemoveReserverCollisonObjectCallBack(CollisionInfo info)
+        private void RemoveServerCollisionObjCallBack(CollisionInfo info)
         {
             if (mServerCollisions.ContainsKey(info.uObjID))
             {
                 CCollisionObj obj = (CCollisionObj) mServerCollisions[info.uObjID];
-                obj.OnRemoveCallBack -= RemoveReserverCollisonObjectCallBack;
+                obj.OnRemoveCallBack -= RemoveServerCollisionObjCallBack;
                 mServerRemoveCache.Add(info.uObjID);
             }
             else

@@ -17,7 +17,7 @@ namespace Cool
 
         private int suitID;
 
-        private GameTimer m_FindItemContianerTimer = new GameTimer(0.3f, true);
+        private GameTimer m_FindItemContainerTimer = new GameTimer(0.3f, true);
 
         public OpenContainerComponent() : base() { }
 
@@ -34,9 +34,9 @@ namespace Cool
 
         public override void Breath(int nElapseMS)
         {
-            if (m_FindItemContianerTimer.bIsPassed == true)
+            if (m_FindItemContainerTimer.bIsPassed == true)
             {
-                m_FindItemContianerTimer.Reset();
+                m_FindItemContainerTimer.Reset();
 
                 suitID = 0;
 

@@ -7,7 +7,7 @@ namespace Cool.PlayerProtocolHandlers
     public static class DataProfilerHandler
     {
         [ProtocolHandler(Share.Define.ProtoID.F2C_DataProfiler)]
-        public static void Do(INetSession session, object obj)
+        public static void Handler_DataProfiler(INetSession session, object obj)
         {
             F2C_DataProfiler protoData = obj as F2C_DataProfiler;
 

@@ -13,20 +13,20 @@ namespace Cool
         {
             foreach (var nodeName in ObstacleNodeNames)
             {
-                Transform obtacleNode = null;
+                Transform obstacleNode = null;
 
                 if (transform.name == nodeName)
                 {
-                    obtacleNode = this.transform;
+                    obstacleNode = this.transform;
                 }
                 else
                 {
-                    obtacleNode = transform.Find(nodeName);
+                    obstacleNode = transform.Find(nodeName);
                 }
 
-                if (obtacleNode)
+                if (obstacleNode)
                 {
-                    Do(obtacleNode);
+                    Do(obstacleNode);
                     break;
                 }
             }

@@ -26,7 +26,7 @@ namespace Cool
 
                 if (obstacleNode)
                 {
-                    Do(obstacleNode);
+                    SetObstaclePoints(obstacleNode);
                     break;
                 }
             }
@@ -35,7 +35,7 @@ namespace Cool
             Destroy(this);
         }
 
-        private void Do(Transform node)
+        private void SetObstaclePoints(Transform node)
         {
             int childCount = node.childCount;
 

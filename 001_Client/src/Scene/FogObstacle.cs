@@ -44,16 +44,16 @@ namespace Cool
                 Transform start = node.GetChild(i * 2);
                 Transform end = node.GetChild(i * 2 + 1);
 
-                DoInternal(start.position, end.position);
+                SetObstacleLine(start.position, end.position);
 
                 start.gameObject.SetActive(false);
                 end.gameObject.SetActive(false);
 
-                DoInternal(start.position, end.position);
+                SetObstacleLine(start.position, end.position);
             }
         }
 
-        private void DoInternal(Vector3 start, Vector3 end)
+        private void SetObstacleLine(Vector3 start, Vector3 end)
         {
 
             Vector3 dir = end - start;

@@ -97,10 +97,10 @@ namespace Cool
             base.OnSelfFighterEnterScene();
 
             //小地图设置资源
-            bl_MiniMap mimiMap = bl_MiniMapUtils.GetMiniMap();
-            mimiMap.SetWorldInfo(MapDataComp.Center.ToUVector3(), MapDataComp.Size.ToUVector2());
-            mimiMap.SetTarget(Helper.LocalFighter.ViewComp.gameObject);
-            mimiMap.ConfigureWorlTarget();
+            bl_MiniMap miniMap = bl_MiniMapUtils.GetMiniMap();
+            miniMap.SetWorldInfo(MapDataComp.Center.ToUVector3(), MapDataComp.Size.ToUVector2());
+            miniMap.SetTarget(Helper.LocalFighter.ViewComp.gameObject);
+            miniMap.ConfigureWorlTarget();
             Main.Inst.BattleUI.GetUI<UIFightSceneMain>().Show();
         }
 
@@ -128,15 +128,15 @@ namespace Cool
         {
             if (result == null) return;
 
-            float radiusSqure = fRadius * fRadius;
+            float radiusSquare = fRadius * fRadius;
             Dictionary<uint, LogicGameObj> aObjs = LogicGameObjMgr.GetObjs(OBJ_TYPE.FIGHTER);
             foreach (KeyValuePair<uint, LogicGameObj> kv in aObjs)
             {
                 Fighter fighter = (Fighter)kv.Value;
                 if (fighter == null || fighter.dead)
                     continue;
-                float distSqure = GameUtil.DistanceSqure(pos, fighter.WalkComp.Position.xz());
-                if (distSqure > radiusSqure) continue;
+                float distSquare = GameUtil.DistanceSqure(pos, fighter.WalkComp.Position.xz());
+                if (distSquare > radiusSquare) continue;
                 if (filter != null && !filter(fighter)) continue;
                 result.Add(fighter);
             }
@@ -179,7 +179,7 @@ namespace Cool
         {
             if (result == null) return;
             
-            float radiusSqure = radius * radius;
+            float radiusSquare = radius * radius;
             Vector2 fighterXZVec = new Vector2();
             Vector2 dirNormalize = new Vector2();
             Dictionary<uint, LogicGameObj> aObjs = LogicGameObjMgr.GetObjs(OBJ_TYPE.FIGHTER);
@@ -192,8 +192,8 @@ namespace Cool
                 fighterXZVec = fighter.WalkComp.Position.xz();
 
                 //分段判断
-                float distSqureCenterCheckObj = GameUtil.DistanceSqure(pos, fighterXZVec);
-                if (distSqureCenterCheckObj < 0 || distSqureCenterCheckObj > radiusSqure) continue;
+                float distSquareCenterCheckObj = GameUtil.DistanceSqure(pos, fighterXZVec);
+                if (distSquareCenterCheckObj < 0 || distSquareCenterCheckObj > radiusSquare) continue;
 
                 //判定简化二维计算
                 dirNormalize = fighterXZVec - pos;
@@ -262,27 +262,27 @@ namespace Cool
             {
                 case config.search.SearchType.CLOSET:
                     {
-                        float minDistQuare = 100000000000000f;
-                        Fighter closetFighter = null;
+                        float minDistSquare = 100000000000000f;
+                        Fighter closestFighter = null;
                         for (int i = 0; i < aResult.Count; i++)
                         {
                             Fighter fighter = aResult[i];
-                            if (closetFighter == null)
+                            if (closestFighter == null)
                             {
-                                closetFighter = fighter;
+                                closestFighter = fighter;
                             }
-                            float distSqure = GameUtil.DistanceSqure(searchPos, fighter.WalkComp.Position.xz());
-                            if (distSqure < minDistQuare)
+                            float distSquare = GameUtil.DistanceSqure(searchPos, fighter.WalkComp.Position.xz());
+                            if (distSquare < minDistSquare)
                             {
-                                minDistQuare = distSqure;
-                                closetFighter = fighter;
+                                minDistSquare = distSquare;
+                                closestFighter = fighter;
                             }
                         }
 
-                        if (closetFighter != null)
+                        if (closestFighter != null)
                         {
                             aResult.Clear();
-                            aResult.Add(closetFighter);
+                            aResult.Add(closestFighter);
                         }
                         break;
                     }

@@ -116,7 +116,7 @@ namespace Cool
             }
         }
 
-        private void _SetBurden(int burden)
+        private void _AddBurden(int burden)
         {
             mBurden += burden;
             if (mBurden < 0)
@@ -210,7 +210,7 @@ namespace Cool
                 {
                     mItemCounts[item.item.ConfigId] = item.item.Count;
                 }
-                _SetBurden(item.item.Config.burden * item.item.Count);
+                _AddBurden(item.item.Config.burden * item.item.Count);
                 mItems.Add(item);
                 if (item.item.Config.itemType == config.item.ItemType.ItemType_Med)
                 {
@@ -236,7 +236,7 @@ namespace Cool
                     {
                         isMedic = true;
                     }
-                    _SetBurden(-mItems[idx].item.Config.burden * mItems[idx].item.Count);
+                    _AddBurden(-mItems[idx].item.Config.burden * mItems[idx].item.Count);
                     mItems.RemoveAt(idx);
                     // 扣除背包： 重新刷新背包
                     Helper.RemoveInventoryItem(idx);
@@ -249,13 +249,13 @@ namespace Cool
                 }
                 else
                 {
-                    _SetBurden(-mItems[idx].item.Config.burden * mItems[idx].item.Count);
+                    _AddBurden(-mItems[idx].item.Config.burden * mItems[idx].item.Count);
                     if (mItemCounts.ContainsKey(mItems[idx].item.ConfigId))
                     {
                         mItemCounts[mItems[idx].item.ConfigId] -= mItems[idx].item.Count;
                     }
                     mItems[idx] = item;
-                    _SetBurden(mItems[idx].item.Config.burden * mItems[idx].item.Count);
+                    _AddBurden(mItems[idx].item.Config.burden * mItems[idx].item.Count);
                     if (mItemCounts.ContainsKey(mItems[idx].item.ConfigId))
                     {
                         mItemCounts[item.item.ConfigId] += mItems[idx].item.Count;

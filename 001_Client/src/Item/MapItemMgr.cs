@@ -310,7 +310,7 @@ namespace Cool
             mNearbyMapItems.Clear();
             Vector3 masterVector3 = fighter.WalkComp.Position;
             float searchRange = GlobalGameData.Inst.ItemPickRange;
-            float serchSqrMagnitude = searchRange * searchRange;
+            float searchSqrMagnitude = searchRange * searchRange;
             masterVector3.y = 0.2f;
             int maskInt = LayerMask.GetMask(new string[1] { "BlockEnv" });
             int cantPickCount = 0;

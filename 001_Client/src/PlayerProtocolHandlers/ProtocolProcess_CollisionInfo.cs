@@ -11,11 +11,11 @@ namespace Cool.PlayerProtocolHandlers
             var msg = (CollisionInfo)_msg;
             Global.Log.Assert(msg != null);
 
-            CCollisionObjMgr ob = Main.Inst.ClientWorld.CollisionObjMgr;
-            Global.Log.Assert(ob!=null);
-            if (ob != null)
+            CCollisionObjMgr collisionObjMgr = Main.Inst.ClientWorld.CollisionObjMgr;
+            Global.Log.Assert(collisionObjMgr!=null);
+            if (collisionObjMgr != null)
             {
-                ob.HandleCollisionInfo(msg);
+                collisionObjMgr.HandleCollisionInfo(msg);
             }
         }
     }

@@ -66,7 +66,7 @@ namespace Cool
         {
             if (mServerCollisions.ContainsKey(info.uObjID))
             {
-                CCollisionObj obj = (CCollisionObj) mServerCollisions[info.uObjID];
+                CCollisionObj obj = mServerCollisions[info.uObjID];
                 obj.OnRemove(info);
             }
         }
@@ -75,7 +75,7 @@ namespace Cool
         {
             if (mServerCollisions.ContainsKey(info.uObjID))
             {
-                CCollisionObj obj = (CCollisionObj) mServerCollisions[info.uObjID];
+                CCollisionObj obj = mServerCollisions[info.uObjID];
                 obj.OnRemoveCallBack -= RemoveServerCollisionObjCallBack;
                 mServerRemoveCache.Add(info.uObjID);
             }
@@ -89,7 +89,7 @@ namespace Cool
         {
             if (mServerCollisions.ContainsKey(info.uObjID))
             {
-                CCollisionObj obj = (CCollisionObj)mServerCollisions[info.uObjID];
+                CCollisionObj obj = mServerCollisions[info.uObjID];
                 obj.OnHit(info);
             }
         }

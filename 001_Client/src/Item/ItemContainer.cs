@@ -36,8 +36,8 @@ namespace Cool
 
             for (int i = 0; i < msg.itemType.Count; ++i)
             {
-                arrItemType.Add((int)msg.itemType[i]);
-                arrItemCount.Add((int)msg.itemCount[i]);
+                arrItemType.Add(msg.itemType[i]);
+                arrItemCount.Add(msg.itemCount[i]);
             }
         }
 
@@ -48,8 +48,8 @@ namespace Cool
             this.Position = msg.position.ToVector3();
             for (int i = 0; i < msg.itemType.Count; ++i)
             {
-                arrItemType.Add((int)msg.itemType[i]);
-                arrItemCount.Add((int)msg.itemCount[i]);
+                arrItemType.Add(msg.itemType[i]);
+                arrItemCount.Add(msg.itemCount[i]);
             }
         }
 

@@ -12,7 +12,7 @@ namespace Cool
         private AttackType mAtkType = AttackType.AttackType_NONE;
 
         // 装备列表
-        private EquiptItem[] mEquipts = new EquiptItem[9];
+        private EquiptItem[] mEquipts = new EquiptItem[(int)config.item.EquiptType.E_MAX_NUM];
 
         public OnSwitchAttackType OnSwitchAttackTypeCallback;
 
@@ -269,7 +269,7 @@ namespace Cool
             {
                 return;
             }
-            if (embedIndex < 0 || embedIndex >= 3)
+            if (embedIndex < 0 || embedIndex >= (int)config.item.EmbedEquiptType.EMBED_MAX_NUM)
             {
                 return;
             }

@@ -16,8 +16,8 @@ namespace Cool
         private Dictionary<int, int> mItemCounts = new Dictionary<int, int>();  // 备忘录
 
         // 药品配置
-        private int[] mMedicalIDs = new int[3];
-        private string[] mMedicalIcons = new string[3];
+        private int[] mMedicalIDs = new int[(int)config.item.MedicalType.E_MAX_NUM];
+        private string[] mMedicalIcons = new string[(int)config.item.MedicalType.E_MAX_NUM];
 
         public InventoryComp()
         { }

@@ -24,7 +24,7 @@ namespace Cool.PlayerProtocolHandlers
                 fighter.EquiptComp.SetEquipt(msg.equiptSlot, new Item(msg.itemConfigId, 1));
             }
 
-            if (msg.equiptSlot < 0 || msg.equiptSlot >= 9)
+            if (msg.equiptSlot < 0 || msg.equiptSlot >= (int)config.item.EquiptType.E_MAX_NUM)
             {
                 return;
             }

@@ -16,7 +16,7 @@ namespace Cool
     {
         public Scene m_SceneTblData;
         public override Scene SceneTblData { get { return m_SceneTblData; } }
-        LogicGameObjManager m_LogicGameObjMgr = new LogicGameObjManager(8);
+        LogicGameObjManager m_LogicGameObjMgr = new LogicGameObjManager((int)OBJ_TYPE.OBJ_TYPE_NUM);
         public LogicGameObjManager LogicGameObjMgr { get { return m_LogicGameObjMgr; } }
         List<LogicGameObj> m_GameObjsRemoved = new List<LogicGameObj>();
 

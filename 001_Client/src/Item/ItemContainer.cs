@@ -36,8 +36,8 @@ namespace Cool
 
             for (int i = 0; i < msg.itemType.Count; ++i)
             {
-                arrItemType.Add((int)msg.itemType[i]);
-                arrItemCount.Add((int)msg.itemCount[i]);
+                arrItemType.Add(msg.itemType[i]);
+                arrItemCount.Add(msg.itemCount[i]);
             }
         }
 
@@ -48,8 +48,8 @@ namespace Cool
             this.Position = msg.position.ToVector3();
             for (int i = 0; i < msg.itemType.Count; ++i)
             {
-                arrItemType.Add((int)msg.itemType[i]);
-                arrItemCount.Add((int)msg.itemCount[i]);
+                arrItemType.Add(msg.itemType[i]);
+                arrItemCount.Add(msg.itemCount[i]);
             }
         }
 
@@ -131,10 +131,10 @@ namespace Cool
             if (!this.isPackage)
             {
                 // 物料
-                ItemContianerMgr icm = Scene.GetComp<ItemContianerMgr>();
+                ItemContainerMgr icm = Scene.GetComp<ItemContainerMgr>();
                 try
                 {
-                    GameObject game = icm.ItemSpawnRooNode.transform.GetChild(this.area).GetChild(this.areaIndex).gameObject;
+                    GameObject game = icm.ItemSpawnRootNode.transform.GetChild(this.area).GetChild(this.areaIndex).gameObject;
                     if (game)
                     {
                         ViewComp.gameObject = game;

@@ -13,20 +13,20 @@ namespace Cool
         {
             foreach (var nodeName in ObstacleNodeNames)
             {
-                Transform obtacleNode = null;
+                Transform obstacleNode = null;
 
                 if (transform.name == nodeName)
                 {
-                    obtacleNode = this.transform;
+                    obstacleNode = this.transform;
                 }
                 else
                 {
-                    obtacleNode = transform.Find(nodeName);
+                    obstacleNode = transform.Find(nodeName);
                 }
 
-                if (obtacleNode)
+                if (obstacleNode)
                 {
-                    Do(obtacleNode);
+                    SetObstaclePoints(obstacleNode);
                     break;
                 }
             }
@@ -35,7 +35,7 @@ namespace Cool
             Destroy(this);
         }
 
-        private void Do(Transform node)
+        private void SetObstaclePoints(Transform node)
         {
             int childCount = node.childCount;
 
@@ -44,16 +44,16 @@ namespace Cool
                 Transform start = node.GetChild(i * 2);
                 Transform end = node.GetChild(i * 2 + 1);
 
-                DoInternal(start.position, end.position);
+                SetObstacleLine(start.position, end.position);
 
                 start.gameObject.SetActive(false);
                 end.gameObject.SetActive(false);
 
-                DoInternal(start.position, end.position);
+                SetObstacleLine(start.position, end.position);
             }
         }
 
-        private void DoInternal(Vector3 start, Vector3 end)
+        private void SetObstacleLine(Vector3 start, Vector3 end)
         {
 
             Vector3 dir = end - start;

@@ -5,13 +5,13 @@ using UnityEngine;
 
 namespace Cool
 {
-    public class ItemContianerMgr : CompBase
+    public class ItemContainerMgr : CompBase
     {
-        public GameObject ItemSpawnRooNode { get; set; }
+        public GameObject ItemSpawnRootNode { get; set; }
 
         CSceneBase m_Scene = null;
 
-        public ItemContianerMgr()
+        public ItemContainerMgr()
         {
 
         }
@@ -20,7 +20,7 @@ namespace Cool
         {
             m_Scene = base.GetMaster<CSceneBase>();
 
-            ItemSpawnRooNode = GameObject.Find("GameObject/ItemSpawn");
+            ItemSpawnRootNode = GameObject.Find("GameObject/ItemSpawn");
 
             m_Scene.Foreach<ItemContainer>(OBJ_TYPE.RockContainer, (ic) =>
              {

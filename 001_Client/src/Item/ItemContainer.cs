@@ -131,7 +131,7 @@ namespace Cool
             if (!this.isPackage)
             {
                 // 物料
-                ItemContainerMgr icm = Scene.GetComp<ItemContainerMgr>();
+                ItemContianerMgr icm = Scene.GetComp<ItemContianerMgr>();
                 try
                 {
                     GameObject game = icm.ItemSpawnRootNode.transform.GetChild(this.area).GetChild(this.areaIndex).gameObject;

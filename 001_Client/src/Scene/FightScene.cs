@@ -15,7 +15,7 @@ namespace Cool
 {
     public class FightScene : CSceneBase
     {
-        public ItemContainerMgr ItemContainerMgr { get; private set; }
+        public ItemContianerMgr ItemContianerMgr { get; private set; }
         public CMapDataComp MapDataComp { get; private set; }
         public GridMgr GridMgr { get; private set; }
 
@@ -23,7 +23,7 @@ namespace Cool
 
         public FightScene()
         {
-            ItemContainerMgr = AddComp(new ItemContainerMgr(), true);
+            ItemContianerMgr = AddComp(new ItemContianerMgr(), true);
             MapDataComp = AddComp(new CMapDataComp());
 
             GridMgr = new GridMgr();
@@ -75,7 +75,7 @@ namespace Cool
             World.GetComp<ClientSafeArea>().Load();
             World.GetComp<SmokeScreenEffect>().Load();
 
-            ItemContainerMgr.OnSceneActive();
+            ItemContianerMgr.OnSceneActive();
 
             //有些组件不能在Init中处理。必须在这里管理
             m_ClientWorld.BlackFog.OnSceneActive();

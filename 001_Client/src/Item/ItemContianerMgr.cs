@@ -5,13 +5,13 @@ using UnityEngine;
 
 namespace Cool
 {
-    public class ItemContainerMgr : CompBase
+    public class ItemContianerMgr : CompBase
     {
         public GameObject ItemSpawnRootNode { get; set; }
 
         CSceneBase m_Scene = null;
 
-        public ItemContainerMgr()
+        public ItemContianerMgr()
         {
 
         }

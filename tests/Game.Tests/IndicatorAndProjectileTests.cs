@@ -57,7 +57,7 @@ namespace Game.Tests
             Object.Destroy(arc.gameObject);
         }
 
-        class Grenade : CGravityCollision
+        class Grenade : CGravitityCollision
         {
             public Grenade(config.collision.CollisionConfig conf) { Config = conf; }
         }
@@ -79,7 +79,7 @@ namespace Game.Tests
             int removed = 0;
             // a collision with no hit effect (the smoke cloud's) thrown by a fighter this client does not know, while
             // its own fighter stands in the fight: created, then hit
-            var thrown = new CGravityCollision { SrcInfo = From(4242, "COL00006") };
+            var thrown = new CGravitityCollision { SrcInfo = From(4242, "COL00006") };
             Main.Inst.Player.Fighter = new Fighter(true);
             try
             {

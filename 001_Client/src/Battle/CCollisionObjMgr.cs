@@ -46,7 +46,7 @@ namespace Cool
             {
                 if (info.psInfo.type == E_ProtoSourceType.SKILL && src.skillConfig.skillMainType == SkillMainType.EXORCISM)
                 {
-                    obj = new CGravityCollision();
+                    obj = new CGravitityCollision();
                 }
                 else
                 {

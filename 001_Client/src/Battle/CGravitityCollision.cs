@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Cool
 {
-    public class CGravityCollision:CCollisionObj
+    public class CGravitityCollision:CCollisionObj
     {
         public enum FLY_STATUS
         {
@@ -31,7 +31,7 @@ namespace Cool
         bool    mIsJump = false;
         
 
-        public CGravityCollision()
+        public CGravitityCollision()
         {
         }
         

@@ -11,7 +11,7 @@ namespace Cool
 {
     public class UIEquiptWnd : UIBase
     {
-        public enum DragItemType
+        public enum DrageItemType
         {
             None = 0,
             Equipt,
@@ -24,7 +24,7 @@ namespace Cool
         
         public class DragItemInfo
         {
-            public DragItemType type = DragItemType.None;
+            public DrageItemType type = DrageItemType.None;
             public int index = -1;
             public string objectName = string.Empty;
         }
@@ -482,7 +482,7 @@ namespace Cool
                 mDragRoot.SetActive(true);
                 mDragDesc.text = dragObj.item.Config.name;
                 mDragIcon.sprite = ResUtility.LoadItemIcon(dragObj.item.Config.iconName);
-                mDragInfo.type = DragItemType.Inventory;
+                mDragInfo.type = DrageItemType.Inventory;
                 mDragInfo.index = slotIndex;
                 
                 _SetDropImage(dragObj.item);
@@ -501,7 +501,7 @@ namespace Cool
         
         public void OnClickInventory(GameObject go)
         {
-            if (mDragInfo.type != DragItemType.None)
+            if (mDragInfo.type != DrageItemType.None)
             {
                 return;
             }
@@ -720,7 +720,7 @@ namespace Cool
                 mDragRoot.SetActive(true);
                 mDragDesc.text = dragObj.Config.name;
                 mDragIcon.sprite = ResUtility.LoadItemIcon(dragObj.Config.iconName);
-                mDragInfo.type = DragItemType.Map;
+                mDragInfo.type = DrageItemType.Map;
                 mDragInfo.index = mapSlotIndex;
                 
                 _SetDropImage(dragObj);
@@ -792,7 +792,7 @@ namespace Cool
         
         public void OnClickMapItem(GameObject go)
         {
-            if (mDragInfo.type != DragItemType.None)
+            if (mDragInfo.type != DrageItemType.None)
             {
                 return;
             }
@@ -830,7 +830,7 @@ namespace Cool
             }
             Item dragObj = null;
             int index = -1;
-            DragItemType type = DragItemType.None;
+            DrageItemType type = DrageItemType.None;
             
             for (int i = 0; i < EquiptItemNameKeyWords.Length; i++)
             {
@@ -844,7 +844,7 @@ namespace Cool
                     }
                     dragObj = item.item;
                     index = equiptSlot;
-                    type = DragItemType.Equipt;
+                    type = DrageItemType.Equipt;
                     break;
                 }
             }
@@ -863,7 +863,7 @@ namespace Cool
                         }
                         dragObj = item.item;
                         index = equiptSlot;
-                        type = DragItemType.Clothing;
+                        type = DrageItemType.Clothing;
                         break;
                     }
                 }
@@ -888,7 +888,7 @@ namespace Cool
                             
                             index = i;
                             dragObj = embedItem;
-                            type = DragItemType.Embed;
+                            type = DrageItemType.Embed;
                         }
                         break;
                     }
@@ -956,7 +956,7 @@ namespace Cool
                 mDragRoot.SetActive(true);
                 mDragDesc.text = dragObj.Config.name;
                 mDragIcon.sprite = ResUtility.LoadItemIcon(dragObj.Config.iconName);
-                mDragInfo.type = DragItemType.Medical;
+                mDragInfo.type = DrageItemType.Medical;
                 mDragInfo.index = index;
             }
         }
@@ -1068,7 +1068,7 @@ namespace Cool
 
         public void OnClickEquiptItem(GameObject go)
         {
-            if (mDragInfo.type != DragItemType.None)
+            if (mDragInfo.type != DrageItemType.None)
             {
                 return;
             }
@@ -1140,7 +1140,7 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DragItemType.Inventory)
+            if (mDragInfo.type == DrageItemType.Inventory)
             {
                 _EndDrag();
             }
@@ -1161,7 +1161,7 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DragItemType.Inventory && mDragInfo.index == itemSlot)
+            if (mDragInfo.type == DrageItemType.Inventory && mDragInfo.index == itemSlot)
             {
                 _EndDrag();
             }
@@ -1179,7 +1179,7 @@ namespace Cool
             
             int mapSlotIndex = Main.Inst.ClientWorld.MapItemMgr.NearbyMapItems.Count - 1;
             
-            if (mDragInfo.type == DragItemType.Map)
+            if (mDragInfo.type == DrageItemType.Map)
             {
                 _AddItem(curItem, mapSlotIndex, MapItemKeyWord, mMapItemContent, mMapItem, OnDragBeginMapItem, OnEndDragMapItem, OnDragMapItem, OnDropMapItem, OnClickMapItem);
             }
@@ -1204,7 +1204,7 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DragItemType.Map)
+            if (mDragInfo.type == DrageItemType.Map)
             {
                 var itemContent = mMapItemContent[mapItemSlot];
                 _RefreshMapItem(curItem, itemContent, MapItemKeyWord, mapItemSlot);
@@ -1229,12 +1229,12 @@ namespace Cool
                 return ;
             }
             
-            if (mDragInfo.type == DragItemType.Map && mDragInfo.index == mapIndex)
+            if (mDragInfo.type == DrageItemType.Map && mDragInfo.index == mapIndex)
             {
                 _EndDrag();
             }
             
-            if (mDragInfo.type == DragItemType.Map)
+            if (mDragInfo.type == DrageItemType.Map)
             {
                 GameObject go = mMapItemContent[mapIndex].root;
                 go.SetActive(false);
@@ -1258,7 +1258,7 @@ namespace Cool
         private void _EndDrag()
         {
             mDragRoot.SetActive(false);
-            mDragInfo.type = DragItemType.None;
+            mDragInfo.type = DrageItemType.None;
             mDragInfo.index = -1;
             mDropImage.SetActive(false);
         }

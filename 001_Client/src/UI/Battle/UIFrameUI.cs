@@ -30,7 +30,7 @@ namespace Cool
         {
             for (int i = 0; i < 3; i++)
             {
-                mMedicalContent[i] = new MedicalItemContent();
+                mMedicalContent[i] = new MedicalItemConent();
             }
 
             mFrameUIRoot = go.transform;
@@ -639,7 +639,7 @@ namespace Cool
             AudioManager.Instance.Play(itemConfig.pickupAudioConfig, Helper.LocalFighter.ViewComp.gameObject, true);
         }
 
-        public class MedicalItemContent
+        public class MedicalItemConent
         {
             public GameObject root;
             public GameObject content;
@@ -688,7 +688,7 @@ namespace Cool
         InputField mGMInputUI = null;
 
         bool mOpenedMedical = false;
-        MedicalItemContent[] mMedicalContent = new MedicalItemContent[3];
+        MedicalItemConent[] mMedicalContent = new MedicalItemConent[3];
 
         Image mContainerImage = null;
         Image mItemImage = null;

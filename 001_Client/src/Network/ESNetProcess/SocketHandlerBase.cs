@@ -31,11 +31,11 @@ namespace Cool.ESNetProcess
         /// <summary>
         /// 收到数据包
         /// </summary>
-        public delegate void NewProtocolNotify();
+        public delegate void NewProtocolNotfiy();
         /// <summary>
         /// 新协议到达
         /// </summary>
-        public event NewProtocolNotify OnNewProtocolArrive;
+        public event NewProtocolNotfiy OnNewProtocolArrive;
 
         /// <summary>
         /// 添加协议处理过程

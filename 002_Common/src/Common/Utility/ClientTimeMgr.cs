@@ -69,17 +69,17 @@ namespace Cool
 
         public static string GetTimeString(int nTime)
         {
-            return GetLoaclTime(nTime).ToString("yyyy-MM-dd HH:mm:ss");
+            return GetLocalTime(nTime).ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         public static string GetTimeStringWithoutHour(int nTime, string sep = "-")
         {
-            DateTime dt = GetLoaclTime(nTime);
+            DateTime dt = GetLocalTime(nTime);
             string format = string.Format("yyyy{0}MM{0}dd", sep);
             return dt.ToString(format);
         }
 
-        public static DateTime GetLoaclTime(int nTime)
+        public static DateTime GetLocalTime(int nTime)
         {
             DateTime dt = UTC_UNIX_TIME.AddSeconds(nTime);
             dt = dt.ToLocalTime();

@@ -45,7 +45,7 @@ namespace Cool
         public AOIMgr(GridMgr gridMgr)
         {
             m_GridMgr = gridMgr;
-            m_GridObjects = new HashSet<T>[m_GridMgr.nTotoalGridCount];
+            m_GridObjects = new HashSet<T>[m_GridMgr.nTotalGridCount];
             IntArrayPool = new ArrayPool<int>();
         }
 

@@ -11,10 +11,10 @@ namespace Cool
         private int m_nZCount;
 
 
-        private int m_nTotoalGridCount;
+        private int m_nTotalGridCount;
 
 
-        public int nTotoalGridCount  { get { return m_nTotoalGridCount; } }
+        public int nTotalGridCount  { get { return m_nTotalGridCount; } }
         public int nGridBorder { get { return m_nGridBorder; } }
         public int nXCount { get { return m_nXCount; } }
         public int nZCount { get { return m_nZCount; } }
@@ -31,7 +31,7 @@ namespace Cool
             m_nGridBorder = nGridBorder;
             m_nXCount = nXSize / nGridBorder + 1;
             m_nZCount = nZSize / nGridBorder + 1;
-            m_nTotoalGridCount = m_nXCount * m_nZCount;
+            m_nTotalGridCount = m_nXCount * m_nZCount;
 
             return true;
         }

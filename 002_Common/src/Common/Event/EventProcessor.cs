@@ -46,7 +46,7 @@ namespace Cool
         }
 
 
-        public void Excute()
+        public void Execute()
         {
             if (ExecuteEvent != null)
             {
@@ -171,7 +171,7 @@ namespace Cool
             while (m_Events.Count > 0 && m_Events[0].IntendTime <= now )
             {
                 EventBase ev = m_Events[0];
-                ev.Excute();
+                ev.Execute();
                 m_Events.RemoveAt(0);
 
                 if (ev.eLoopType == EventBase.LoopType.LOOP)

@@ -12,9 +12,9 @@ namespace Cool
             return GetInfo(1);
         }
 
-        public static string GetInfo(int skipStackFrams)
+        public static string GetInfo(int skipStackFrames)
         {
-            StackTrace s = new StackTrace(skipStackFrams, true);
+            StackTrace s = new StackTrace(skipStackFrames, true);
 
             var frames = s.GetFrames();
             StringBuilder sb = new StringBuilder(1024);

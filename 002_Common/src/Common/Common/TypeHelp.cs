@@ -8,11 +8,11 @@ namespace Cool
     {
         public static List<Type> GetClassInNameSpace(string dllName, string szNameSpace)
         {
-            Assembly assemblyAssembly = Assembly.Load(dllName);
+            Assembly assembly = Assembly.Load(dllName);
 
             List<Type> listRet = new List<Type>();
 
-            foreach (Type t in assemblyAssembly.GetTypes())
+            foreach (Type t in assembly.GetTypes())
             {
                 if (t.Namespace == szNameSpace)
                 {

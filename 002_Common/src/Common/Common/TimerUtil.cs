@@ -38,13 +38,13 @@ namespace Cool
             int nCurWeekMinutes = nHourOfDay * 60 + nMinute - nowMin.Hour * 60 - nowMin.Minute;
             int nDayDiff = nDayOfWeek - (int)nowMin.DayOfWeek;
 
-            int nDestSecond = 0;
+            int nDestMinutes = 0;
             if (nDayDiff < 0 || (nDayDiff == 0 && nCurWeekMinutes <= 0))
-                nDestSecond =  nCurWeekMinutes + (7 + nDayDiff) * 24 * 60;
+                nDestMinutes =  nCurWeekMinutes + (7 + nDayDiff) * 24 * 60;
             else
-                nDestSecond = nCurWeekMinutes + nDayDiff * 24 * 60;
+                nDestMinutes = nCurWeekMinutes + nDayDiff * 24 * 60;
 
-            return nowMin.AddMinutes(nDestSecond);
+            return nowMin.AddMinutes(nDestMinutes);
         }
 
         // 当nDayOfMonth某一天的nHourOfDay点刷新

@@ -114,20 +114,20 @@ namespace Cool
             float x1_i = x2 = x2_i;
             x1 = x1_i;
 
-            float Derta = b * b - 4 * a * c;
-            if (Derta < 0)
+            float Delta = b * b - 4 * a * c;
+            if (Delta < 0)
                 return false;  // no result
 
-            if (Derta == 0)        // one result
+            if (Delta == 0)        // one result
             {
                 x2 = x1 = -b / 2 / a;
                 return true;
             }
 
             // two result
-            float SqrtDerta = (float)Math.Sqrt(Derta);
-            x1 = (-b + SqrtDerta) / 2 / a;
-            x2 = (-b - SqrtDerta) / 2 / a;
+            float SqrtDelta = (float)Math.Sqrt(Delta);
+            x1 = (-b + SqrtDelta) / 2 / a;
+            x2 = (-b - SqrtDelta) / 2 / a;
             return true;
         }
 

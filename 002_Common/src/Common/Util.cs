@@ -421,17 +421,17 @@ namespace Cool
             return str;
         }
 
-        public static string Format(string str1, params object[] str2)
+        public static string Format(string fmt, params object[] args)
         {
             try
             {
-                string str = string.Format(str1, str2);
+                string str = string.Format(fmt, args);
                 return str;
             }
             catch (Exception e)
             {
                 Global.Log.Exception(e);
-                return str1;
+                return fmt;
             }
         }
 

@@ -53,8 +53,7 @@ namespace Cool
 
         public HashSet<T> GetGridObjects(int nGridIndex)
         {
-            HashSet<T> gridObjs = m_GridObjects[nGridIndex];
-            return gridObjs;
+            return m_GridObjects[nGridIndex];
         }
 
         public int GetObjectGridIndex(T o)

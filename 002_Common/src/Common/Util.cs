@@ -110,9 +110,7 @@ namespace Cool
         /// <returns>If have result return true, else return false</returns>
         public static bool GetResult_TheRootEquationOfTwoDegree(float a, float b, float c, out float x1, out float x2)
         {
-            float x2_i = 0;
-            float x1_i = x2 = x2_i;
-            x1 = x1_i;
+            x1 = x2 = 0;
 
             float Delta = b * b - 4 * a * c;
             if (Delta < 0)
@@ -425,8 +423,7 @@ namespace Cool
         {
             try
             {
-                string str = string.Format(fmt, args);
-                return str;
+                return string.Format(fmt, args);
             }
             catch (Exception e)
             {

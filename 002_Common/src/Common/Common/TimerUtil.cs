@@ -27,8 +27,7 @@ namespace Cool
                 destTime = destTime.Add(new TimeSpan(24, 0, 0));
             }
 
-            DateTime destDate = curDayStartDateTime + destTime;
-            return destDate;
+            return curDayStartDateTime + destTime;
         }
 
         // 当nDayOfWeek某一天的nHourOfDay点刷新

@@ -17,8 +17,7 @@ namespace Cool
         // 【start, end)  范围内取一浮点
         public double Range(double start, double end)
         {
-            double num = start + (end - start) * m_Random.NextDouble();
-            return num;
+            return start + (end - start) * m_Random.NextDouble();
         }
     }
 }

@@ -18,8 +18,7 @@ namespace Cool
         {
             if (m_Objs.Count == 0)
             {
-                var instance = new T();
-                return instance;
+                return new T();
             }
             else
             {

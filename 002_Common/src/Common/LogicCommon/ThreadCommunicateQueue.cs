@@ -69,8 +69,7 @@ namespace Cool
                 m_QProcessingPacks.RemoveFirst();
                 try
                 {
-                    T sfsEvent = pack.Value;
-                    m_Handler.Invoke(sfsEvent); // 处理packet
+                    m_Handler.Invoke(pack.Value); // 处理packet
 
                 }
                 catch (Exception e)

@@ -18,8 +18,7 @@ namespace Cool
 		//用秒初始化时间
 		public static DateTime CreateDateTime(int nSecond)
         {
-			DateTime utc1970 = UTC_UNIX_TIME.AddSeconds(nSecond);
-			return utc1970.ToLocalTime();
+			return UTC_UNIX_TIME.AddSeconds(nSecond).ToLocalTime();
 		}
 
       

@@ -10,7 +10,7 @@ namespace Cool
         private Dictionary<int, List<WeakReference>> m_Subscribers = new Dictionary<int, List<WeakReference>>();
 
         //消息接受组件
-        public void Sub(object subscriber, int nChannel = 0)
+        public void Sub(object subscriber, int nChannel = ChannelDefine.Default)
         {
             List<WeakReference> subscribers;
             //如果没有找到指定的通道就创建一个后放入
@@ -32,7 +32,7 @@ namespace Cool
         }
 
         //去掉接受组件
-        public void Unsub(object subscriber, int nChannel = 0)
+        public void Unsub(object subscriber, int nChannel = ChannelDefine.Default)
         {
             List<WeakReference> subscribers;
             if (m_Subscribers.TryGetValue(nChannel, out subscribers))

@@ -92,7 +92,7 @@ namespace Cool
 
         public void FireMsg(object sender, string szMessage, params object[] args)
         {
-            m_MsgCenter.FireMsg(sender, 0, szMessage, args);
+            m_MsgCenter.FireMsg(sender, ChannelDefine.Default, szMessage, args);
 
             if (CurrState != null && CurrState.SubFSM != null)
             {

@@ -45,7 +45,7 @@ namespace Cool
         public AOIMgr(GridMgr gridMgr)
         {
             m_GridMgr = gridMgr;
-            m_GridObjects = new HashSet<T>[m_GridMgr.nTotoalGridCount];
+            m_GridObjects = new HashSet<T>[m_GridMgr.nTotalGridCount];
             IntArrayPool = new ArrayPool<int>();
         }
 
@@ -53,8 +53,7 @@ namespace Cool
 
         public HashSet<T> GetGridObjects(int nGridIndex)
         {
-            HashSet<T> gridObjs = m_GridObjects[nGridIndex];
-            return gridObjs;
+            return m_GridObjects[nGridIndex];
         }
 
         public int GetObjectGridIndex(T o)

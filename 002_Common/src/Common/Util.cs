@@ -110,24 +110,22 @@ namespace Cool
         /// <returns>If have result return true, else return false</returns>
         public static bool GetResult_TheRootEquationOfTwoDegree(float a, float b, float c, out float x1, out float x2)
         {
-            float x2_i = 0;
-            float x1_i = x2 = x2_i;
-            x1 = x1_i;
+            x1 = x2 = 0;
 
-            float Derta = b * b - 4 * a * c;
-            if (Derta < 0)
+            float Delta = b * b - 4 * a * c;
+            if (Delta < 0)
                 return false;  // no result
 
-            if (Derta == 0)        // one result
+            if (Delta == 0)        // one result
             {
                 x2 = x1 = -b / 2 / a;
                 return true;
             }
 
             // two result
-            float SqrtDerta = (float)Math.Sqrt(Derta);
-            x1 = (-b + SqrtDerta) / 2 / a;
-            x2 = (-b - SqrtDerta) / 2 / a;
+            float SqrtDelta = (float)Math.Sqrt(Delta);
+            x1 = (-b + SqrtDelta) / 2 / a;
+            x2 = (-b - SqrtDelta) / 2 / a;
             return true;
         }
 
@@ -421,17 +419,16 @@ namespace Cool
             return str;
         }
 
-        public static string Format(string str1, params object[] str2)
+        public static string Format(string fmt, params object[] args)
         {
             try
             {
-                string str = string.Format(str1, str2);
-                return str;
+                return string.Format(fmt, args);
             }
             catch (Exception e)
             {
                 Global.Log.Exception(e);
-                return str1;
+                return fmt;
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace Cool
 {
-    public static class CommonTypeExtension
+    public static class CommonTypeExternsion
     {
         public static string ToStr(this DateTime now)
         {

@@ -1,6 +1,6 @@
 namespace Cool
 {
-    public enum SynchonizeType
+    public enum SynchronizeType
     {
         NONE,
         IMMEDIATELY, // 立刻

@@ -4,7 +4,7 @@ namespace Cool
 {
     public class CollisionObjMgr : CompBase
     {
-        public ObjMgr<CollisionObj> collosionMgr = new ObjMgr<CollisionObj>();
+        public ObjMgr<CollisionObj> collisionMgr = new ObjMgr<CollisionObj>();
 
         protected T AddCollisionObj<T>(Cool.Share.Protocol.CollisionInfo data) where T : CollisionObj, new()
         {
@@ -14,7 +14,7 @@ namespace Cool
 
             collisionObj.OnRemoveCallBack += OnRemoveCollisionObj;
 
-            collosionMgr.Add(collisionObj);
+            collisionMgr.Add(collisionObj);
             return collisionObj;
         }
 
@@ -22,20 +22,20 @@ namespace Cool
         {
             Global.Log.Assert(data != null && data.eStatus == Cool.Share.Protocol.E_CollisionInfo.E_Remove, "AddCollisionObj status != E_Remove");
 
-            CollisionObj collisionObj = collosionMgr.Get(data.uObjID);
+            CollisionObj collisionObj = collisionMgr.Get(data.uObjID);
             Global.Log.Assert(collisionObj != null);
             if (collisionObj == null)
                 return;
             collisionObj.OnRemoveCallBack -= OnRemoveCollisionObj;
 
-            collosionMgr.Remove(collisionObj);
+            collisionMgr.Remove(collisionObj);
         }
 
         protected void HitCollisionObj(Cool.Share.Protocol.CollisionInfo data)
         {
             Global.Log.Assert(data != null && data.eStatus == Cool.Share.Protocol.E_CollisionInfo.E_Hit, "AddCollisionObj status != E_Hit");
 
-            CollisionObj collisionObj = collosionMgr.Get(data.uObjID);
+            CollisionObj collisionObj = collisionMgr.Get(data.uObjID);
             Global.Log.Assert(collisionObj != null);
             if (collisionObj == null)
                 return;
@@ -46,7 +46,7 @@ namespace Cool
         public override void Shutdown()
         {
             base.Shutdown();
-            foreach (var it in collosionMgr.GetAll())
+            foreach (var it in collisionMgr.GetAll())
             {
                 if (it != null)
                     it.Shutdown();
@@ -56,7 +56,7 @@ namespace Cool
         public override void Breath(int nElapseMS)
         {
             base.Breath(nElapseMS);
-            foreach (var it in collosionMgr.GetAll())
+            foreach (var it in collisionMgr.GetAll())
             {
                 if (it != null)
                     it.Breath(nElapseMS);
@@ -65,13 +65,13 @@ namespace Cool
 
         public T GetCollisionObj<T>(uint objID) where T : CollisionObj
         {
-            return collosionMgr.Get(objID) as T;
+            return collisionMgr.Get(objID) as T;
         }
 
         private void OnRemoveCollisionObj(Cool.Share.Protocol.CollisionInfo collisionInfo)
         {
             Global.Log.Assert(collisionInfo != null && collisionInfo.eStatus == Cool.Share.Protocol.E_CollisionInfo.E_Remove);
-            CollisionObj collisionObj = collosionMgr.Get(collisionInfo.uObjID);
+            CollisionObj collisionObj = collisionMgr.Get(collisionInfo.uObjID);
             Global.Log.Assert(collisionObj != null);
             DelCollisionObj(collisionInfo);
         }

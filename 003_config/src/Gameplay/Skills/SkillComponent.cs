@@ -8,7 +8,7 @@ namespace Cool
     /// </summary>
     public class SkillComponent : LogicGameObjComp
     {
-        private int mAvaliableSkillCount = 0;
+        private int mAvailableSkillCount = 0;
         protected List<SkillBase> mSkills = new List<SkillBase>();
         // 当前使用的技能
         protected int CurUsingSkillID = -1;
@@ -60,7 +60,7 @@ namespace Cool
                 DeInitSkill(skill);
             }
 
-            mAvaliableSkillCount = 0;
+            mAvailableSkillCount = 0;
 
             mSkills.Clear();
         }
@@ -89,7 +89,7 @@ namespace Cool
             //执行一遍普通逻辑
             OnChangeSkill(global::config.skill.SkillStatus.ST_CREATE, skillID);
 
-            mAvaliableSkillCount++;
+            mAvailableSkillCount++;
 
             return skill;
         }
@@ -120,7 +120,7 @@ namespace Cool
                     mSkills[i].Remove = true;
                     DeInitSkill(mSkills[i]);
                     mSkills.RemoveAt(i);
-                    mAvaliableSkillCount--;
+                    mAvailableSkillCount--;
                     break;
                 }
             }

@@ -57,7 +57,7 @@ namespace Cool
             item = new Item(configId,count);
             mUniqueId = uniqueId;
         }
-        public static InventoryItem emptItem = new InventoryItem(0, 0,0);
+        public static InventoryItem emptyItem = new InventoryItem(0, 0,0);
     }
 
     public class EquiptItem
@@ -70,6 +70,6 @@ namespace Cool
             item = new Item(configId, count);
             embedItems = new Dictionary<EmbedEquiptType, Item>();
         }
-        public static EquiptItem emptItem = new EquiptItem(0, 0);
+        public static EquiptItem emptyItem = new EquiptItem(0, 0);
     }
 }

@@ -70,7 +70,7 @@ namespace Cool
         //低血量播放Beep
         public float lowHealthAudioPlayPercent = 0;
         //触发掉落地图范围
-        public float touchFlolwDistancePercent = 0;
+        public float touchFollowDistancePercent = 0;
         //迷雾大大范围
         public float BlackFogRange = 0;
         //主角Range障碍物的大小 半径
@@ -122,7 +122,7 @@ namespace Cool
             BurstShootTimeStep = TableConfigs.getConfById<CommonInfoConfig>("CCI00022").value/1000.0f;
             BurstShootAngle = TableConfigs.getConfById<CommonInfoConfig>("CCI00023").value/1000.0f;
             lowHealthAudioPlayPercent = TableConfigs.getConfById<CommonInfoConfig>("CCI00024").value/100.0f;
-            touchFlolwDistancePercent = TableConfigs.getConfById<CommonInfoConfig>("CCI00025").value/100.0f;
+            touchFollowDistancePercent = TableConfigs.getConfById<CommonInfoConfig>("CCI00025").value/100.0f;
             OtherClientPlayerOcclusionState = Decoder.getIntUid("BST00006");
             LocalPlayerOcclusionState = Decoder.getIntUid("BST00007");
             FogStateConfig = Decoder.getIntUid("BST00005");

@@ -451,7 +451,7 @@ namespace Cool
 
             attackTouchSpot.position = ev.position;
 
-            float tmp_dis = touchMaxDistance + GameUtil.GetWorldRect(attackBg).size.x / 2.0f * GlobalGameData.Inst.touchFlolwDistancePercent;
+            float tmp_dis = touchMaxDistance + GameUtil.GetWorldRect(attackBg).size.x / 2.0f * GlobalGameData.Inst.touchFollowDistancePercent;
             if (dir.magnitude > tmp_dis)
             {
                 targetAttackBgPos = (-tmp_dis * (dir.normalized)) + ev.position;

@@ -5,7 +5,7 @@ namespace Cool
 {
     public class SkillBase
     {
-        public delegate void OnChangeSkill(config.skill.SkillStatus eventType, int skillIndex);
+        public delegate void OnChangeSkill(config.skill.SkillStatus eventType, int skillID);
 
         protected bool IsReloading;
         protected float reloadTime;

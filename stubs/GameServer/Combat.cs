@@ -501,7 +501,7 @@ namespace GameServer
             t.Buffs.Add(b);
             Send(BuffMsg(t, b, E_ChangeBuff.E_Create));
             if (c.buffState != null)
-                Send(new F2C_ChangeState { playerid = t.ObjID, stateID = b.Id, stateConfigID = c.buffState.getIntUid(), eChangeStateType = E_ChangeState.E_Craete, psInfo = Src(src, E_ProtoSourceType.Buff, c.getIntUid()) });
+                Send(new F2C_ChangeState { playerid = t.ObjID, stateID = b.Id, stateConfigID = c.buffState.getIntUid(), eChangeStateType = E_ChangeState.E_Create, psInfo = Src(src, E_ProtoSourceType.Buff, c.getIntUid()) });
             UpdateSpeed(t);
             for (int ms = 0; ms < Math.Max(1, c.affectTime); ms += c.affectStep)
             {

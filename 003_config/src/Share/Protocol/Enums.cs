@@ -67,8 +67,8 @@ namespace Cool.Share.Protocol
     [global::ProtoBuf.ProtoContract(Name = "E_ChangeState")]
     public enum E_ChangeState
     {
-        [global::ProtoBuf.ProtoEnum(Name = "E_Craete", Value = 0)]
-        E_Craete = 0,
+        [global::ProtoBuf.ProtoEnum(Name = "E_Create", Value = 0)]
+        E_Create = 0,
 
         [global::ProtoBuf.ProtoEnum(Name = "E_Remove", Value = 1)]
         E_Remove = 1,
@@ -80,7 +80,7 @@ namespace Cool.Share.Protocol
         E_Enable = 3,
 
         // names the client uses
-        E_CHANGE_STATE_ADD = E_Craete,
+        E_CHANGE_STATE_ADD = E_Create,
         E_CHANGE_STATE_DEL = E_Remove,
         E_CHANGE_STATE_DISABLE = E_Disable,
         E_CHANGE_STATE_ENABLE = E_Enable,

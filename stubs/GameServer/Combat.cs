@@ -375,7 +375,7 @@ namespace GameServer
             {
                 case AttackType.PrimaryWeapon: return (int)config.item.EquiptType.E_GUN;
                 case AttackType.SideWeapon: return (int)config.item.EquiptType.E_COOL_WEAPON;
-                case AttackType.Generade: return (int)config.item.EquiptType.E_BOMB;
+                case AttackType.Grenade: return (int)config.item.EquiptType.E_BOMB;
                 default: return -1;
             }
         }

@@ -14,8 +14,8 @@ namespace Cool.Share.Protocol
         [global::ProtoBuf.ProtoEnum(Name = "SideWeapon", Value = 2)]
         SideWeapon = 2,
 
-        [global::ProtoBuf.ProtoEnum(Name = "Generade", Value = 3)]
-        Generade = 3,
+        [global::ProtoBuf.ProtoEnum(Name = "Grenade", Value = 3)]
+        Grenade = 3,
 
         // names the client uses
         AtkType_Melee = Fist,
@@ -24,10 +24,10 @@ namespace Cool.Share.Protocol
         AttackType_PRIMARY = PrimaryWeapon,
         AtkType_Melee1 = SideWeapon,
         AttackType_MELEE = SideWeapon,
-        AtkType_Projectile = Generade,
-        AttackType_SSECONDARY = Generade,
-        GRENADE = Generade,
-        Indicator = Generade,
+        AtkType_Projectile = Grenade,
+        AttackType_SSECONDARY = Grenade,
+        GRENADE = Grenade,
+        Indicator = Grenade,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "DeadReason")]

@@ -184,11 +184,11 @@ namespace Cool.Share.Protocol
         [global::ProtoBuf.ProtoEnum(Name = "CURR_ROOM_CLOSE", Value = 110)]
         CURR_ROOM_CLOSE = 110,
 
-        [global::ProtoBuf.ProtoEnum(Name = "HERO_TYPE_INVLIAD", Value = 111)]
-        HERO_TYPE_INVLIAD = 111,
+        [global::ProtoBuf.ProtoEnum(Name = "HERO_TYPE_INVALID", Value = 111)]
+        HERO_TYPE_INVALID = 111,
 
-        [global::ProtoBuf.ProtoEnum(Name = "MATCH_ROOM_INVLIAD", Value = 112)]
-        MATCH_ROOM_INVLIAD = 112,
+        [global::ProtoBuf.ProtoEnum(Name = "MATCH_ROOM_INVALID", Value = 112)]
+        MATCH_ROOM_INVALID = 112,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "MatchType")]

@@ -25,7 +25,7 @@ namespace Cool.Share.Protocol
         AtkType_Melee1 = SideWeapon,
         AttackType_MELEE = SideWeapon,
         AtkType_Projectile = Grenade,
-        AttackType_SSECONDARY = Grenade,
+        AttackType_SECONDARY = Grenade,
         GRENADE = Grenade,
         Indicator = Grenade,
     }

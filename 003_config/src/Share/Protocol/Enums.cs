@@ -227,7 +227,7 @@ namespace Cool.Share.Protocol
         STAND = Stand,
         POSTURE_STAND = Stand,
         STATE_ERECT = Stand,
-        CROUND = Crouch,
+        CROUCH = Crouch,
         POSTURE_CRNCH = Crouch,
         STATE_CROUCH = Crouch,
 

@@ -228,7 +228,7 @@ namespace Cool.Share.Protocol
         POSTURE_STAND = Stand,
         STATE_ERECT = Stand,
         CROUCH = Crouch,
-        POSTURE_CRNCH = Crouch,
+        POSTURE_CROUCH = Crouch,
         STATE_CROUCH = Crouch,
 
         [global::ProtoBuf.ProtoEnum(Name = "PS_IN_ONWALL", Value = 2)]

@@ -17,7 +17,7 @@ namespace Cool.Share.Protocol
         // names the client uses
         INVENTORY = Inventory,
         Equipment = Equipt,
-        EQIIPMENT = Equipt,
+        EQUIPMENT = Equipt,
         Pit = Map,
     }
 }

@@ -439,7 +439,7 @@ namespace GameServer
             {
                 uObjID = t.ObjID,
                 eReason = buff != null && !byOther ? DeadReason.KillWithPoison : byOther ? DeadReason.KillByOtherFighter : DeadReason.KillBySelf,
-                nLeftFighterCount = left, szKillerName = byOther ? src.Name : "", szBeKlledName = t.Name,
+                nLeftFighterCount = left, szKillerName = byOther ? src.Name : "", szBeKilledName = t.Name,
                 nSkillConfigID = sk != null ? sk.getIntUid() : -1, nBuffConfigID = buff != null ? buff.getIntUid() : -1,
                 nCollisionConfigID = sk == null && col != null ? col.getIntUid() : -1, uFighterUID = src != null ? src.Uid : 0,
             });

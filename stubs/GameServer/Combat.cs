@@ -570,7 +570,7 @@ namespace GameServer
                 f.CdEnd.TryGetValue(id, out cd);
                 int ammo;
                 f.Ammo.TryGetValue(id, out ammo);
-                skills.changSkillList.Add(new F2C_SyncSkill { uSkillIntID = (uint)id, RemainCDTime = (int)Math.Max(0, cd - Program.Now), usageCount = ammo });
+                skills.changeSkillList.Add(new F2C_SyncSkill { uSkillIntID = (uint)id, RemainCDTime = (int)Math.Max(0, cd - Program.Now), usageCount = ammo });
             }
             f.Send(skills);
             var buffs = new F2C_SyncReconnectChangeBuff();

@@ -48,7 +48,7 @@ namespace Cool.PlayerProtocolHandlers
                 return;
             }
 
-            foreach (var skill in msg.changSkillList)
+            foreach (var skill in msg.changeSkillList)
             {
                 int skillIntID = (int)skill.uSkillIntID;
                 CSkill cSkill = fighter.SkillComp.GetSkill<CSkill>(skillIntID);

@@ -19,7 +19,7 @@ namespace GameServer
             port.On(ProtoID.C2F_GMCommond, (s, m) => s.Send(new F2C_TipContent
             {
                 tipID = config.Decoder.getIntUid("TSX00065"),
-                content = "GM command not supported here: " + ((C2F_GMCommond)m).strCommond,
+                content = "GM command not supported here: " + ((C2F_GMCommond)m).strCommand,
             }));
             port.On(ProtoID.C2F_MovePosList, (s, m) => With(s, f => f.Fight.MovePosList(f, (C2F_MovePosList)m)));
             port.On(ProtoID.C2F_StopMove, (s, m) => With(s, f => f.Fight.StopMove(f, (C2F_StopMove)m)));

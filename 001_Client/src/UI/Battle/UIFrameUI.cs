@@ -617,7 +617,7 @@ namespace Cool
             }
 
             C2F_GMCommond ChangedFightInfoToFight = new C2F_GMCommond();
-            ChangedFightInfoToFight.strCommond = cmd;
+            ChangedFightInfoToFight.strCommand = cmd;
             Main.Inst.NetWork.SendToFightServer(ChangedFightInfoToFight);
 
         }

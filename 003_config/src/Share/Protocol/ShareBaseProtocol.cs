@@ -11,17 +11,17 @@ namespace Cool.Share.Protocol
     {
         private IExtension extensionObject;
 
-        private string _strCommond = string.Empty;
-        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="strCommond", DataFormat=DataFormat.Default)]
-        public string strCommond
+        private string _strCommand = string.Empty;
+        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="strCommand", DataFormat=DataFormat.Default)]
+        public string strCommand
         {
             get
             {
-                return this._strCommond;
+                return this._strCommand;
             }
             set
             {
-                this._strCommond = value;
+                this._strCommand = value;
             }
         }
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

@@ -16,10 +16,10 @@ namespace GameServer
             port.On(ProtoID.C2F_FighterLogin, OnFighterLogin);
             port.On(ProtoID.C2F_StartFightForTest, (s, m) => With(s, f => f.Fight.StartCountdown()));
             // the stand-in runs no GM commands: it says so in a tip (F2C_TipContent)
-            port.On(ProtoID.C2F_GMCommond, (s, m) => s.Send(new F2C_TipContent
+            port.On(ProtoID.C2F_GMCommand, (s, m) => s.Send(new F2C_TipContent
             {
                 tipID = config.Decoder.getIntUid("TSX00065"),
-                content = "GM command not supported here: " + ((C2F_GMCommond)m).strCommand,
+                content = "GM command not supported here: " + ((C2F_GMCommand)m).strCommand,
             }));
             port.On(ProtoID.C2F_MovePosList, (s, m) => With(s, f => f.Fight.MovePosList(f, (C2F_MovePosList)m)));
             port.On(ProtoID.C2F_StopMove, (s, m) => With(s, f => f.Fight.StopMove(f, (C2F_StopMove)m)));

@@ -616,7 +616,7 @@ namespace Cool
                 }
             }
 
-            C2F_GMCommond ChangedFightInfoToFight = new C2F_GMCommond();
+            C2F_GMCommand ChangedFightInfoToFight = new C2F_GMCommand();
             ChangedFightInfoToFight.strCommand = cmd;
             Main.Inst.NetWork.SendToFightServer(ChangedFightInfoToFight);
 

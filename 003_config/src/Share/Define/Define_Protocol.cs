@@ -147,7 +147,7 @@ namespace Cool.Share.Define
         [ProtoBuf.ProtoEnum(Name = "C2F_ChangeSkill")]                      C2F_ChangeSkill = 3000,
         [ProtoBuf.ProtoEnum(Name = "F2C_ChangeSkill")]                      F2C_ChangeSkill = 3001,
         [ProtoBuf.ProtoEnum(Name = "CollisionInfo")]                        CollisionInfo = 3002,
-        [ProtoBuf.ProtoEnum(Name = "C2F_GMCommond")]                        C2F_GMCommond = 3003,
+        [ProtoBuf.ProtoEnum(Name = "C2F_GMCommand")]                        C2F_GMCommand = 3003,
         [ProtoBuf.ProtoEnum(Name = "F2C_Changebuff")]                       F2C_Changebuff = 3004,
         [ProtoBuf.ProtoEnum(Name = "F2C_ChangeState")]                      F2C_ChangeState = 3005,
         [ProtoBuf.ProtoEnum(Name = "C2F_BurstSkill")]                       C2F_BurstSkill = 3006,

@@ -6,8 +6,8 @@ using ProtoBuf;
 namespace Cool.Share.Protocol
 {
     [Serializable]
-    [ProtoContract(Name="C2F_GMCommond")]
-    public class C2F_GMCommond : IExtensible
+    [ProtoContract(Name="C2F_GMCommand")]
+    public class C2F_GMCommand : IExtensible
     {
         private IExtension extensionObject;
 

@@ -358,7 +358,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// C2F_SwicthAttackType: fist, or a weapon the fighter has, to all.
+        /// C2F_SwitchAttackType: fist, or a weapon the fighter has, to all.
         /// </summary>
         public void SwitchAttackType(Fighter f, AttackType type)
         {
@@ -366,7 +366,7 @@ namespace GameServer
             if (slot >= 0 && f.Equip[slot] == 0)
                 return;
             f.Atk = type;
-            Send(new F2C_SwicthAttackType { playerid = f.ObjID, atkType = type });
+            Send(new F2C_SwitchAttackType { playerid = f.ObjID, atkType = type });
         }
 
         static int SlotOf(AttackType type)

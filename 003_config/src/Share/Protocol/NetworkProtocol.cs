@@ -11,7 +11,7 @@ namespace Cool.Share.Protocol
         private bool _bIsMoving;
         private CoolVector2 _dir;
         private float _fMoveSpeed;
-        private C2F_FighterAjustPosition _AjustMsg;
+        private C2F_FighterAjustPosition _AdjustMsg;
         private uint _uObjID;
         private IExtension extensionObject;
         private readonly List<CoolVector3> _PosList = new List<CoolVector3>();
@@ -55,16 +55,16 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(4, IsRequired=false, Name="AjustMsg", DataFormat=DataFormat.Default), DefaultValue((string) null)]
-        public C2F_FighterAjustPosition AjustMsg
+        [ProtoMember(4, IsRequired=false, Name="AdjustMsg", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        public C2F_FighterAjustPosition AdjustMsg
         {
             get
             {
-                return this._AjustMsg;
+                return this._AdjustMsg;
             }
             set
             {
-                this._AjustMsg = value;
+                this._AdjustMsg = value;
             }
         }
 

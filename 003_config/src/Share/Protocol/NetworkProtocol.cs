@@ -254,22 +254,22 @@ namespace Cool.Share.Protocol
     [Serializable, ProtoContract(Name="C2F_FighterAjustPosition")]
     public class C2F_FighterAjustPosition : IExtensible
     {
-        private int _nAjustPosSeq;
+        private int _nAdjustPosSeq;
         private CoolVector3 _Position;
         private long _nUnixTimeMS;
         private uint _uObjID;
         private IExtension extensionObject;
 
-        [ProtoMember(1, IsRequired=false, Name="nAjustPosSeq", DataFormat=DataFormat.TwosComplement), DefaultValue(0)]
-        public int nAjustPosSeq
+        [ProtoMember(1, IsRequired=false, Name="nAdjustPosSeq", DataFormat=DataFormat.TwosComplement), DefaultValue(0)]
+        public int nAdjustPosSeq
         {
             get
             {
-                return this._nAjustPosSeq;
+                return this._nAdjustPosSeq;
             }
             set
             {
-                this._nAjustPosSeq = value;
+                this._nAdjustPosSeq = value;
             }
         }
 

@@ -51,7 +51,7 @@ namespace Cool.Share.Define
         [ProtoBuf.ProtoEnum(Name = "FighterChangeFace")]                    FighterChangeFace, // 修改朝向（历史名字，暂时没改）
         [ProtoBuf.ProtoEnum(Name = "F2C_FighterFaceTarget")]                F2C_FighterFaceTarget,
         [ProtoBuf.ProtoEnum(Name = "C2F_FighterFaceTarget")]                C2F_FighterFaceTarget,
-        [ProtoBuf.ProtoEnum(Name = "C2F_FighterAjustPosition")]             C2F_FighterAjustPosition, // 请求校正玩家坐标
+        [ProtoBuf.ProtoEnum(Name = "C2F_FighterAdjustPosition")]           C2F_FighterAdjustPosition, // 请求校正玩家坐标
         [ProtoBuf.ProtoEnum(Name = "C2F_MovePosList")]                      C2F_MovePosList, // 移动点列表
         [ProtoBuf.ProtoEnum(Name = "F2C_ForceFighterPosition")]             F2C_ForceFighterPosition, // 强制客户端修正坐标和朝向
         [ProtoBuf.ProtoEnum(Name = "C2F_StopMove")]                         C2F_StopMove, // 停止移动

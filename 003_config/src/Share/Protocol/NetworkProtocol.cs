@@ -11,7 +11,7 @@ namespace Cool.Share.Protocol
         private bool _bIsMoving;
         private CoolVector2 _dir;
         private float _fMoveSpeed;
-        private C2F_FighterAjustPosition _AdjustMsg;
+        private C2F_FighterAdjustPosition _AdjustMsg;
         private uint _uObjID;
         private IExtension extensionObject;
         private readonly List<CoolVector3> _PosList = new List<CoolVector3>();
@@ -56,7 +56,7 @@ namespace Cool.Share.Protocol
         }
 
         [ProtoMember(4, IsRequired=false, Name="AdjustMsg", DataFormat=DataFormat.Default), DefaultValue((string) null)]
-        public C2F_FighterAjustPosition AdjustMsg
+        public C2F_FighterAdjustPosition AdjustMsg
         {
             get
             {
@@ -251,8 +251,8 @@ namespace Cool.Share.Protocol
         }
     }
 
-    [Serializable, ProtoContract(Name="C2F_FighterAjustPosition")]
-    public class C2F_FighterAjustPosition : IExtensible
+    [Serializable, ProtoContract(Name="C2F_FighterAdjustPosition")]
+    public class C2F_FighterAdjustPosition : IExtensible
     {
         private int _nAdjustPosSeq;
         private CoolVector3 _Position;

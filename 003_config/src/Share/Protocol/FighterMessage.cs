@@ -32,7 +32,7 @@ namespace Cool.Share.Protocol
         }
         private int _playerConfigId;
         [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name = @"playerConfigId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int playerConfigId
         {
             get { return _playerConfigId; }
@@ -105,7 +105,7 @@ namespace Cool.Share.Protocol
         }
         private int _nFighterTblDataID;
         [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name = @"nFighterTblDataID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int nFighterTblDataID
         {
             get { return _nFighterTblDataID; }
@@ -121,7 +121,7 @@ namespace Cool.Share.Protocol
         }
         private int _nPlayerTblDataID;
         [global::ProtoBuf.ProtoMemberAttribute(9, IsRequired = false, Name = @"nPlayerTblDataID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int nPlayerTblDataID
         {
             get { return _nPlayerTblDataID; }
@@ -129,7 +129,7 @@ namespace Cool.Share.Protocol
         }
         private int _nGameState;
         [global::ProtoBuf.ProtoMemberAttribute(10, IsRequired = false, Name = @"nGameState", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int nGameState
         {
             get { return _nGameState; }
@@ -153,7 +153,7 @@ namespace Cool.Share.Protocol
         }
         private int _nCountdownTargetUnixTime;
         [global::ProtoBuf.ProtoMemberAttribute(13, IsRequired = false, Name = @"nCountdownTargetUnixTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int nCountdownTargetUnixTime
         {
             get { return _nCountdownTargetUnixTime; }
@@ -241,7 +241,7 @@ namespace Cool.Share.Protocol
         }
         private int _nPlayerTblDataID;
         [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name = @"nPlayerTblDataID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int nPlayerTblDataID
         {
             get { return _nPlayerTblDataID; }
@@ -321,7 +321,7 @@ namespace Cool.Share.Protocol
         }
         private int _nLeftFighterCount;
         [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name = @"nLeftFighterCount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int nLeftFighterCount
         {
             get { return _nLeftFighterCount; }
@@ -345,7 +345,7 @@ namespace Cool.Share.Protocol
         }
         private int _nSkillConfigID = -1;
         [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name = @"nSkillConfigID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)-1)]
+        [DefaultValue(-1)]
         public int nSkillConfigID
         {
             get { return _nSkillConfigID; }
@@ -353,7 +353,7 @@ namespace Cool.Share.Protocol
         }
         private int _nBuffConfigID = -1;
         [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name = @"nBuffConfigID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)-1)]
+        [DefaultValue(-1)]
         public int nBuffConfigID
         {
             get { return _nBuffConfigID; }
@@ -361,7 +361,7 @@ namespace Cool.Share.Protocol
         }
         private int _nCollisionConfigID = -1;
         [global::ProtoBuf.ProtoMemberAttribute(8, IsRequired = false, Name = @"nCollisionConfigID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [DefaultValue((int)-1)]
+        [DefaultValue(-1)]
         public int nCollisionConfigID
         {
             get { return _nCollisionConfigID; }

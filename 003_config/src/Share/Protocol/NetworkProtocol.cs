@@ -29,7 +29,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="dir", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="dir", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 dir
         {
             get
@@ -55,7 +55,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(4, IsRequired=false, Name="AdjustMsg", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(4, IsRequired=false, Name="AdjustMsg", DataFormat=DataFormat.Default), DefaultValue(null)]
         public C2F_FighterAdjustPosition AdjustMsg
         {
             get
@@ -132,7 +132,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(3, IsRequired=false, Name="CurrPos", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(3, IsRequired=false, Name="CurrPos", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 CurrPos
         {
             get
@@ -154,7 +154,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(5, IsRequired=false, Name="Dir", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(5, IsRequired=false, Name="Dir", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 Dir
         {
             get
@@ -193,7 +193,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="CurrPos", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="CurrPos", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 CurrPos
         {
             get
@@ -232,7 +232,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="CurrPos", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="CurrPos", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 CurrPos
         {
             get
@@ -273,7 +273,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="Position", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="Position", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 Position
         {
             get
@@ -352,7 +352,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(3, IsRequired=false, Name="FaceForward", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(3, IsRequired=false, Name="FaceForward", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 FaceForward
         {
             get
@@ -457,7 +457,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="position", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="position", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 position
         {
             get
@@ -470,7 +470,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(3, IsRequired=false, Name="forward", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(3, IsRequired=false, Name="forward", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 forward
         {
             get
@@ -522,7 +522,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="position", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="position", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 position
         {
             get
@@ -627,7 +627,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="position", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="position", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 position
         {
             get
@@ -640,7 +640,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(3, IsRequired=false, Name="forward", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(3, IsRequired=false, Name="forward", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 forward
         {
             get
@@ -653,7 +653,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(4, IsRequired=false, Name="faceForward", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(4, IsRequired=false, Name="faceForward", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector3 faceForward
         {
             get
@@ -784,7 +784,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(4, IsRequired=false, Name="psInfo", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(4, IsRequired=false, Name="psInfo", DataFormat=DataFormat.Default), DefaultValue(null)]
         public ProtoSourceInfo psInfo
         {
             get
@@ -890,7 +890,7 @@ namespace Cool.Share.Protocol
         private int _leftSecond;
         private IExtension extensionObject;
 
-        [ProtoMember(1, IsRequired=false, Name="whiteCenter", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(1, IsRequired=false, Name="whiteCenter", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 whiteCenter
         {
             get
@@ -903,7 +903,7 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(2, IsRequired=false, Name="blueCenter", DataFormat=DataFormat.Default), DefaultValue((string) null)]
+        [ProtoMember(2, IsRequired=false, Name="blueCenter", DataFormat=DataFormat.Default), DefaultValue(null)]
         public CoolVector2 blueCenter
         {
             get

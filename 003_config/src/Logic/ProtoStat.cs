@@ -167,12 +167,10 @@ namespace Cool
                 var outstrs = listOut.Select(o => o.ToString());
                 var outstr = string.Join("\n", outstrs.ToArray());
 
-                var s = string.Format("Incoming size(kb) {0}, Out size(kb) {1},\n " +
-                                      "\nProtoID RecvNum MaxSize(b) SumSize(kb)\n " +
-                                      "Incoming detail:   \n{2},\n Out detail \n{3}",
+                return string.Format("Incoming size(kb) {0}, Out size(kb) {1},\n " +
+                                     "\nProtoID RecvNum MaxSize(b) SumSize(kb)\n " +
+                                     "Incoming detail:   \n{2},\n Out detail \n{3}",
                     m_nInComingByteSize / 1024.0f, m_nOutByteSize / 1024.0f, inComingstr, outstr);
-
-                return s;
             }
 
         }

@@ -46,8 +46,7 @@ namespace Cool
 
             mBuffObjID++;
 
-            T newBuff = new T();
-            return newBuff;
+            return new T();
         }
 
         public T GetBuffByConfig<T>(int buffConfigID) where T : BuffBase

@@ -6,22 +6,22 @@ using ProtoBuf;
 namespace Cool.Share.Protocol
 {
     [Serializable]
-    [ProtoContract(Name="C2F_GMCommond")]
-    public class C2F_GMCommond : IExtensible
+    [ProtoContract(Name="C2F_GMCommand")]
+    public class C2F_GMCommand : IExtensible
     {
         private IExtension extensionObject;
 
-        private string _strCommond = string.Empty;
-        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="strCommond", DataFormat=DataFormat.Default)]
-        public string strCommond
+        private string _strCommand = string.Empty;
+        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="strCommand", DataFormat=DataFormat.Default)]
+        public string strCommand
         {
             get
             {
-                return this._strCommond;
+                return this._strCommand;
             }
             set
             {
-                this._strCommond = value;
+                this._strCommand = value;
             }
         }
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

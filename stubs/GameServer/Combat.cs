@@ -358,7 +358,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// C2F_SwitchAttackType: fist, or a weapon the fighter has, to all.
+        /// C2F_SwicthAttackType: fist, or a weapon the fighter has, to all.
         /// </summary>
         public void SwitchAttackType(Fighter f, AttackType type)
         {
@@ -366,7 +366,7 @@ namespace GameServer
             if (slot >= 0 && f.Equip[slot] == 0)
                 return;
             f.Atk = type;
-            Send(new F2C_SwitchAttackType { playerid = f.ObjID, atkType = type });
+            Send(new F2C_SwicthAttackType { playerid = f.ObjID, atkType = type });
         }
 
         static int SlotOf(AttackType type)
@@ -375,7 +375,7 @@ namespace GameServer
             {
                 case AttackType.PrimaryWeapon: return (int)config.item.EquiptType.E_GUN;
                 case AttackType.SideWeapon: return (int)config.item.EquiptType.E_COOL_WEAPON;
-                case AttackType.Grenade: return (int)config.item.EquiptType.E_BOMB;
+                case AttackType.Generade: return (int)config.item.EquiptType.E_BOMB;
                 default: return -1;
             }
         }
@@ -439,7 +439,7 @@ namespace GameServer
             {
                 uObjID = t.ObjID,
                 eReason = buff != null && !byOther ? DeadReason.KillWithPoison : byOther ? DeadReason.KillByOtherFighter : DeadReason.KillBySelf,
-                nLeftFighterCount = left, szKillerName = byOther ? src.Name : "", szBeKilledName = t.Name,
+                nLeftFighterCount = left, szKillerName = byOther ? src.Name : "", szBeKlledName = t.Name,
                 nSkillConfigID = sk != null ? sk.getIntUid() : -1, nBuffConfigID = buff != null ? buff.getIntUid() : -1,
                 nCollisionConfigID = sk == null && col != null ? col.getIntUid() : -1, uFighterUID = src != null ? src.Uid : 0,
             });
@@ -501,7 +501,7 @@ namespace GameServer
             t.Buffs.Add(b);
             Send(BuffMsg(t, b, E_ChangeBuff.E_Create));
             if (c.buffState != null)
-                Send(new F2C_ChangeState { playerid = t.ObjID, stateID = b.Id, stateConfigID = c.buffState.getIntUid(), eChangeStateType = E_ChangeState.E_Create, psInfo = Src(src, E_ProtoSourceType.Buff, c.getIntUid()) });
+                Send(new F2C_ChangeState { playerid = t.ObjID, stateID = b.Id, stateConfigID = c.buffState.getIntUid(), eChangeStateType = E_ChangeState.E_Craete, psInfo = Src(src, E_ProtoSourceType.Buff, c.getIntUid()) });
             UpdateSpeed(t);
             for (int ms = 0; ms < Math.Max(1, c.affectTime); ms += c.affectStep)
             {
@@ -570,7 +570,7 @@ namespace GameServer
                 f.CdEnd.TryGetValue(id, out cd);
                 int ammo;
                 f.Ammo.TryGetValue(id, out ammo);
-                skills.changeSkillList.Add(new F2C_SyncSkill { uSkillIntID = (uint)id, RemainCDTime = (int)Math.Max(0, cd - Program.Now), usageCount = ammo });
+                skills.changSkillList.Add(new F2C_SyncSkill { uSkillIntID = (uint)id, RemainCDTime = (int)Math.Max(0, cd - Program.Now), usageCount = ammo });
             }
             f.Send(skills);
             var buffs = new F2C_SyncReconnectChangeBuff();

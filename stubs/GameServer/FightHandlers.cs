@@ -16,10 +16,10 @@ namespace GameServer
             port.On(ProtoID.C2F_FighterLogin, OnFighterLogin);
             port.On(ProtoID.C2F_StartFightForTest, (s, m) => With(s, f => f.Fight.StartCountdown()));
             // the stand-in runs no GM commands: it says so in a tip (F2C_TipContent)
-            port.On(ProtoID.C2F_GMCommand, (s, m) => s.Send(new F2C_TipContent
+            port.On(ProtoID.C2F_GMCommond, (s, m) => s.Send(new F2C_TipContent
             {
                 tipID = config.Decoder.getIntUid("TSX00065"),
-                content = "GM command not supported here: " + ((C2F_GMCommand)m).strCommand,
+                content = "GM command not supported here: " + ((C2F_GMCommond)m).strCommond,
             }));
             port.On(ProtoID.C2F_MovePosList, (s, m) => With(s, f => f.Fight.MovePosList(f, (C2F_MovePosList)m)));
             port.On(ProtoID.C2F_StopMove, (s, m) => With(s, f => f.Fight.StopMove(f, (C2F_StopMove)m)));
@@ -29,7 +29,7 @@ namespace GameServer
             port.On(ProtoID.C2F_ChangeSkill, (s, m) => With(s, f => f.Fight.ChangeSkill(f, (C2F_ChangeSkill)m)));
             port.On(ProtoID.C2F_BurstSkill, (s, m) => With(s, f => ((C2F_BurstSkill)m).burstSkills.ForEach(one => f.Fight.ChangeSkill(f, one))));
             port.On(ProtoID.C2F_Reload, (s, m) => With(s, f => f.Fight.Reload(f, config.TableConfigs.getConfById<config.skill.SkillConfig>(((C2F_Reload)m).skillId))));
-            port.On(ProtoID.C2F_SwitchAttackType, (s, m) => With(s, f => f.Fight.SwitchAttackType(f, ((C2F_SwitchAttackType)m).atkType)));
+            port.On(ProtoID.C2F_SwicthAttackType, (s, m) => With(s, f => f.Fight.SwitchAttackType(f, ((C2F_SwicthAttackType)m).atkType)));
             port.On(ProtoID.CollisionInfo, (s, m) => With(s, f => f.Fight.CollisionFromClient(f, (CollisionInfo)m)));
             port.On(ProtoID.C2F_PickUpMapItem, (s, m) => With(s, f => f.Fight.PickUp(f, (C2F_PickUpMapItem)m)));
             port.On(ProtoID.C2F_OpenItemContainer, (s, m) => With(s, f => f.Fight.OpenBox(f, (C2F_OpenItemContainer)m)));

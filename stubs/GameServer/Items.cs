@@ -417,7 +417,7 @@ namespace GameServer
                             f.Send(new F2C_EquiptEmbedItem { playerid = o.ObjID, equiptSlot = slot, embedSlot = e, itemConfigId = o.Embed[slot, e] });
                 }
                 if (o.Atk != AttackType.Fist)
-                    f.Send(new F2C_SwitchAttackType { playerid = o.ObjID, atkType = o.Atk });
+                    f.Send(new F2C_SwicthAttackType { playerid = o.ObjID, atkType = o.Atk });
             }
             if (State != GameStateID.FightReady)
             {

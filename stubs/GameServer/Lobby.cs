@@ -93,7 +93,7 @@ namespace GameServer
             var hero = config.TableConfigs.getConfById<config.player.PlayerConfig>((int)msg.nPlayerTblId);
             if (hero == null || !hero.isOpen)
             {
-                session.Send(new L2C_ErrorMsg { errMsg = Errno.HERO_TYPE_INVALID });
+                session.Send(new L2C_ErrorMsg { errMsg = Errno.HERO_TYPE_INVLIAD });
                 return;
             }
 

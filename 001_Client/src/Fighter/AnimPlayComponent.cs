@@ -162,15 +162,15 @@ namespace Cool
                     animConfigDict[type].Add(FighterAnimStateType.State_CoolWeapon_Long, new Dictionary<PostureState, PlayerAnimInfo>());
 
                     animConfigDict[type][FighterAnimStateType.State_Fist].Add(PostureState.POSTURE_STAND, animStateConfig.stateFist.standState);
-                    animConfigDict[type][FighterAnimStateType.State_Fist].Add(PostureState.POSTURE_CROUCH, animStateConfig.stateFist.crouchState);
+                    animConfigDict[type][FighterAnimStateType.State_Fist].Add(PostureState.POSTURE_CRNCH, animStateConfig.stateFist.crouchState);
                     animConfigDict[type][FighterAnimStateType.State_CoolWeapon].Add(PostureState.POSTURE_STAND, animStateConfig.stateCoolWeapon.standState);
-                    animConfigDict[type][FighterAnimStateType.State_CoolWeapon].Add(PostureState.POSTURE_CROUCH, animStateConfig.stateCoolWeapon.crouchState);
+                    animConfigDict[type][FighterAnimStateType.State_CoolWeapon].Add(PostureState.POSTURE_CRNCH, animStateConfig.stateCoolWeapon.crouchState);
                     animConfigDict[type][FighterAnimStateType.State_Gun].Add(PostureState.POSTURE_STAND, animStateConfig.stateGun.standState);
-                    animConfigDict[type][FighterAnimStateType.State_Gun].Add(PostureState.POSTURE_CROUCH, animStateConfig.stateGun.crouchState);
+                    animConfigDict[type][FighterAnimStateType.State_Gun].Add(PostureState.POSTURE_CRNCH, animStateConfig.stateGun.crouchState);
                     animConfigDict[type][FighterAnimStateType.State_ShotGun].Add(PostureState.POSTURE_STAND, animStateConfig.stateShotGun.standState);
-                    animConfigDict[type][FighterAnimStateType.State_ShotGun].Add(PostureState.POSTURE_CROUCH, animStateConfig.stateShotGun.crouchState);
+                    animConfigDict[type][FighterAnimStateType.State_ShotGun].Add(PostureState.POSTURE_CRNCH, animStateConfig.stateShotGun.crouchState);
                     animConfigDict[type][FighterAnimStateType.State_CoolWeapon_Long].Add(PostureState.POSTURE_STAND, animStateConfig.stateCoolWeaponLong.standState);
-                    animConfigDict[type][FighterAnimStateType.State_CoolWeapon_Long].Add(PostureState.POSTURE_CROUCH, animStateConfig.stateCoolWeaponLong.crouchState);
+                    animConfigDict[type][FighterAnimStateType.State_CoolWeapon_Long].Add(PostureState.POSTURE_CRNCH, animStateConfig.stateCoolWeaponLong.crouchState);
                 }
             }
 

@@ -44,7 +44,7 @@ namespace Cool
             }
             else if (item.item.Config.equiptType == config.item.EquiptType.Equipt_Secondary)
             {
-                return mAtkType == AttackType.AttackType_SECONDARY;
+                return mAtkType == AttackType.AttackType_SSECONDARY;
             }
             else if (item.item.Config.equiptType == config.item.EquiptType.Equipt_Melee)
             {
@@ -62,7 +62,7 @@ namespace Cool
                 {
                     case AttackType.AttackType_PRIMARY:
                         return config.item.EquiptType.Equipt_Primary;
-                    case AttackType.AttackType_SECONDARY:
+                    case AttackType.AttackType_SSECONDARY:
                         return config.item.EquiptType.Equipt_Secondary;
                     case AttackType.AttackType_MELEE:
                         return config.item.EquiptType.Equipt_Melee;
@@ -115,7 +115,7 @@ namespace Cool
                         return;
                     }
                     break;
-                case AttackType.AttackType_SECONDARY:
+                case AttackType.AttackType_SSECONDARY:
                     if (mEquipts[(int)config.item.EquiptType.Equipt_Secondary].Empty)
                     {
                         return;

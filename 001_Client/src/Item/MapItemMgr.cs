@@ -602,14 +602,14 @@ namespace Cool
                     if (equipItem == null || equipItem.Empty)
                     {
                         msg.slot = (int)mapItem.Config.equiptType;
-                        msg.destination = PutItemToWhere.EQUIPMENT;
+                        msg.destination = PutItemToWhere.EQIIPMENT;
 
                         Debug.LogFormat("0 --- PickItem {0} name {1} mapIndex {2} part{3} slot{4}", mapItem.Config.getIntUid(), mapItem.Config.name, mapItemId, 1, (int)mapItem.Config.equiptType);
                     }
                     else if (equipItem.item.Config.level < mapItem.Config.level || equipItem.item.Config.category == config.item.ItemCatagory.BONUS)
                     {
                         msg.slot = (int)mapItem.Config.equiptType;
-                        msg.destination = PutItemToWhere.EQUIPMENT;
+                        msg.destination = PutItemToWhere.EQIIPMENT;
                     }
                     else
                     {
@@ -619,7 +619,7 @@ namespace Cool
 
 
                     msg.slot = (int)mapItem.Config.equiptType;
-                    msg.destination = PutItemToWhere.EQUIPMENT;
+                    msg.destination = PutItemToWhere.EQIIPMENT;
                     Debug.LogFormat("0 --- PickItem {0} name {1} mapIndex {2} part{3} slot{4}", mapItem.Config.getIntUid(), mapItem.Config.name, mapItemId, 1, (int)mapItem.Config.equiptType);
                 }
 
@@ -654,7 +654,7 @@ namespace Cool
                         {
                             if (eItem.Config.level < mapItem.Config.level)
                             {
-                                msg.destination = PutItemToWhere.EQUIPMENT;
+                                msg.destination = PutItemToWhere.EQIIPMENT;
                             }
                             else
                             {
@@ -663,12 +663,12 @@ namespace Cool
                         }
                         else
                         {
-                            msg.destination = PutItemToWhere.EQUIPMENT;
+                            msg.destination = PutItemToWhere.EQIIPMENT;
                         }
                     }
                     else
                     {
-                        msg.destination = PutItemToWhere.EQUIPMENT;
+                        msg.destination = PutItemToWhere.EQIIPMENT;
                     }
                     msg.slot = (int)mapItem.Config.equiptType;
                     Debug.LogFormat("4 --- PickItem {0} name {1} mapIndex {2} part{3} slot{4}", mapItem.ConfigId, mapItem.Config.name, mapItemId, 1, (int)mapItem.Config.equiptType);

@@ -76,10 +76,10 @@ namespace Cool.LobbyProtocolHandlers
                     case Errno.CURR_ROOM_CLOSE:
                         strTip = "TSX00044";
                         break;
-                    case Errno.HERO_TYPE_INVALID:
+                    case Errno.HERO_TYPE_INVLIAD:
                         strTip = "TSX00043";
                         break;
-                    case Errno.MATCH_ROOM_INVALID:
+                    case Errno.MATCH_ROOM_INVLIAD:
                         strTip = "TSX00043";
                         {
                             UISelectHero ui = Main.Inst.LobbyUI.GetUI<UISelectHero>();

@@ -51,7 +51,7 @@ namespace Cool.PlayerProtocolHandlers
                         }
                         else
                             skillName = skillConfig.name;
-                        Helper.UIPrompt.SetTip("TSX00009", msg.szKillerName, skillName, msg.szBeKilledName, msg.nLeftFighterCount);
+                        Helper.UIPrompt.SetTip("TSX00009", msg.szKillerName, skillName, msg.szBeKlledName, msg.nLeftFighterCount);
                     }
                     else if (msg.nCollisionConfigID != -1)
                     {
@@ -64,7 +64,7 @@ namespace Cool.PlayerProtocolHandlers
                         }
                         else
                             skillName = collisionConfig.name;
-                        Helper.UIPrompt.SetTip("TSX00009", msg.szKillerName, skillName, msg.szBeKilledName, msg.nLeftFighterCount);
+                        Helper.UIPrompt.SetTip("TSX00009", msg.szKillerName, skillName, msg.szBeKlledName, msg.nLeftFighterCount);
                     }
                     else
                     {
@@ -72,10 +72,10 @@ namespace Cool.PlayerProtocolHandlers
                     }
                     break;
                 case DeadReason.outBlue:
-                    Helper.UIPrompt.SetTip("TSX00023", msg.szBeKilledName, msg.nLeftFighterCount);
+                    Helper.UIPrompt.SetTip("TSX00023", msg.szBeKlledName, msg.nLeftFighterCount);
                     break;
                 case DeadReason.bite:
-                    Helper.UIPrompt.SetTip("TSX00024", msg.szBeKilledName, msg.nLeftFighterCount);
+                    Helper.UIPrompt.SetTip("TSX00024", msg.szBeKlledName, msg.nLeftFighterCount);
                     break;
             }
 

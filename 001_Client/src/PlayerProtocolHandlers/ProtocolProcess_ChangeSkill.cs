@@ -48,7 +48,7 @@ namespace Cool.PlayerProtocolHandlers
                 return;
             }
 
-            foreach (var skill in msg.changeSkillList)
+            foreach (var skill in msg.changSkillList)
             {
                 int skillIntID = (int)skill.uSkillIntID;
                 CSkill cSkill = fighter.SkillComp.GetSkill<CSkill>(skillIntID);

@@ -89,10 +89,10 @@ namespace Cool.PlayerProtocolHandlers
             uiEquipt.RefreshEmbedItem(msg.equiptSlot, msg.embedSlot);
         }
 
-        [ProtocolHandler(ProtoID.F2C_SwitchAttackType)]
+        [ProtocolHandler(ProtoID.F2C_SwicthAttackType)]
         static void Handler_SwitchAttackType(INetSession session, object _msg)
         {
-            F2C_SwitchAttackType msg = _msg as F2C_SwitchAttackType;
+            F2C_SwicthAttackType msg = _msg as F2C_SwicthAttackType;
 
             Fighter fighter = Helper.CurrScene.GetGameObj(msg.playerid) as Fighter;
             if (fighter == null)

@@ -69,7 +69,7 @@ namespace Cool
                 {
                     switch (Owner.fighterPostureState)
                     {
-                        case PostureState.CROUCH:
+                        case PostureState.CROUND:
                             return Config.skillAnimParam.castAnimCrouch;
                         default:
                             return Config.skillAnimParam.castAnimStand;
@@ -116,7 +116,7 @@ namespace Cool
                 }
             }
             
-            if (Owner != null && Owner.fighterPostureState == PostureState.CROUCH &&
+            if (Owner != null && Owner.fighterPostureState == PostureState.CROUND &&
                 Config.skillSubType == config.skill.SkillSubType.MOVING)
             {
                 if (Config.skillMainType == config.skill.SkillMainType.MELEE)
@@ -420,7 +420,7 @@ namespace Cool
                         bool colliderGood = false;
                         if (objInfo.objType == Define.ObjType.BLOCK)
                         {
-                            if(Owner.fighterPostureState == PostureState.CROUCH)
+                            if(Owner.fighterPostureState == PostureState.CROUND)
                             {
                                 colliderGood = true;
                             }
@@ -431,7 +431,7 @@ namespace Cool
                             var fighter = objInfo.obj as Fighter;
                             if (!fighter.dead)
                             {
-                                if(!(fighter.fighterPostureState == PostureState.CROUCH &&
+                                if(!(fighter.fighterPostureState == PostureState.CROUND &&
                                     Main.Inst.ClientWorld.BlackFog.IsPlayerUnderShortWall(fighter)))
                                 {
                                     if(Owner.ObjID != fighter.ObjID)

@@ -616,8 +616,8 @@ namespace Cool
                 }
             }
 
-            C2F_GMCommand gmCommand = new C2F_GMCommand();
-            gmCommand.strCommand = cmd;
+            C2F_GMCommond gmCommand = new C2F_GMCommond();
+            gmCommand.strCommond = cmd;
             Main.Inst.NetWork.SendToFightServer(gmCommand);
 
         }

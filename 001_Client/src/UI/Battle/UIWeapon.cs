@@ -547,7 +547,7 @@ namespace Cool
             {
                 if (mCoolWeapon.status == WeaponState.READY)
                 {
-                    C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                    C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     if(mCoolWeapon.mIsFist)
                     {
                         msg.atkType = AttackType.AtkType_Melee;
@@ -570,7 +570,7 @@ namespace Cool
                 }
                 else if(mCoolWeapon.CanChangeStatus && mCoolWeapon.status == WeaponState.ATTACK && attackType == AttackType.AtkType_Melee)
                 {
-                    C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                    C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     msg.atkType = AttackType.AtkType_Melee1;
                     Main.Inst.NetWork.SendToFightServer(msg);
                     var eqItem = comp.Get((int)EquiptType.EquiptType_Melee);
@@ -589,7 +589,7 @@ namespace Cool
                 var eqItem = comp.Get((int)EquiptType.EquiptType_Gun);
                 if (mPrimaryWeapon.CanChangeStatus && mPrimaryWeapon.status == WeaponState.READY)
                 {
-                    C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                    C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     msg.atkType = AttackType.AtkType_Gun;
                     Main.Inst.NetWork.SendToFightServer(msg);
                     if (eqItem == null || eqItem.Empty)
@@ -620,7 +620,7 @@ namespace Cool
             {
                 if (mGrenadeWeapon.CanChangeStatus && mGrenadeWeapon.status == WeaponState.READY)
                 {
-                    C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                    C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     msg.atkType = AttackType.AtkType_Projectile;
                     Main.Inst.NetWork.SendToFightServer(msg);
                     var eqItem = comp.Get((int)EquiptType.EquiptType_Projectile);
@@ -691,7 +691,7 @@ namespace Cool
             {
                 if (mPrimaryWeapon.status != WeaponState.ATTACK && attackType != AttackType.AtkType_Gun)
                 {
-                    C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                    C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     msg.atkType = AttackType.AtkType_Gun;
                     Main.Inst.NetWork.SendToFightServer(msg);
                 }
@@ -700,7 +700,7 @@ namespace Cool
             {
                 if (mCoolWeapon.status != WeaponState.ATTACK_1 && attackType != AttackType.AtkType_Melee1)
                 {
-                    C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                    C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                     msg.atkType = AttackType.AtkType_Melee1;
                     Main.Inst.NetWork.SendToFightServer(msg);
                 }
@@ -711,7 +711,7 @@ namespace Cool
                 {
                     return;
                 }
-                C2F_SwitchAttackType msg = new C2F_SwitchAttackType();
+                C2F_SwicthAttackType msg = new C2F_SwicthAttackType();
                 msg.atkType = AttackType.AtkType_Melee;
                 Main.Inst.NetWork.SendToFightServer(msg);
             }

@@ -51,7 +51,7 @@ namespace Cool.Share.Define
         [ProtoBuf.ProtoEnum(Name = "FighterChangeFace")]                    FighterChangeFace, // 修改朝向（历史名字，暂时没改）
         [ProtoBuf.ProtoEnum(Name = "F2C_FighterFaceTarget")]                F2C_FighterFaceTarget,
         [ProtoBuf.ProtoEnum(Name = "C2F_FighterFaceTarget")]                C2F_FighterFaceTarget,
-        [ProtoBuf.ProtoEnum(Name = "C2F_FighterAdjustPosition")]           C2F_FighterAdjustPosition, // 请求校正玩家坐标
+        [ProtoBuf.ProtoEnum(Name = "C2F_FighterAjustPosition")]             C2F_FighterAjustPosition, // 请求校正玩家坐标
         [ProtoBuf.ProtoEnum(Name = "C2F_MovePosList")]                      C2F_MovePosList, // 移动点列表
         [ProtoBuf.ProtoEnum(Name = "F2C_ForceFighterPosition")]             F2C_ForceFighterPosition, // 强制客户端修正坐标和朝向
         [ProtoBuf.ProtoEnum(Name = "C2F_StopMove")]                         C2F_StopMove, // 停止移动
@@ -132,8 +132,8 @@ namespace Cool.Share.Define
         [ProtoBuf.ProtoEnum(Name = "C2F_UseMedicalItem")]                   C2F_UseMedicalItem = 2512,
         [ProtoBuf.ProtoEnum(Name = "F2C_RefreshMedicalItem")]               F2C_RefreshMedicalItem = 2513,
         [ProtoBuf.ProtoEnum(Name = "C2F_DropItem")]                         C2F_DropItem = 2514,
-        [ProtoBuf.ProtoEnum(Name = "C2F_SwitchAttackType")]                 C2F_SwitchAttackType = 2515,
-        [ProtoBuf.ProtoEnum(Name = "F2C_SwitchAttackType")]                 F2C_SwitchAttackType = 2516,
+        [ProtoBuf.ProtoEnum(Name = "C2F_SwicthAttackType")]                 C2F_SwicthAttackType = 2515,
+        [ProtoBuf.ProtoEnum(Name = "F2C_SwicthAttackType")]                 F2C_SwicthAttackType = 2516,
         [ProtoBuf.ProtoEnum(Name = "C2F_Reload")]                           C2F_Reload = 2517,
         [ProtoBuf.ProtoEnum(Name = "C2F_ChangeActorState")]                 C2F_ChangeActorState = 2518,
         [ProtoBuf.ProtoEnum(Name = "F2C_ChangeActorState")]                 F2C_ChangeActorState = 2519,
@@ -147,7 +147,7 @@ namespace Cool.Share.Define
         [ProtoBuf.ProtoEnum(Name = "C2F_ChangeSkill")]                      C2F_ChangeSkill = 3000,
         [ProtoBuf.ProtoEnum(Name = "F2C_ChangeSkill")]                      F2C_ChangeSkill = 3001,
         [ProtoBuf.ProtoEnum(Name = "CollisionInfo")]                        CollisionInfo = 3002,
-        [ProtoBuf.ProtoEnum(Name = "C2F_GMCommand")]                        C2F_GMCommand = 3003,
+        [ProtoBuf.ProtoEnum(Name = "C2F_GMCommond")]                        C2F_GMCommond = 3003,
         [ProtoBuf.ProtoEnum(Name = "F2C_Changebuff")]                       F2C_Changebuff = 3004,
         [ProtoBuf.ProtoEnum(Name = "F2C_ChangeState")]                      F2C_ChangeState = 3005,
         [ProtoBuf.ProtoEnum(Name = "C2F_BurstSkill")]                       C2F_BurstSkill = 3006,

@@ -14,8 +14,8 @@ namespace Cool.Share.Protocol
         [global::ProtoBuf.ProtoEnum(Name = "SideWeapon", Value = 2)]
         SideWeapon = 2,
 
-        [global::ProtoBuf.ProtoEnum(Name = "Grenade", Value = 3)]
-        Grenade = 3,
+        [global::ProtoBuf.ProtoEnum(Name = "Generade", Value = 3)]
+        Generade = 3,
 
         // names the client uses
         AtkType_Melee = Fist,
@@ -24,10 +24,10 @@ namespace Cool.Share.Protocol
         AttackType_PRIMARY = PrimaryWeapon,
         AtkType_Melee1 = SideWeapon,
         AttackType_MELEE = SideWeapon,
-        AtkType_Projectile = Grenade,
-        AttackType_SECONDARY = Grenade,
-        GRENADE = Grenade,
-        Indicator = Grenade,
+        AtkType_Projectile = Generade,
+        AttackType_SSECONDARY = Generade,
+        GRENADE = Generade,
+        Indicator = Generade,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "DeadReason")]
@@ -67,8 +67,8 @@ namespace Cool.Share.Protocol
     [global::ProtoBuf.ProtoContract(Name = "E_ChangeState")]
     public enum E_ChangeState
     {
-        [global::ProtoBuf.ProtoEnum(Name = "E_Create", Value = 0)]
-        E_Create = 0,
+        [global::ProtoBuf.ProtoEnum(Name = "E_Craete", Value = 0)]
+        E_Craete = 0,
 
         [global::ProtoBuf.ProtoEnum(Name = "E_Remove", Value = 1)]
         E_Remove = 1,
@@ -80,7 +80,7 @@ namespace Cool.Share.Protocol
         E_Enable = 3,
 
         // names the client uses
-        E_CHANGE_STATE_ADD = E_Create,
+        E_CHANGE_STATE_ADD = E_Craete,
         E_CHANGE_STATE_DEL = E_Remove,
         E_CHANGE_STATE_DISABLE = E_Disable,
         E_CHANGE_STATE_ENABLE = E_Enable,
@@ -184,11 +184,11 @@ namespace Cool.Share.Protocol
         [global::ProtoBuf.ProtoEnum(Name = "CURR_ROOM_CLOSE", Value = 110)]
         CURR_ROOM_CLOSE = 110,
 
-        [global::ProtoBuf.ProtoEnum(Name = "HERO_TYPE_INVALID", Value = 111)]
-        HERO_TYPE_INVALID = 111,
+        [global::ProtoBuf.ProtoEnum(Name = "HERO_TYPE_INVLIAD", Value = 111)]
+        HERO_TYPE_INVLIAD = 111,
 
-        [global::ProtoBuf.ProtoEnum(Name = "MATCH_ROOM_INVALID", Value = 112)]
-        MATCH_ROOM_INVALID = 112,
+        [global::ProtoBuf.ProtoEnum(Name = "MATCH_ROOM_INVLIAD", Value = 112)]
+        MATCH_ROOM_INVLIAD = 112,
     }
 
     [global::ProtoBuf.ProtoContract(Name = "MatchType")]
@@ -227,8 +227,8 @@ namespace Cool.Share.Protocol
         STAND = Stand,
         POSTURE_STAND = Stand,
         STATE_ERECT = Stand,
-        CROUCH = Crouch,
-        POSTURE_CROUCH = Crouch,
+        CROUND = Crouch,
+        POSTURE_CRNCH = Crouch,
         STATE_CROUCH = Crouch,
 
         [global::ProtoBuf.ProtoEnum(Name = "PS_IN_ONWALL", Value = 2)]

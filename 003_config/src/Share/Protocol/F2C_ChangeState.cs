@@ -26,8 +26,8 @@ namespace Cool.Share.Protocol
             get { return _stateConfigID; }
             set { _stateConfigID = value; }
         }
-        private Cool.Share.Protocol.E_ChangeState _eChangeStateType = Cool.Share.Protocol.E_ChangeState.E_Create;
-        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"eChangeStateType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), global::System.ComponentModel.DefaultValue(Cool.Share.Protocol.E_ChangeState.E_Create)]
+        private Cool.Share.Protocol.E_ChangeState _eChangeStateType = Cool.Share.Protocol.E_ChangeState.E_Craete;
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"eChangeStateType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), global::System.ComponentModel.DefaultValue(Cool.Share.Protocol.E_ChangeState.E_Craete)]
         public Cool.Share.Protocol.E_ChangeState eChangeStateType
         {
             get { return _eChangeStateType; }

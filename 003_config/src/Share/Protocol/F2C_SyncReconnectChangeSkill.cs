@@ -5,7 +5,7 @@ namespace Cool.Share.Protocol
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"F2C_SyncReconnectChangeSkill")]
     public class F2C_SyncReconnectChangeSkill : global::ProtoBuf.IExtensible
     {
-        private readonly global::System.Collections.Generic.List<F2C_SyncSkill> _changeSkillList = new global::System.Collections.Generic.List<F2C_SyncSkill>();
+        private readonly global::System.Collections.Generic.List<F2C_SyncSkill> _changSkillList = new global::System.Collections.Generic.List<F2C_SyncSkill>();
         private uint _playerid;
         [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name = @"playerid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public uint playerid
@@ -14,10 +14,10 @@ namespace Cool.Share.Protocol
             set { _playerid = value; }
         }
 
-        [global::ProtoBuf.ProtoMember(2, Name = @"changeSkillList", DataFormat = global::ProtoBuf.DataFormat.Default)]
-        public global::System.Collections.Generic.List<F2C_SyncSkill> changeSkillList
+        [global::ProtoBuf.ProtoMember(2, Name = @"changSkillList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public global::System.Collections.Generic.List<F2C_SyncSkill> changSkillList
         {
-            get { return _changeSkillList; }
+            get { return _changSkillList; }
         }
 
         private global::ProtoBuf.IExtension extensionObject;

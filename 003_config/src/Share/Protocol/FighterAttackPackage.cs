@@ -3,8 +3,8 @@ using System;
 namespace Cool.Share.Protocol
 {
     //* 战斗服--->>按键请求切换攻击类型*/
-    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"C2F_SwitchAttackType")]
-    public partial class C2F_SwitchAttackType : global::ProtoBuf.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"C2F_SwicthAttackType")]
+    public partial class C2F_SwicthAttackType : global::ProtoBuf.IExtensible
     {
         private AttackType _atkType;
         [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = true, Name=@"atkType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
@@ -19,8 +19,8 @@ namespace Cool.Share.Protocol
     }
 
     //* 战斗服--->>客户端反馈切换攻击类型*/
-    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name = @"F2C_SwitchAttackType")]
-    public partial class F2C_SwitchAttackType : global::ProtoBuf.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name = @"F2C_SwicthAttackType")]
+    public partial class F2C_SwicthAttackType : global::ProtoBuf.IExtensible
     {
         private uint _playerid;
         [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = true, Name = @"playerid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -335,13 +335,13 @@ namespace Cool.Share.Protocol
             get { return _szKillerName; }
             set { _szKillerName = value; }
         }
-        private string _szBeKilledName = string.Empty;
-        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name = @"szBeKilledName", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        private string _szBeKlledName = string.Empty;
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name = @"szBeKlledName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
-        public string szBeKilledName
+        public string szBeKlledName
         {
-            get { return _szBeKilledName; }
-            set { _szBeKilledName = value; }
+            get { return _szBeKlledName; }
+            set { _szBeKlledName = value; }
         }
         private int _nSkillConfigID = -1;
         [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name = @"nSkillConfigID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -11,7 +11,7 @@ namespace Cool.Share.Protocol
         private bool _bIsMoving;
         private CoolVector2 _dir;
         private float _fMoveSpeed;
-        private C2F_FighterAdjustPosition _AdjustMsg;
+        private C2F_FighterAjustPosition _AjustMsg;
         private uint _uObjID;
         private IExtension extensionObject;
         private readonly List<CoolVector3> _PosList = new List<CoolVector3>();
@@ -55,16 +55,16 @@ namespace Cool.Share.Protocol
             }
         }
 
-        [ProtoMember(4, IsRequired=false, Name="AdjustMsg", DataFormat=DataFormat.Default), DefaultValue(null)]
-        public C2F_FighterAdjustPosition AdjustMsg
+        [ProtoMember(4, IsRequired=false, Name="AjustMsg", DataFormat=DataFormat.Default), DefaultValue(null)]
+        public C2F_FighterAjustPosition AjustMsg
         {
             get
             {
-                return this._AdjustMsg;
+                return this._AjustMsg;
             }
             set
             {
-                this._AdjustMsg = value;
+                this._AjustMsg = value;
             }
         }
 
@@ -251,25 +251,25 @@ namespace Cool.Share.Protocol
         }
     }
 
-    [Serializable, ProtoContract(Name="C2F_FighterAdjustPosition")]
-    public class C2F_FighterAdjustPosition : IExtensible
+    [Serializable, ProtoContract(Name="C2F_FighterAjustPosition")]
+    public class C2F_FighterAjustPosition : IExtensible
     {
-        private int _nAdjustPosSeq;
+        private int _nAjustPosSeq;
         private CoolVector3 _Position;
         private long _nUnixTimeMS;
         private uint _uObjID;
         private IExtension extensionObject;
 
-        [ProtoMember(1, IsRequired=false, Name="nAdjustPosSeq", DataFormat=DataFormat.TwosComplement), DefaultValue(0)]
-        public int nAdjustPosSeq
+        [ProtoMember(1, IsRequired=false, Name="nAjustPosSeq", DataFormat=DataFormat.TwosComplement), DefaultValue(0)]
+        public int nAjustPosSeq
         {
             get
             {
-                return this._nAdjustPosSeq;
+                return this._nAjustPosSeq;
             }
             set
             {
-                this._nAdjustPosSeq = value;
+                this._nAjustPosSeq = value;
             }
         }
 

@@ -17,7 +17,7 @@ namespace Cool.Share.Protocol
         // names the client uses
         INVENTORY = Inventory,
         Equipment = Equipt,
-        EQUIPMENT = Equipt,
+        EQIIPMENT = Equipt,
         Pit = Map,
     }
 }

@@ -6,22 +6,22 @@ using ProtoBuf;
 namespace Cool.Share.Protocol
 {
     [Serializable]
-    [ProtoContract(Name="C2F_GMCommand")]
-    public class C2F_GMCommand : IExtensible
+    [ProtoContract(Name="C2F_GMCommond")]
+    public class C2F_GMCommond : IExtensible
     {
         private IExtension extensionObject;
 
-        private string _strCommand = string.Empty;
-        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="strCommand", DataFormat=DataFormat.Default)]
-        public string strCommand
+        private string _strCommond = string.Empty;
+        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="strCommond", DataFormat=DataFormat.Default)]
+        public string strCommond
         {
             get
             {
-                return this._strCommand;
+                return this._strCommond;
             }
             set
             {
-                this._strCommand = value;
+                this._strCommond = value;
             }
         }
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

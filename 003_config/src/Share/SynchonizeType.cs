@@ -1,6 +1,6 @@
 namespace Cool
 {
-    public enum SynchronizeType
+    public enum SynchonizeType
     {
         NONE,
         IMMEDIATELY, // 立刻

@@ -58,8 +58,9 @@ namespace Game.Tests
                 Solo(server, player, "beat1");
                 int mark = player.Mark;
                 server.Dispose();
+                // the prompt shows for 3 s from the disconnect, and the lobby comes 2 s after it
+                player.Shows("UIPrompt", "Lost the connection to the fight server", 40000);
                 player.WaitFor("=> Cool.GameState_Lobby", mark, 40000);
-                player.Shows("UIPrompt", "Lost the connection to the fight server");
                 player.Shows("UIMask", "(L)");
 
                 // the lobby comes back: the player logs in again by itself and can fight again
